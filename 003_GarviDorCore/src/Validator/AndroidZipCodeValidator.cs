@@ -1,0 +1,27 @@
+using System.Text.RegularExpressions;
+
+namespace GarviDor.Core.Validator
+{
+    public class AndroidZipCodeValidator : IValidator
+    {
+        public string Validate(object obj, bool isNeedCheck = true)
+        {
+            var str = obj as string;
+            // Unlike ZipCodeValidator, a blank value always fails here.
+            if (string.IsNullOrWhiteSpace(str))
+            {
+                return "郵便番号を入力してください";
+            }
+            if (!Regex.IsMatch(str, @"[0-9]+"))
+            {
+                return "郵便番号は半角数字で入力してください";
+            }
+            // The pattern is not anchored, so any 7-digit run passes, including in longer strings.
+            if (!Regex.IsMatch(str, @"[0-9]{7}"))
+            {
+                return "郵便番号は半角数字7桁で入力してください";
+            }
+            return string.Empty;
+        }
+    }
+}

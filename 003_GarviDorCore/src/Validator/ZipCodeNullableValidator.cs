@@ -1,0 +1,26 @@
+using System.Text.RegularExpressions;
+
+namespace GarviDor.Core.Validator
+{
+    public class ZipCodeNullableValidator : IValidator
+    {
+        public string Validate(object obj, bool isNeedCheck = true)
+        {
+            var str = obj as string;
+            // Blank input always passes. The unanchored patterns accept any 7-digit run.
+            if (string.IsNullOrWhiteSpace(str))
+            {
+                return string.Empty;
+            }
+            if (!Regex.IsMatch(str, @"[0-9]+"))
+            {
+                return "郵便番号は半角数字で入力してください";
+            }
+            if (!Regex.IsMatch(str, @"[0-9]{7}"))
+            {
+                return "郵便番号は半角数字7桁で入力してください";
+            }
+            return string.Empty;
+        }
+    }
+}

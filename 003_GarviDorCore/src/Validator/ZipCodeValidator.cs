@@ -1,0 +1,34 @@
+using System.Text.RegularExpressions;
+using GarviDor.Core.Utils;
+
+namespace GarviDor.Core.Validator
+{
+    public class ZipCodeValidator : IValidator
+    {
+        public string Validate(object obj, bool isNeedCheck = true)
+        {
+            var str = obj as string;
+            // When the setting does not allow an empty value, a blank input is required. Otherwise
+            // a blank input passes.
+            if (!SettingsManager.Settings.ProfileInputAddressiOSOptionalAllowed && string.IsNullOrWhiteSpace(str))
+            {
+                return "郵便番号を入力してください";
+            }
+            if (string.IsNullOrWhiteSpace(str))
+            {
+                return string.Empty;
+            }
+            // The patterns are not anchored, so they match anywhere. "abc1234567x" passes both
+            // checks.
+            if (!Regex.IsMatch(str, @"[0-9]+"))
+            {
+                return "郵便番号は半角数字で入力してください";
+            }
+            if (!Regex.IsMatch(str, @"[0-9]{7}"))
+            {
+                return "郵便番号は半角数字7桁で入力してください";
+            }
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using Android.Widget;
+using MvvmCross.Binding;
+using MvvmCross.Binding.Bindings.Target;
+using MvvmCross.Platforms.Android.Binding.Views;
+using System;
+
+namespace GarviDor.Droid.Views
+{
+    /// <summary>
+    /// Dateピッカーの最大値
+    /// </summary>
+    public class MvxDatePickerMaxDateBinding : MvxConvertingTargetBinding
+    {
+        public MvxDatePickerMaxDateBinding(MvxDatePicker target) : base(target)
+        {
+        }
+
+        /// <summary>
+        /// 値を設定
+        /// </summary>
+        protected override void SetValueImpl(object target, object value)
+        {
+            var datePicker = target as MvxDatePicker;
+            if(value != null)
+            {
+                // DatePicker.MaxDate takes milliseconds since the Unix epoch; the parsed local
+                // time is converted to UTC first. A null value leaves the current max unchanged,
+                // and an unparsable string throws.
+                var diff = DateTime.Parse(value.ToString()).ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                datePicker.MaxDate = (long)diff.TotalMilliseconds;
+            }
+        }
+        /// <summary>
+        /// 値
+        /// </summary>
+        public override Type TargetType => typeof(string);
+        /// <summary>
+        /// バインド方法
+        /// </summary>
+        public override MvxBindingMode DefaultMode => MvxBindingMode.OneWay;
+    }
+}
