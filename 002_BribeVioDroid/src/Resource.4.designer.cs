@@ -5,7 +5,6 @@ namespace BribeVio.Droid
 	/// <summary>
 	///  Auto-generated helper class that defines which resources exist in your program.
 	/// </summary>
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource
 	{
 		public partial class Layout
@@ -1179,6 +1178,9 @@ namespace BribeVio.Droid
 			
 			/// <summary>String view_scroll_translation_autohide_behavior</summary>
 			public const int view_scroll_translation_autohide_behavior = 2131296355;
+			
+			/// <summary>String FailedToAuthenticateOnThisDevice</summary>
+			public const int FailedToAuthenticateOnThisDevice = 2131296462;
 			
 			static String()
 			{

@@ -32,22 +32,22 @@ namespace GarviDor.Core
         public bool IsScheduleShouldBeReminded(Schedule schedule, PushSettingParam settingParam)
         {
             // ワクチン接種スケジュールの場合はワクチンの通知フラグを見ます
-            if (schedule.Category == (int)CategoryEnum.Vaccine && !settingParam.VaccineSwitch)
+            if (schedule.Category == (int)ScheduleCategoryEnum.Vaccine && !settingParam.VaccineSwitch)
             {
                 return false;
             }
             // CMSが取得してきた妊娠健診情報に関する通知を処理する
-            if (schedule.Category == (int)CategoryEnum.PregnancyExamination && !settingParam.PregnancyExaminationSwitch)
+            if (schedule.Category == (int)ScheduleCategoryEnum.MaternityHealthExamination && !settingParam.PregnancyExaminationSwitch)
             {
                 return false;
             }
             // CMSで登録した公的制度情報に関する通知を処理する
-            if (schedule.Category == (int)CategoryEnum.OfficialInfo && !settingParam.EventSwitch)
+            if (schedule.Category == (int)ScheduleCategoryEnum.Event && !settingParam.EventSwitch)
             {
                 return false;
             }
             // CMSが取得してきた乳幼児健診情報に関する通知を処理する
-            if (schedule.Category == (int)CategoryEnum.InfantExaminationTrueOrFalse || schedule.Category == (int)CategoryEnum.InfantExamination)
+            if (schedule.Category == (int)ScheduleCategoryEnum.NormalInfantMedicalExamination || schedule.Category == (int)ScheduleCategoryEnum.CMSInfantMedicalExamination)
             {
                 if (!settingParam.InfantExaminationSwitch)
                 {
@@ -55,12 +55,12 @@ namespace GarviDor.Core
                 }
             }
             // PRはローカル通知に表示しない
-            if (schedule.Category == (int)CategoryEnum.pr)
+            if (schedule.Category == (int)ScheduleCategoryEnum.MyPlan)
             {
                 return false;
             }
             // カレンダー印にのみ表示する
-            if (schedule.ScheduleType == (int)ScheduleTypeEnum.visible)
+            if (schedule.ScheduleType == (int)ScheduleTypeEnum.NoSchedule)
             {
                 return false;
             }
@@ -218,7 +218,7 @@ namespace GarviDor.Core
         public string GetRemindVaccineString(LocalNotificationParam notification, bool isVaccineLocalPushEnabled)
         {
             // ワクチン予約可能な通知
-            if (notification.ScheduleType == (int)ScheduleTypeEnum.vaccine)
+            if (notification.ScheduleType == (int)ScheduleTypeEnum.OnlyCurrentDaySchedule)
             {
                 if (!isVaccineLocalPushEnabled)
                 {
@@ -227,7 +227,7 @@ namespace GarviDor.Core
                 return string.Format("本日から{0}件の予防接種が受けられるようになります。", notification.NotificationCount);
             }
             // 接種予定の通知
-            else if (notification.ScheduleType == (int)ScheduleTypeEnum.arrival)
+            else if (notification.ScheduleType == (int)ScheduleTypeEnum.AllSchedule)
             {
                 return string.Format("{0}接種予定の予防接種が{1}件あります。", GetRemindNotificationDateString(notification.NotificationCategory), notification.NotificationCount);
             }

@@ -7,7 +7,6 @@ namespace ElvoRa.Droid {
     ///  Application 内のすべてのリソースへのアクセスに使用されるクラス。
     ///</summary>
     // テンプレート自動生成ツール Xamarin.Android.Build.Tasks により生成
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
     public partial class Resource {
         
         public partial class Drawable {
@@ -1670,6 +1669,48 @@ namespace ElvoRa.Droid {
             
             // aapt リソース値: 2131230959
             public const int YesterdayNotificationCheckBox = 2131230959;
+            
+            // aapt リソース値: 2131231270
+            public const int SolneraTabBarLinear = 2131231270;
+            
+            // aapt リソース値: 2131231271
+            public const int babyRegisterAffirmContentsViewChildIconImage = 2131231271;
+            
+            // aapt リソース値: 2131231272
+            public const int babyRegisterColorRadioBlueButton = 2131231272;
+            
+            // aapt リソース値: 2131231273
+            public const int babyRegisterColorRadioGreenButton = 2131231273;
+            
+            // aapt リソース値: 2131231274
+            public const int babyRegisterColorRadioRedButton = 2131231274;
+            
+            // aapt リソース値: 2131231275
+            public const int babyRegisterColorRadioYellowButton = 2131231275;
+            
+            // aapt リソース値: 2131231276
+            public const int babyRegisterIconColorRadioGroup = 2131231276;
+            
+            // aapt リソース値: 2131231277
+            public const int babyRegister_linearLayout = 2131231277;
+            
+            // aapt リソース値: 2131231278
+            public const int baby_linearLayout = 2131231278;
+            
+            // aapt リソース値: 2131231279
+            public const int mainViewDivider = 2131231279;
+            
+            // aapt リソース値: 2131231280
+            public const int qrCancelBtn = 2131231280;
+            
+            // aapt リソース値: 2131231281
+            public const int qrDescription = 2131231281;
+            
+            // aapt リソース値: 2131231282
+            public const int qrSkipBtn = 2131231282;
+            
+            // aapt リソース値: 2131231283
+            public const int qr_scanner_container = 2131231283;
             
             static Id() {
                 Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 
 namespace ElvoRa.Droid {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
 		public partial class Layout {
@@ -500,6 +499,9 @@ namespace ElvoRa.Droid {
 
 			// aapt resource value: 0x7f0a00a4
 			public const int VerticalProgressDialog = 2131361956;
+			
+			// aapt resource value: 0x7f0a00a5
+			public const int QRScanView = 2131361957;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1094,11 +1096,152 @@ namespace ElvoRa.Droid {
 			// aapt resource value: 0x7f0c0049
 			public const int YesterdayNotificationSelect = 2131492937;
 			
+			// aapt resource value: 0x7f0c00be
+			public const int FailedToAuthenticateOnThisDevice = 2131493054;
+			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private String() {
+			}
+		}
+		
+		public partial class Animation {
+			
+			// aapt resource value: 0x7f010000
+			public const int activitySlideInDown = 2130771968;
+			
+			// aapt resource value: 0x7f010001
+			public const int activitySlideOutUp = 2130771969;
+			
+			// aapt resource value: 0x7f010002
+			public const int customPopupViewSlideUp = 2130771970;
+			
+			// aapt resource value: 0x7f010003
+			public const int customPopupViewSlideUpContrary = 2130771971;
+			
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
+		public partial class Attribute {
+			
+			// aapt resource value: 0x7f030000
+			public const int state_empty = 2130903040;
+			
+			// aapt resource value: 0x7f030001
+			public const int state_expanded = 2130903041;
+			
+			static Attribute() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Attribute() {
+			}
+		}
+		
+		public partial class Color {
+			
+			// aapt resource value: 0x7f050000
+			public const int ChildRegisterContentsViewClassChangeChildColorSelecter = 2131034112;
+			
+			// aapt resource value: 0x7f050001
+			public const int DrawableHomeViewUsefulInfoBackgroundColor = 2131034113;
+			
+			// aapt resource value: 0x7f050002
+			public const int LGDailyDetailScheduleAdapterBabyNameBackgroundColor = 2131034114;
+			
+			// aapt resource value: 0x7f050003
+			public const int LGDailyDetailScheduleAdapterClassColor = 2131034115;
+			
+			// aapt resource value: 0x7f050004
+			public const int LGDailyDetailScheduleAdapterClassTextColor = 2131034116;
+			
+			// aapt resource value: 0x7f050005
+			public const int LGDailyDetailScheduleAdapterFetalNameBackgroundColor = 2131034117;
+			
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
+			}
+		}
+		
+		public partial class Dimension {
+			
+			// aapt resource value: 0x7f060000
+			public const int BabyIconHeight = 2131099648;
+			
+			// aapt resource value: 0x7f060001
+			public const int BabyIconLeftMargin = 2131099649;
+			
+			// aapt resource value: 0x7f060002
+			public const int BabyIconRightMargin = 2131099650;
+			
+			// aapt resource value: 0x7f060003
+			public const int BabyIconTopMargin = 2131099651;
+			
+			// aapt resource value: 0x7f060004
+			public const int ChildIconHeight = 2131099652;
+			
+			// aapt resource value: 0x7f060005
+			public const int ChildIconLeftMargin = 2131099653;
+			
+			// aapt resource value: 0x7f060006
+			public const int ChildIconRightMargin = 2131099654;
+			
+			// aapt resource value: 0x7f060007
+			public const int ChildIconTopMargin = 2131099655;
+			
+			static Dimension() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Dimension() {
+			}
+		}
+		
+		public partial class Style {
+			
+			// aapt resource value: 0x7f0d0000
+			public const int AlertDialogCustom = 2131558400;
+			
+			// aapt resource value: 0x7f0d0001
+			public const int CustomAlertDialogTheme = 2131558401;
+			
+			// aapt resource value: 0x7f0d0002
+			public const int ProgressDialog_Vertical = 2131558402;
+			
+			// aapt resource value: 0x7f0d0003
+			public const int Theme_AppCompat_Dialog_Alert = 2131558403;
+			
+			// aapt resource value: 0x7f0d0004
+			public const int TwitterDialog_Show = 2131558404;
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+		
+		public partial class Xml {
+			
+			// aapt resource value: 0x7f0e0000
+			public const int analytics_config = 2131623936;
+			
+			static Xml() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Xml() {
 			}
 		}
 	}

@@ -1,4 +1,3 @@
-using GarviDor.Core.Models.Api.Requests;
 using GarviDor.Core.Utils;
 
 namespace BribeVio.Core.Utils

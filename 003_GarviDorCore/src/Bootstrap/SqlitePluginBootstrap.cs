@@ -1,7 +1,6 @@
 namespace GarviDor.Core.Bootstrap
 {
     using MvvmCross.Plugins.Sqlite;
-    using GarviDor.Core.Models.DTO;
 
     /// <summary>
     /// Registers the MvvmCross SQLite plugin loader for plugin discovery at startup.

@@ -1,4 +1,3 @@
-using GarviDor.Core.Models.DTO;
 using GarviDor.Core.Models.Entity;
 using GarviDor.Core.Models.Logic;
 using MvvmCross.Platform;

@@ -1,5 +1,4 @@
 using System;
-using GarviDor.Core.Models.DTO;
 using GarviDor.Core.Models.Logic;
 using SQLite;
 using MvvmCross.Core;

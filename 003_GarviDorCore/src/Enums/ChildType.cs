@@ -11,6 +11,7 @@ namespace GarviDor.Core.Enums
         /// <summary>
         /// 母子手帳の新生児情報入力
         /// </summary>
-        Baby = 1
+        Baby = 1,
+        NoBirth = 2
     }
 }

@@ -14,5 +14,6 @@ namespace GarviDor.Core.Enums
         Female,
         [Display(Name="設定しない", Description = "不明")]
         NotSure = 9,
+        UnSelected = -1,
     }
 }

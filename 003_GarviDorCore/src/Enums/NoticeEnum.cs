@@ -17,6 +17,10 @@ namespace GarviDor.Core.Enums
         /// <summary>
         /// ID連携している場合表示する
         /// </summary>
-        IDCoopeartionCheck
+        IDCoopeartionCheck,
+        /// <summary>
+        /// 常に表示する（まとめて破棄されない）
+        /// </summary>
+        Constant
     }
 }

@@ -29,5 +29,11 @@ namespace GarviDor.Core.Enums
         JiimoOnlineNotification = 9,
 
         IDLinkNotification = 10,
+
+        Notification = 11,
+
+        ChildAlerm = 12,
+
+        Reminder = 13,
     }
 }

@@ -24,6 +24,9 @@ namespace GarviDor
 
         // ママの身長
         public string MomHeight { get; set; }
+
+        // アイコンの色
+        public int? ImgColor { get; set; }
     }
 
     public class LoginFetusResponse : BaseResponse

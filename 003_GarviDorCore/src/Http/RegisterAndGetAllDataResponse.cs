@@ -1,5 +1,4 @@
 using GarviDor.Core.Models;
-using GarviDor.Core.Entity;
 
 namespace GarviDor.Core.Http
 {

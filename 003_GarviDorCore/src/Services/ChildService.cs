@@ -8,6 +8,7 @@ using GarviDor.Core.Models.Dao;
 using GarviDor.Core.Models.Entity;
 using GarviDor.Core.Models.Logic;
 using GarviDor.Core.Utils;
+using TimeZone = GarviDor.Core.Utils.TimeZone;
 using GarviDor.Core.Views;
 using MvvmCross.Plugins.Sqlite;
 using SQLite;
@@ -142,7 +143,7 @@ namespace GarviDor.Core.Services
             // Stops at the first fetus found; a null list from the DAO would throw here.
             foreach (var child in dao.FindAllChilds())
             {
-                if (child.ChildType == (int)ChildType.Fetus)
+                if (child.ChildType == (int)ChildType.Fetal)
                 {
                     return true;
                 }
@@ -159,7 +160,7 @@ namespace GarviDor.Core.Services
         {
             var dao = new ChildDao(_connection);
             Child child;
-            if (type == ChildType.Fetus)
+            if (type == ChildType.Fetal)
             {
                 child = dao.FindFetus();
             }

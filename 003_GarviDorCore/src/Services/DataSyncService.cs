@@ -25,7 +25,7 @@ namespace GarviDor.Core.Services
 {
     public class DataSyncService : IDataSyncService
     {
-        public static readonly string ApplicationURL = "https://www.service-host.example/";
+        public static readonly string ApplicationURL = Environment.GetEnvironmentVariable("GARVIDOR_API_URL") ?? "https://www.service-host.example/";
         private static readonly string AppCode = "YOUR_APP_CODE";
 
         private static readonly string MicrosoftLoginApi = ApplicationURL + "api/appuser/usemicrosoftlogin";
@@ -1171,22 +1171,22 @@ namespace GarviDor.Core.Services
                         // A fetus keeps only ExpectedBirthday and the default colour. Birthday
                         // stays unset, so no infant examination schedules are generated for it
                         // below.
-                        if (child.ChildType == ChildTypeEnum.Fetus)
+                        if (child.ChildType == (int)ChildType.Fetal)
                         {
                             child.ExpectedBirthday = data.ChildLst[i].ExpectedBirthday;
-                            child.ImgColor = (int)ChildIconColorType.Default;
+                            child.ImgColor = (int)FetusIconColorType.ImgColor_0;
                         }
                         else
                         {
                             child.Birthday = data.ChildLst[i].Birthday;
                             // Icon rules: a null icon gives the gender default (Male gives
-                            // DefaultMale1, any other gender gives DefaultFemale1). A value
-                            // outside ChildIconImageType gives DefaultMale1 whatever the gender. A
+                            // Icon_1, any other gender gives Icon_2). A value
+                            // outside ChildIconImageType gives Icon_1 whatever the gender. A
                             // defined value is kept as it is.
-                            child.Icon = data.ChildLst[i].Icon == null ? data.ChildLst[i].Gender.Equals((int)ChildGenderEnum.Male) ? (int)ChildIconImageType.DefaultMale1 : (int)ChildIconImageType.DefaultFemale1 : System.Enum.IsDefined(typeof(ChildIconImageType), data.ChildLst[i].Icon) ? data.ChildLst[i].Icon : (int)ChildIconImageType.DefaultMale1;
+                            child.Icon = data.ChildLst[i].Icon == null ? data.ChildLst[i].Gender.Equals((int)Gender.Male) ? (int)ChildIconImageType.Icon_1 : (int)ChildIconImageType.Icon_2 : System.Enum.IsDefined(typeof(ChildIconImageType), data.ChildLst[i].Icon) ? data.ChildLst[i].Icon : (int)ChildIconImageType.Icon_1;
                             // ImgColor rules: a null value or a value outside ChildIconColorType
                             // becomes Blue, and a defined value is kept.
-                            child.ImgColor = data.ChildLst[i].ImgColor == null ? (int)ChildIconColorType.Blue : System.Enum.IsDefined(typeof(ChildIconColorType), data.ChildLst[i].ImgColor) ? data.ChildLst[i].ImgColor : (int)ChildIconColorType.Blue;
+                            child.ImgColor = data.ChildLst[i].ImgColor == null ? (int)ChildIconColorType.ImgColor_4 : System.Enum.IsDefined(typeof(ChildIconColorType), data.ChildLst[i].ImgColor) ? data.ChildLst[i].ImgColor : (int)ChildIconColorType.ImgColor_4;
                         }
                         childList.Add(child);
                         // Each child with a Birthday gets one locally calculated schedule for
@@ -1203,11 +1203,11 @@ namespace GarviDor.Core.Services
                                 {
                                     scheduleLst.Add(new Schedule
                                     {
-                                        ScheduleType = (int)Constants.ScheduleType.LocalCalculation,
+                                        ScheduleType = (int)ScheduleTypeEnum.OnlyCurrentDaySchedule,
                                         ScheduleDate = examinationDate,
                                         ScheduleDatetime = examinationDate.Replace("/", "") + "0800",
                                         Reservation = "乳幼児健診(一般)",
-                                        Category = (int)Constants.ScheduleCategory.HealthCheck,
+                                        Category = (int)ScheduleCategoryEnum.NormalInfantMedicalExamination,
                                         Childs = child.ChildId,
                                         SubCategory = examinationId,
                                         RegistDate = timestamp,
@@ -1232,11 +1232,11 @@ namespace GarviDor.Core.Services
                         {
                             scheduleLst.Add(new Schedule
                             {
-                                ScheduleType = (int)Constants.ScheduleType.WebReservation,
+                                ScheduleType = (int)ScheduleTypeEnum.AllSchedule,
                                 ScheduleDate = tempDate,
                                 ScheduleDatetime = tempDate.Replace("/", "") + "0800",
                                 Reservation = item.Title,
-                                Category = (int)Constants.ScheduleCategory.InfantMedicalExamination,
+                                Category = (int)ScheduleCategoryEnum.CMSInfantMedicalExamination,
                                 ForeignId = item.ID,
                                 Childs = item.ChildID,
                                 RegistDate = timestamp,
@@ -1256,9 +1256,9 @@ namespace GarviDor.Core.Services
                         // unlike the other schedule sources.
                         scheduleLst.Add(new Schedule
                         {
-                            Category = (int)Constants.ScheduleCategory.VaccineEvent,
+                            Category = (int)ScheduleCategoryEnum.Event,
                             SubCategory = schedule.Status,
-                            ScheduleType = (int)Constants.ScheduleType.WebReservation,
+                            ScheduleType = (int)ScheduleTypeEnum.AllSchedule,
                             ForeignId = schedule.ScheduleID.ToString(),
                             Reservation = schedule.Title,
                             ScheduleDate = schedule.EventDate.ToString("yyyy/MM/dd"),
@@ -1276,9 +1276,9 @@ namespace GarviDor.Core.Services
                         {
                             scheduleLst.Add(new Schedule
                             {
-                                Category = (int)Constants.ScheduleCategory.PregnancyDiagnosis,
+                                Category = (int)ScheduleCategoryEnum.MaternityHealthExamination,
                                 SubCategory = 0,
-                                ScheduleType = (int)Constants.ScheduleType.WebReservation,
+                                ScheduleType = (int)ScheduleTypeEnum.AllSchedule,
                                 ForeignId = schedule.HospitalID,
                                 Reservation = schedule.HospitalName,
                                 ScheduleDate = schedule.ScheduleDate.ToString("yyyy/MM/dd"),
@@ -1296,9 +1296,9 @@ namespace GarviDor.Core.Services
                         {
                             scheduleLst.Add(new Schedule
                             {
-                                Category = (int)Constants.ScheduleCategory.PregnancyDiagnosis,
+                                Category = (int)ScheduleCategoryEnum.MaternityHealthExamination,
                                 SubCategory = 1,
-                                ScheduleType = (int)Constants.ScheduleType.Manual,
+                                ScheduleType = (int)ScheduleTypeEnum.NoSchedule,
                                 ScheduleDate = schedule.Date.ToString("yyyy/MM/dd"),
                                 Childs = schedule.FetusID,
                                 Memo = schedule.ID,
@@ -1317,8 +1317,8 @@ namespace GarviDor.Core.Services
                         {
                             ScheduleDate = schedule.Date.ToString("yyyy/MM/dd"),
                             ScheduleDatetime = schedule.Date.ToString("yyyy/MM/dd").Replace("/", "") + "0800",
-                            Category = (int)Constants.ScheduleCategory.Memo,
-                            ScheduleType = (int)Constants.ScheduleType.Manual,
+                            Category = (int)ScheduleCategoryEnum.Memo,
+                            ScheduleType = (int)ScheduleTypeEnum.NoSchedule,
                             Memo = schedule.Memo
                         });
                     }
@@ -1357,17 +1357,17 @@ namespace GarviDor.Core.Services
 
                         // ワクチンスケジュール ・優先順位1:完了日  2:予定日  3：時期日
                         var cDate = record.ScheduledDate.HasValue ? record.ScheduledDate.Value.ToString("yyyy/MM/dd") : "";
-                        var type = (int)Constants.ScheduleType.Manual;
+                        var type = (int)ScheduleTypeEnum.NoSchedule;
                         var reservation = "";
-                        var subCategory = (int)Constants.ScheduleSubCategory.Nothing;
+                        var subCategory = (int)VaccineStatus.Suitable;
                         var foreignId = "";
 
                         // 予定日に該当する場合
                         if (record.ScheduledDate != null && record.CompletionDate == null)
                         {
-                            type = (int)Constants.ScheduleType.WebReservation;
+                            type = (int)ScheduleTypeEnum.AllSchedule;
                             reservation = "予定日";
-                            subCategory = (int)Constants.ScheduleSubCategory.ScheduledDate;
+                            subCategory = (int)VaccineStatus.Program;
                             foreignId = "";
                         }
                         // 予定日、完了日に該当しない場合
@@ -1379,17 +1379,17 @@ namespace GarviDor.Core.Services
                             if (record.ReservationDate != null)
                             {
                                 cDate = record.ReservationDate.GetValueOrDefault().ToString("yyyy/MM/dd");
-                                type = (int)Constants.ScheduleType.LocalCalculation;
+                                type = (int)ScheduleTypeEnum.OnlyCurrentDaySchedule;
                                 reservation = "時期日";
-                                subCategory = (int)Constants.ScheduleSubCategory.Reservation;
+                                subCategory = (int)VaccineStatus.Suitable;
                                 foreignId = record.VaccineID;
                             }
                         }
                         if (record.CompletionDate != null)
                         {
                             cDate = record.CompletionDate.Value.ToString("yyyy/MM/dd");
-                            subCategory = (int)Constants.ScheduleSubCategory.CompletionDate;
-                            type = (int)Constants.ScheduleType.Manual;
+                            subCategory = (int)VaccineStatus.Complete;
+                            type = (int)ScheduleTypeEnum.NoSchedule;
                             reservation = "完了日";
                             foreignId = "";
                         }
@@ -1401,7 +1401,7 @@ namespace GarviDor.Core.Services
                             ScheduleDate = cDate,
                             ScheduleDatetime = cDate.Replace("/", "") + "0800",
                             Reservation = reservation,
-                            Category = (int)Constants.ScheduleCategory.Vaccine,
+                            Category = (int)ScheduleCategoryEnum.Vaccine,
                             SubCategory = subCategory,
                             Childs = record.ChildID,
                             RegistDate = timestamp,
@@ -1521,8 +1521,8 @@ namespace GarviDor.Core.Services
             Acr.Settings.Settings.Local.Set("SettingServiceKey_IsShowSelviroLineLink",
                                                data.UserLGInfo.IsShowSelviroLineLink);
 
-            Acr.Settings.Settings.Local.Set("SettingServiceKey_HasLannenexServicePermission",
-                                               data.UserLGInfo.HasLannenexServicePermission);
+            Acr.Settings.Settings.Local.Set("SettingServiceKey_HasJiimoServicePermission",
+                                               data.UserLGInfo.HasJiimoServicePermission);
 
             // When the payload has no children, the remembered selected child is removed, so no
             // stale id points at a deleted row.

@@ -96,7 +96,7 @@ namespace GarviDor.Core.Services
                 ScheduleDate = scheduleDate,
                 ScheduleDatetime = scheduleDate.Replace("/", "") + "0800",
                 Category = (int)ScheduleCategoryEnum.Memo,
-                ScheduleType = (int)ScheduleSubTypeEnum.KensaVaccine,
+                ScheduleType = (int)ScheduleTypeEnum.NoSchedule,
                 Memo = memo,
             };
             scheduleDao.Upsert(schedule);
@@ -156,7 +156,7 @@ namespace GarviDor.Core.Services
                     Category = (int)LocalNotificationCategoryEnum.VcPromotion,
                     ChildId = child.ChildId,
                     Content = child.Name + "の予防接種は受けられましたか？接種履歴を登録して、次回のスケジュールを確認しましょう！",
-                    ScheduleType = (int)ScheduleSubTypeEnum.KensaVaccine,
+                    ScheduleType = (int)ScheduleTypeEnum.NoSchedule,
                     IsVaccinationRecordPromotion = true,
                 };
                 NotificationList.Add(data);
@@ -679,14 +679,14 @@ namespace GarviDor.Core.Services
                     lGDailyScheduleContent = new LGDailyScheduleContent
                     {
                         Title = "予防接種予定日",
-                        ScheduleType = (int)ScheduleSubTypeEnum.VaccinationSchedule,
+                        ScheduleType = (int)DailyScheduleTypeEnum.VaccineHeader,
                         VaccineStatus = (int)VaccineStatusEnum.UnVaccination,
                     };
                     lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                     lGDailyScheduleContent = new LGDailyScheduleContent
                     {
                         Title = child.Name,
-                        ScheduleType = (int)ScheduleTypeEnum.SchduleItemTitle,
+                        ScheduleType = (int)DailyScheduleTypeEnum.ChildNameItem,
                         ChildImgColor = child.ImgColor,
                         ChildType = child.ChildType
                     };
@@ -699,7 +699,7 @@ namespace GarviDor.Core.Services
                         {
                             Title = vaccineTitle,
                             ChildId = programVaccine.ChildId,
-                            ScheduleType = (int)ScheduleSubTypeEnum.KensaVaccine,
+                            ScheduleType = (int)DailyScheduleTypeEnum.VaccineItem,
                             VaccineStatus = (int)VaccineStatusEnum.UnVaccination,
                         };
                         lGDailyScheduleContentList.Add(lGDailyScheduleContent);
@@ -722,14 +722,14 @@ namespace GarviDor.Core.Services
                     lGDailyScheduleContent = new LGDailyScheduleContent
                     {
                         Title = "予防接種済み",
-                        ScheduleType = (int)ScheduleSubTypeEnum.VaccinationSchedule,
+                        ScheduleType = (int)DailyScheduleTypeEnum.VaccineHeader,
                         VaccineStatus = (int)VaccineStatusEnum.Vaccinated,
                     };
                     lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                     lGDailyScheduleContent = new LGDailyScheduleContent
                     {
                         Title = child.Name,
-                        ScheduleType = (int)ScheduleTypeEnum.SchduleItemTitle,
+                        ScheduleType = (int)DailyScheduleTypeEnum.ChildNameItem,
                         ChildImgColor = child.ImgColor,
                         ChildType = child.ChildType
                     };
@@ -742,7 +742,7 @@ namespace GarviDor.Core.Services
                         {
                             Title = vaccineTitle,
                             ChildId = programVaccine.ChildId,
-                            ScheduleType = (int)ScheduleSubTypeEnum.KensaVaccine,
+                            ScheduleType = (int)DailyScheduleTypeEnum.VaccineItem,
                             VaccineStatus = (int)VaccineStatusEnum.Vaccinated,
                         };
                         lGDailyScheduleContentList.Add(lGDailyScheduleContent);
@@ -753,14 +753,14 @@ namespace GarviDor.Core.Services
             if (completeVaccines.Count() > 0 || scheduledVaccines.Count() > 0)
             {
                 //ボタン
-                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)ScheduleSubTypeEnum.ScheduleAdd };
+                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)DailyScheduleTypeEnum.Button };
                 lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                 LGDailyScheduleGroup lGDailyScheduleGroup = new LGDailyScheduleGroup("予防接種", lGDailyScheduleContentList);
                 //結果リストを追加
                 lGDailyScheduleGroupList.Add(lGDailyScheduleGroup);
             }
             //乳幼児健診リストを取得
-            var infantChecks = from infantCheck in scheduleList.Where(x => x.Category == (int)ScheduleCategoryEnum.LGMedicalExamination).ToList()
+            var infantChecks = from infantCheck in scheduleList.Where(x => x.Category == (int)ScheduleCategoryEnum.CMSInfantMedicalExamination).ToList()
                                join childTemp in childList on infantCheck.Childs equals childTemp.ChildId into temp
                                from childTemp in temp.DefaultIfEmpty()
                                orderby childTemp?.Birthday
@@ -781,7 +781,7 @@ namespace GarviDor.Core.Services
                         lGDailyScheduleContent = new LGDailyScheduleContent
                         {
                             Title = child.Name,
-                            ScheduleType = (int)ScheduleTypeEnum.SchduleItemTitle,
+                            ScheduleType = (int)DailyScheduleTypeEnum.ChildNameItem,
                             ChildImgColor = child.ImgColor,
                             ChildType = child.ChildType
                         };
@@ -791,20 +791,20 @@ namespace GarviDor.Core.Services
                             Id = infantCheck.ForeignId,
                             ChildId = infantCheck.Childs,
                             Title = infantCheck.Reservation,
-                            ScheduleType = (int)ScheduleSubTypeEnum.InfantCheckSchedule
+                            ScheduleType = (int)DailyScheduleTypeEnum.InfantMedicalExamItem
                         };
                         lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                     }
                 }
                 //ボタン
-                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)ScheduleSubTypeEnum.ScheduleAdd };
+                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)DailyScheduleTypeEnum.Button };
                 lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                 LGDailyScheduleGroup lGDailyScheduleGroup = new LGDailyScheduleGroup("乳幼児健診", lGDailyScheduleContentList);
                 //結果リストを追加
                 lGDailyScheduleGroupList.Add(lGDailyScheduleGroup);
             }
             //妊婦健診リストを取得
-            var maternityChecks = from maternityCheck in scheduleList.Where(x => x.Category == (int)ScheduleCategoryEnum.LGCMSMedicalExamination).ToList()
+            var maternityChecks = from maternityCheck in scheduleList.Where(x => x.Category == (int)ScheduleCategoryEnum.MaternityHealthExamination).ToList()
                                   join childTemp in childList on maternityCheck.Childs equals childTemp.ChildId into temp
                                   from childTemp in temp.DefaultIfEmpty()
                                   orderby childTemp?.Birthday
@@ -828,7 +828,7 @@ namespace GarviDor.Core.Services
                         lGDailyScheduleContent = new LGDailyScheduleContent
                         {
                             Title = child.Name,
-                            ScheduleType = (int)ScheduleTypeEnum.SchduleItemTitle,
+                            ScheduleType = (int)DailyScheduleTypeEnum.ChildNameItem,
                             ChildImgColor = child.ImgColor,
                             ChildType = child.ChildType
                         };
@@ -849,14 +849,14 @@ namespace GarviDor.Core.Services
                             ChildId = maternityCheck.Childs,
                             Title = recordTxt,
                             SubTitle = maternityCheck.ForeignId,
-                            ScheduleType = (int)ScheduleSubTypeEnum.MaternityCheckSchedule,
+                            ScheduleType = (int)DailyScheduleTypeEnum.MaternityHealthExamItem,
                             VaccineStatus = maternityCheck.SubCategory,
                         };
                         lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                     }
                 }
                 //ボタン
-                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)ScheduleSubTypeEnum.ScheduleAdd };
+                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)DailyScheduleTypeEnum.Button };
                 lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                 LGDailyScheduleGroup lGDailyScheduleGroup = new LGDailyScheduleGroup("妊婦健診", lGDailyScheduleContentList);
                 //結果リストを追加
@@ -873,12 +873,12 @@ namespace GarviDor.Core.Services
                     {
                         Title = schedule.Reservation,
                         Id = schedule.ForeignId,
-                        ScheduleType = (int)ScheduleTypeEnum.SchduleItemContent,
+                        ScheduleType = (int)DailyScheduleTypeEnum.EventItem,
                     };
                     lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                 }
                 //ボタン
-                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)ScheduleSubTypeEnum.ScheduleAdd };
+                lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)DailyScheduleTypeEnum.Button };
                 lGDailyScheduleContentList.Add(lGDailyScheduleContent);
                 LGDailyScheduleGroup lGDailyScheduleGroup = new LGDailyScheduleGroup("参加予定のイベント", lGDailyScheduleContentList);
                 //結果リストを追加
@@ -894,11 +894,11 @@ namespace GarviDor.Core.Services
             {
                 Id = scheduleMemo == null ? "0" : scheduleMemo.ScheduleId.ToString(),
                 Title = scheduleMemo == null ? null : scheduleMemo.Memo,
-                ScheduleType = (int)ScheduleSubTypeEnum.Memo,
+                ScheduleType = (int)DailyScheduleTypeEnum.MemoItem,
             };
             lGDailyScheduleContentList.Add(lGDailyScheduleContent);
             //ボタン
-            lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)ScheduleSubTypeEnum.ScheduleAdd };
+            lGDailyScheduleContent = new LGDailyScheduleContent { ScheduleType = (int)DailyScheduleTypeEnum.Button };
             lGDailyScheduleContentList.Add(lGDailyScheduleContent);
             LGDailyScheduleGroup lGDailyScheduleGroupM = new LGDailyScheduleGroup("メモ", lGDailyScheduleContentList);
             //結果リストを追加
@@ -926,19 +926,19 @@ namespace GarviDor.Core.Services
             //スケジュールリストを取得
             var allSchedules = scheduleDao.FindAllSchedules().Where(x => String.Compare(x.ScheduleDate, today) >= 0);
             //予定リスト
-            List<Schedule> scheduleList = allSchedules.Where(x => x.Category == (int)ScheduleCategoryEnum.VaccinationSchedule && x.SubCategory == 1).ToList();
+            List<Schedule> scheduleList = allSchedules.Where(x => x.Category == (int)ScheduleCategoryEnum.Vaccine && x.SubCategory == 1).ToList();
             //記録リスト
-            List<Schedule> recordList = allSchedules.Where(x => x.Category == (int)ScheduleCategoryEnum.VaccinationSchedule && x.SubCategory == 0).ToList();
+            List<Schedule> recordList = allSchedules.Where(x => x.Category == (int)ScheduleCategoryEnum.Vaccine && x.SubCategory == 0).ToList();
             //イベントリスト
             List<Schedule> eventList = allSchedules.Where(x => x.Category == (int)ScheduleCategoryEnum.Event && string.Compare(x.ScheduleDate, today) >= 0).ToList();
             
             //通知リストを取得
             var allNotifications = notificationDao.FindAll();
             // At most three operator notices are shown, in the order FindAll returns them.
-            var notificationList = allNotifications.Where(x => x.Type == (int)NotificationCategoryEnum.Notification).ToList().Take(3);
-            var bookSharingList = allNotifications.Where(x => x.Type == (int)NotificationCategoryEnum.BookSharing).ToList();
-            var childAlermList = allNotifications.Where(x => x.Type == (int)NotificationCategoryEnum.ChildAlerm).ToList();
-            var reminderList = allNotifications.Where(x => x.Type == (int)NotificationCategoryEnum.Reminder).ToList();
+            var notificationList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.Notification).ToList().Take(3);
+            var bookSharingList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.ShareNotification).ToList();
+            var childAlermList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.ChildAlerm).ToList();
+            var reminderList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.Reminder).ToList();
 
             List<HealthCareNurse> healthCareNurseList = healthCareNurseDao.FindAll();
 
@@ -959,8 +959,8 @@ namespace GarviDor.Core.Services
                 contentList.Add(
                     new NotificationContent()
                     {
-                        NotificationType = (int)NotificationCategoryEnum.BookSharing,
-                        GroupType = (int)NotificationGroupCategoryEnum.BookSharing,
+                        NotificationType = (int)NotificationTypeEnum.ShareNotification,
+                        GroupType = (int)NotificationGroupType.Share,
                         Message = bookSharingList[0].Title,
                         LinkURL = bookSharingList[0].LinkURL
                     });
@@ -980,10 +980,10 @@ namespace GarviDor.Core.Services
                     contentList.Add(
                         new NotificationContent()
                         {
-                            NotificationType = (int)NotificationCategoryEnum.Notification,
+                            NotificationType = (int)NotificationTypeEnum.Notification,
                             SelectedDate = DateUtil.YyyyMMddStringFromDate(notification.Date.Value),
                             DisplayDate = FormatUtil.DateToJapaneseWeek(notification.Date.Value),
-                            GroupType = (int)NotificationGroupCategoryEnum.Common,
+                            GroupType = (int)NotificationGroupType.Operation,
                             Message = notification.Title,
                             ForeignID = notification.NotificationId.ToString(),
                             LinkURL = notification.LinkURL
@@ -999,10 +999,10 @@ namespace GarviDor.Core.Services
                         contentList.Add(
                             new NotificationContent()
                             {
-                                NotificationType = (int)NotificationCategoryEnum.Notification,
+                                NotificationType = (int)NotificationTypeEnum.Notification,
                                 SelectedDate = null,
                                 DisplayDate = null,
-                                GroupType = (int)NotificationGroupCategoryEnum.Common,
+                                GroupType = (int)NotificationGroupType.Operation,
                                 Message = "マイ保健師を登録してください。",
                                 ForeignID = "HealthCareNurse",
                                 LinkURL = null
@@ -1017,9 +1017,9 @@ namespace GarviDor.Core.Services
                         contentList.Add(
                             new NotificationContent()
                             {
-                                NotificationType = (int)NotificationCategoryEnum.Reminder,
+                                NotificationType = (int)NotificationTypeEnum.Reminder,
                                 DisplayDate = FormatUtil.DateToJapaneseWeek(DateTime.Today),
-                                GroupType = (int)NotificationGroupCategoryEnum.Common,
+                                GroupType = (int)NotificationGroupType.Operation,
                                 Message = reminder.Title,
                                 ForeignID = reminder.LinkURL,
                                 LinkURL = reminder.LinkURL
@@ -1048,19 +1048,19 @@ namespace GarviDor.Core.Services
             if (eventList != null && eventList.Count > 0)
             {
                 List<NotificationContent> eventContent = new List<NotificationContent>();
-                List<Schedule> stopEvents = eventList.Where(x => x.SubCategory == (int)ScheduleSubTypeEnum.eventStop).ToList();
+                List<Schedule> stopEvents = eventList.Where(x => x.SubCategory == (int)IsStatusEvent.Stop).ToList();
                 if (stopEvents != null && stopEvents.Count > 0)
                 {
                     foreach (var stopEvent in stopEvents)
                     {
                         // A stop entry removes the regular event entries that share its ForeignId,
                         // so only the cancellation notice is shown.
-                        eventList.RemoveAll(x => x.ForeignId == stopEvent.ForeignId && x.SubCategory == (int)ScheduleSubTypeEnum.@event);
+                        eventList.RemoveAll(x => x.ForeignId == stopEvent.ForeignId && x.SubCategory == (int)IsStatusEvent.Do);
                     }
                 }
                 // Regular events dated more than seven days ahead are dropped. Stop notices are
                 // kept whatever their date.
-                eventList.RemoveAll(x => x.SubCategory == (int)ScheduleSubTypeEnum.@event && string.Compare(x.ScheduleDate, dateLimit) > 0);
+                eventList.RemoveAll(x => x.SubCategory == (int)IsStatusEvent.Do && string.Compare(x.ScheduleDate, dateLimit) > 0);
 
                 if (eventList != null && eventList.Count > 0)
                 {
@@ -1069,11 +1069,11 @@ namespace GarviDor.Core.Services
                         eventContent.Add(
                          new NotificationContent()
                          {
-                             NotificationType = (int)NotificationCategoryEnum.Schedule,
+                             NotificationType = (int)NotificationTypeEnum.EventNotification,
                              SelectedDate = item.ScheduleDate,
                              DisplayDate = FormatUtil.DateToJapaneseWeek(DateUtil.DateFromYyyyMMddSlashString(item.ScheduleDate)),
-                             GroupType = (int)NotificationGroupCategoryEnum.Event,
-                             Message = item.SubCategory == (int)ScheduleSubTypeEnum.@event ? item.Reservation : (item.Reservation + "が中止になりました。"),
+                             GroupType = (int)NotificationGroupType.Event,
+                             Message = item.SubCategory == (int)IsStatusEvent.Do ? item.Reservation : (item.Reservation + "が中止になりました。"),
                              ForeignID = item.ForeignId,
                              ChildId = item.SubCategory.ToString(),
                          });
@@ -1093,7 +1093,7 @@ namespace GarviDor.Core.Services
             foreach (Child child in childList)
             {
                 //子供の状態が胎児又は生まれている時
-                if (child.ChildType != (int)ChildStatusEnum.NoBirth)
+                if (child.ChildType != (int)ChildType.NoBirth)
                 {
                     try
                     {
@@ -1113,14 +1113,14 @@ namespace GarviDor.Core.Services
                                 }
                                 schedules.Add(new NotificationContent()
                                 {
-                                    NotificationType = (int)NotificationCategoryEnum.VaccinationSchedule,
+                                    NotificationType = (int)NotificationTypeEnum.ProgramNotification,
                                     ChildId = child.ChildId,
                                     Name = child.Name,
                                     ChildColor = child.ImgColor,
                                     SelectedDate = item.Key,
                                     DisplayDate = FormatUtil.DateToJapaneseWeek(DateUtil.DateFromYyyyMMddSlashString(item.Key)),
                                     Message = (SettingsManager.Settings.ChildIconAndColorChooseEnabled ? "" : child.Name + "の") + "予防接種予定日です。", //設定がの場合、子供名前を出力しない
-                                    GroupType = (int)NotificationGroupCategoryEnum.VaccinationSchedule
+                                    GroupType = (int)NotificationGroupType.Vaccine
                                 });
                             }
                         }
@@ -1140,11 +1140,11 @@ namespace GarviDor.Core.Services
                             {
                                 allSchedulesItems.Add(new NotificationContent()
                                 {
-                                    NotificationType = (int)NotificationCategoryEnum.RecordSchedules,
+                                    NotificationType = (int)NotificationTypeEnum.SuitableNotification,
                                     ChildId = child.ChildId,
                                     Name = child.Name,
                                     ChildColor = child.ImgColor,
-                                    GroupType = (int)NotificationGroupCategoryEnum.VaccinationSchedule,
+                                    GroupType = (int)NotificationGroupType.Vaccine,
                                     ForeignID = totalCount.ToString(),//ナンバーを送る、７日間以内での子供のレコード数量,
                                     DisplayDate = FormatUtil.DateToJapaneseWeek(DateTime.Today),
                                     Message = FormatUtil.SuitableSchduleMessage(totalCount, child.Name),
@@ -1178,10 +1178,10 @@ namespace GarviDor.Core.Services
                     int color = childInfo?.ImgColor ?? 0;
                     notifyLocalPushSchedules.Add(new NotificationContent()
                     {
-                        NotificationType = (int)NotificationCategoryEnum.ChildAlerm,
+                        NotificationType = (int)NotificationTypeEnum.ChildAlerm,
                         SelectedDate = DateUtil.YyyyMMddStringFromDate(childAlerm.Date.Value),
                         DisplayDate = FormatUtil.DateToJapaneseWeek(childAlerm.Date.Value),
-                        GroupType = (int)NotificationGroupCategoryEnum.VaccinationSchedule,
+                        GroupType = (int)NotificationGroupType.Vaccine,
                         Message = childAlerm.Title,
                         LinkURL = childAlerm.LinkURL,
                         ChildId = childAlerm.ItemId,
@@ -1207,12 +1207,12 @@ namespace GarviDor.Core.Services
                     // A cancelled reservation gets a fixed message. For any other status, the
                     // message uses the status's display description, with the child's name left
                     // out when icon selection is enabled.
-                    string message = (ir.ReservationStatus.Equals((byte)InjectionReservationStatusEnum.Canceled) ? "予約していたワクチンの接種が見合わせになりました。" : string.Format("{0}予防接種の予約が{1}されました。", SettingsManager.Settings.ChildIconAndColorChooseEnabled ? string.Empty : name + "の", EnumUtil<InjectionReservationStatusEnum>.DisplayDescription((InjectionReservationStatusEnum)ir.ReservationStatus)));
+                    string message = (ir.ReservationStatus.Equals((byte)InjectionReservationStatusEnum.CancelledFromJiimo) ? "予約していたワクチンの接種が見合わせになりました。" : string.Format("{0}予防接種の予約が{1}されました。", SettingsManager.Settings.ChildIconAndColorChooseEnabled ? string.Empty : name + "の", EnumUtil<InjectionReservationStatusEnum>.DisplayDescription((InjectionReservationStatusEnum)ir.ReservationStatus)));
                     notifyLocalPushSchedules.Add(new NotificationContent()
                     {
-                        NotificationType = (int)NotificationCategoryEnum.InjectionReservation,
-                        DisplayDate = FormatUtil.DateToJapaneseWeek(ir.ReservationStatus.Equals((byte)InjectionReservationStatusEnum.Operation) ? ir.OperationDate.Value : ir.ReservationDate.Value),
-                        GroupType = (int)NotificationGroupCategoryEnum.VaccinationSchedule,
+                        NotificationType = (int)NotificationTypeEnum.JiimoNotification,
+                        DisplayDate = FormatUtil.DateToJapaneseWeek(ir.ReservationStatus.Equals((byte)InjectionReservationStatusEnum.CompeletedWithAnOpportunity) ? ir.OperationDate.Value : ir.ReservationDate.Value),
+                        GroupType = (int)NotificationGroupType.Vaccine,
                         Message = message,
                         ChildId = ir.ChildId,
                         ForeignID = ir.Id,
@@ -1253,7 +1253,7 @@ namespace GarviDor.Core.Services
             {
                 // NotificationGroup-type rows are excluded from both the total and the unread
                 // count.
-                var o2 = o.Where(x => x.NotificationType != (int)NotificationCategoryEnum.NotificationGroup).ToList();
+                var o2 = o.Where(x => x.NotificationType != (int)NotificationTypeEnum.NotificationTitle).ToList();
                 int notReadCount = o2.Count(x => x.HaveRead == false);
                 totalCount += o2.Count();
                 count += notReadCount;
@@ -1290,7 +1290,7 @@ namespace GarviDor.Core.Services
         {
             NotificationDao notificationDao = new NotificationDao(_connection);
             Notification notification = notificationDao.FindAll()
-                .Where(x => x.Type == (int)NotificationCategoryEnum.BookSharing)
+                .Where(x => x.Type == (int)NotificationTypeEnum.ShareNotification)
                 .FirstOrDefault();
             // Only the first book-sharing notice is checked. Its link is returned only when it
             // contains this path fragment; otherwise null.

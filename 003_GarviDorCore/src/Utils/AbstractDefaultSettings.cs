@@ -110,5 +110,14 @@ namespace GarviDor.Core.Utils
         /// </summary>
         public virtual string ProfileInputZipCodeHint_Android { get; }
         public virtual string ProfileInputZipCodeHint_iOS { get; }
+
+        public virtual bool MhExportToPdfOutputEnabled { get { return false; } }
+        public virtual bool DentalExportToPdfOutputEnabled { get { return false; } }
+        public virtual bool IhExportToPdfOutputEnabled { get { return false; } }
+
+        public virtual bool LorrimexDisabled { get { return false; } }
+
+        public virtual bool BabyIconAndColorChooseEnabled { get { return false; } }
+        public virtual bool SolneraAppTabBarLinearIsShow { get { return false; } }
     }
 }

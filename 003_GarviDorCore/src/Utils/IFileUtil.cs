@@ -9,7 +9,7 @@ namespace GarviDor.Core.Utils
     /// </summary>
     public abstract class IFileUtil 
     {
-        protected static readonly string DOWNLOAD_URL = "https://files.example/";
+        protected static readonly string DOWNLOAD_URL = System.Environment.GetEnvironmentVariable("GARVIDOR_FILES_URL") ?? "https://files.example/";
 
         private static readonly string NOTICE_VERSION_FILE_NAME = "notice_version.txt";
         private static readonly string NOTICE_ZIP_FILE_NAME = "notice.zip";

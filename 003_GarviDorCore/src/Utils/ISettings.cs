@@ -315,5 +315,28 @@ namespace GarviDor.Core.Utils
         /// </summary>
         bool CrashLogEnabled { get; }
 
+        /// <summary>
+        /// 妊婦健診・歯科健診・乳幼児健診記録のPDF出力可否
+        /// </summary>
+        bool MhExportToPdfOutputEnabled { get; }
+
+        bool DentalExportToPdfOutputEnabled { get; }
+
+        bool IhExportToPdfOutputEnabled { get; }
+
+        /// <summary>
+        /// When set, LG codes starting with "14" register like any other code instead of going
+        /// through the web profile form.
+        /// </summary>
+        bool LorrimexDisabled { get; }
+
+        /// <summary>
+        /// Whether the expected baby's icon colour can be chosen, and whether the select screen
+        /// shows its tab bar.
+        /// </summary>
+        bool BabyIconAndColorChooseEnabled { get; }
+
+        bool SolneraAppTabBarLinearIsShow { get; }
+
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using GarviDor.Core.Utils;
+using TimeZone = GarviDor.Core.Utils.TimeZone;
 
 namespace GarviDor.Core.Validator
 {

@@ -3,7 +3,7 @@ namespace GarviDor.Core.ViewModels
     /// <summary>
     /// プッシュ通知カテゴリー
     /// </summary>
-    public static class AlreadyReadNotificationType
+    public static class NotificationTypes
     {
         /// <summary>
         /// Keys used to track which notices have been read. Renaming a value stops matching records

@@ -721,6 +721,24 @@ namespace GarviDor.Core.ViewModels
             _notificationUtil.CancelRemoteNotification();
         }
 
+        /// <summary>
+        /// Signs the user out on this device: reminders and push are cancelled, the local data
+        /// deleted, and the tokens, user ID and sync flag removed, so the login screen comes next.
+        /// </summary>
+        public void RestoreAllData()
+        {
+            CancelAllLocalNotification();
+            CancelRemoteNotification();
+            TryWriteDB(() => ts.DeleteAllData());
+            _secretDataUtil.Remove("SecretData_AccessToken");
+            _secretDataUtil.Remove("SecretData_AccessTokenForWEB");
+            _secretDataUtil.Remove("SecretData_SessionIDForWEB");
+            Settings.Local.Remove("SettingServiceKey_UserID");
+            Settings.Local.Remove("LoginType");
+            Settings.Local.Remove("CreateGuest_GuestKey");
+            Settings.Local.Set<string>("SettingServiceKey_DataSyncSucceed", false.ToString());
+        }
+
         public async Task<bool> GetIDCooperationInfoList(IDCooperationRequest bodyRequest)
         {
             var result = await ts.GetIDCoopearationListAsync(bodyRequest, AccessToken);
@@ -742,20 +760,20 @@ namespace GarviDor.Core.ViewModels
 	        {
                 if (isFromExistAccountButton)
                 {
-                    ShowViewModel<NewAccountLoginProfileViewModel>(new { accesstoken = AccessTokenForWEB, sessionid = SessionIDForWEB });
+                    ShowViewModel<NewAccountLoginProfileViewModel>(new { accessTokenForWEB = AccessTokenForWEB, sessionIDForWEB = SessionIDForWEB });
                 }
-                else if (!string.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase))
+                else if (!string.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase) && !SettingsManager.Settings.LorrimexDisabled)
                 {
                     ShowViewModel<LoginProfileWebViewModel>(new
                     {
-                        callFromElement = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
-                        callFromZipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
-                        callFromSex = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
-                        callFromTimeMills = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
-                        callFromAdress = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
-                        callFromMail = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
-                        callFromTokenForWeb = AccessTokenForWEB,
-                        callFromSession = SessionIDForWEB
+                        name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
+                        zipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
+                        gender = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
+                        birthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
+                        address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
+                        mailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
+                        accessTokenForWEB = AccessTokenForWEB,
+                        sessionIDForWEB = SessionIDForWEB
                     });
                 }
                 else
@@ -836,6 +854,7 @@ namespace GarviDor.Core.ViewModels
 				fetusModel.BirthMonth = baby.BirthMonth;
 				fetusModel.BirthDay = baby.BirthDay;
                 fetusModel.Sex = baby.Sex;
+                fetusModel.ImgColor = baby.ImgColor;
 			}
 
             // Without a profile nothing is sent and false is returned.
@@ -880,6 +899,7 @@ namespace GarviDor.Core.ViewModels
                 fetusModel.BirthMonth = baby.BirthMonth;
                 fetusModel.BirthDay = baby.BirthDay;
                 fetusModel.Sex = baby.Sex;
+                fetusModel.ImgColor = baby.ImgColor;
             }
 
 			if (NewAccountLoginProfileViewModel._newAccountLoginProfile != null)
@@ -916,7 +936,9 @@ namespace GarviDor.Core.ViewModels
 				//変換処理
 				foreach (var i in NewAccountChildRegisterViewModel._childList) 
 				{
-					tempArray.Add(ToChildRequest(i));
+					// Entries with no name are blank rows and are not sent.
+					if (i.Name != null)
+						tempArray.Add(ToChildRequest(i));
 				}
 				return tempArray;
 			}
@@ -944,7 +966,7 @@ namespace GarviDor.Core.ViewModels
 
 		    // LG codes starting with "14" register only children, because the profile was entered
 		    // on the web screen; other codes sign up with profile and children.
-		    if (!string.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase))
+		    if (!string.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase) && !SettingsManager.Settings.LorrimexDisabled)
             {
 		        infoRegisterRusult = await RegisterChildrenAndDataSync();
             }

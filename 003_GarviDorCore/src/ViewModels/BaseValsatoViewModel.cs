@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Acr.Settings;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
+using MvvmCross.Navigation;
 using Xamarin.Auth;
 using GarviDor.Core.Enums;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
-using GarviDor.Core.Models.Enums;
-using GarviDor.Core.Models.NonPersistent;
+using GarviDor.Core.ViewModels.Common;
 using GarviDor.Core.ViewModels.Messages;
 namespace GarviDor.Core.ViewModels
 {
@@ -91,7 +92,7 @@ namespace GarviDor.Core.ViewModels
 			{
 				// Skip the 5 characters of "Date=".
 				var date = url.Substring(indexOfDate + 5);
-				ShowViewModel<CalendarViewModel>(new { selectedDate = date });
+				ShowViewModel<CalendarViewModel>(new { initDate = date });
 			}
 		}
 
@@ -104,6 +105,97 @@ namespace GarviDor.Core.ViewModels
 		{
 			var fileUtil = Mvx.Resolve<IFileUtil>();
 			return fileUtil.LocalAppVersion();
+		}
+
+		private string _dxChildID;
+		/// <summary>
+		/// The child ID from the last DX scan link; only OpenQRScanView sets it.
+		/// </summary>
+		public string DXChildID
+		{
+			get => _dxChildID;
+			private set
+			{
+				_dxChildID = value;
+				RaisePropertyChanged(() => DXChildID);
+			}
+		}
+
+		private string _dxScheduleID;
+		/// <summary>
+		/// The schedule ID from the last medical-institution scan link.
+		/// </summary>
+		public string DXScheduleID
+		{
+			get => _dxScheduleID;
+			private set
+			{
+				_dxScheduleID = value;
+				RaisePropertyChanged(() => DXScheduleID);
+			}
+		}
+
+		private string _dxTarget;
+		/// <summary>
+		/// The first path segment of the last DX scan link (ScanChild or ScanMedicalInst).
+		/// </summary>
+		public string DXTarget
+		{
+			get => _dxTarget;
+			private set
+			{
+				_dxTarget = value;
+				RaisePropertyChanged(() => DXTarget);
+			}
+		}
+
+		/// <summary>
+		/// Opens the QR scanner for a priverel-dx-custom-app link: ScanChild/{childID} to join,
+		/// ScanMedicalInst/{childID}/{scheduleID} to submit. Other links are ignored.
+		/// </summary>
+		public void OpenQRScanView(Uri uri)
+		{
+			if (uri.Scheme != "priverel-dx-custom-app")
+			{
+				return;
+			}
+
+			var urlString = uri.AbsoluteUri;
+			if (ValsatoDefine.QRCodeScanURLs.Any(q => urlString.Contains(q)))
+			{
+				var components = uri.AbsolutePath.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
+				DXTarget = components[0];
+				switch (components[0])
+				{
+					case "ScanChild":
+						if (components.Length > 1)
+						{
+							DXChildID = components[1];
+							Mvx.Resolve<IMvxNavigationService>().Navigate<QRCodeScanViewModel, QRCodeScanViewModel.QRCodeScanParam>(new QRCodeScanViewModel.QRCodeScanParam
+							{
+								viewTitle = "子育てDXサービス設定",
+								description = "自治体から配布されている\n参加登録用QRコードをスキャンしてください。",
+								skipLabel = "管理番号を手入力して参加登録する",
+								sourceType = DXScanTypes.Join
+							});
+						}
+						break;
+					case "ScanMedicalInst":
+						if (components.Length > 2)
+						{
+							DXChildID = components[1];
+							DXScheduleID = components[2];
+							Mvx.Resolve<IMvxNavigationService>().Navigate<QRCodeScanViewModel, QRCodeScanViewModel.QRCodeScanParam>(new QRCodeScanViewModel.QRCodeScanParam
+							{
+								viewTitle = "予診票サービス",
+								description = "医療機関に設置されている\n提出用QRコードをスキャンしてください。",
+								skipLabel = "提出番号を発行して提出する",
+								sourceType = DXScanTypes.Submit
+							});
+						}
+						break;
+				}
+			}
 		}
 	}
 }

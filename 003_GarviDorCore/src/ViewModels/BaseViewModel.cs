@@ -12,7 +12,7 @@ namespace GarviDor.Core.ViewModels
     /// Base for screen models that read or write local data; failures are turned into a bool result
     /// instead of an exception.
     /// </summary>
-    public abstract class BaseViewModel<TParameter> : MvxViewModel<TParameter> where TParameter : class
+    public abstract class BaseViewModel : MvxViewModel
     {
         private IErrorHandler _errorHandler;
         protected readonly INotificationUtil _notificationUtil;

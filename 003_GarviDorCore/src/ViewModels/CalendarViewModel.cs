@@ -67,7 +67,7 @@ namespace GarviDor.Core.ViewModels {
 				// do nothing 
 				return;
 			}
-			ShowViewModel<LGDailyScheduleViewModel> (new { date = date } );
+			ShowViewModel<LGDailyScheduleViewModel> (new { selectedDate = date } );
 		}
 
 		public void LoadGraphView(string defaultDate, int height) {

@@ -114,7 +114,7 @@ namespace GarviDor.Core.ViewModels
         public void GoToFAQView()
         {
             ShowViewModel<LocalContentWebViewModel>(new
-                { currentPage = "page-faq.html", title = "よくある質問", 
+                { filePath = "page-faq.html", title = "よくある質問", 
                     shouldRemoveParameter = false, isFloatButtonVisiable = false, isFloatButtonTopVisiable = true });
         }
 
@@ -128,7 +128,7 @@ namespace GarviDor.Core.ViewModels
 
             // After the await, a failure path below reads result.Message, so it must not be null
             // on failure.
-            var result = await DataSyncService.IDCooperationAsync(bodyRequest, type, this.AccessToken, this.SessionIDForWEB);
+            var result = await ts.IDCooperationAsync(bodyRequest, type, this.AccessToken, this.SessionIDForWEB);
 
             if (result.Status)
             {
@@ -196,7 +196,7 @@ namespace GarviDor.Core.ViewModels
                 _openLunaIDCooperation = _openLunaIDCooperation ?? new MvxCommand(() =>
                     {
                         ShowViewModel<IDLinkWebViewModel>(new
-                            { agreeMode = (int)AgreeModeEnum.LunaIDCooperation, isFromCooperationPage = true });
+                            { loginType = (int)LoginTypeEnum.LunaID, isFromCooperationPage = true });
                     });
 
                 return _openLunaIDCooperation;
@@ -215,7 +215,7 @@ namespace GarviDor.Core.ViewModels
                 _openMailAddressCooperation = _openMailAddressCooperation ?? new MvxCommand(() =>
                     {
                         ShowViewModel<IDLinkWebViewModel>(new
-                            { agreeMode = (int)AgreeModeEnum.MailAddressCoopeation, isFromCooperationPage = true });
+                            { loginType = (int)LoginTypeEnum.MailAddress, isFromCooperationPage = true });
                     });
                 return _openMailAddressCooperation;
             }
@@ -232,7 +232,7 @@ namespace GarviDor.Core.ViewModels
             {
                 _openUidCooperation = _openUidCooperation ?? new MvxCommand(() =>
                     {
-                        ShowViewModel<IDLinkWebViewModel>(new { agreeMode = (int)AgreeModeEnum.UID, isFromCooperationPage = true });
+                        ShowViewModel<IDLinkWebViewModel>(new { loginType = (int)LoginTypeEnum.UID, isFromCooperationPage = true });
                     });
                 return _openUidCooperation;
             }
@@ -276,6 +276,15 @@ namespace GarviDor.Core.ViewModels
 
         #endregion
 
+        public class PageParam
+        {
+            public PageParam(string title)
+            {
+                this.title = title;
+            }
+
+            public string title { get; set; }
+        }
     }
 
 }

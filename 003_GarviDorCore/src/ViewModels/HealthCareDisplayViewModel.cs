@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Input;
-using GarviDor.Core.Extensions;
 using GarviDor.Core.Http;
 using GarviDor.Core.Models.Entity;
 using GarviDor.Core.Services;
@@ -9,7 +8,6 @@ using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 
-using static Consts.Consts;
 
 namespace GarviDor.Core.ViewModels
 {

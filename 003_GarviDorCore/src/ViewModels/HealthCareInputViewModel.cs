@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using GarviDor.Core.Extensions;
 using GarviDor.Core.Http;
 using GarviDor.Core.Models.Entity;
 using GarviDor.Core.Services;
@@ -11,7 +10,6 @@ using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 
-using static Consts.Consts;
 
 namespace GarviDor.Core.ViewModels
 {
@@ -131,7 +129,7 @@ namespace GarviDor.Core.ViewModels
                 AreaManagerName = AreaManager,
                 Name = NursesName
             };
-            var response = await _webService.RegisterPublicHealthNurse(request, AccessToken);
+            var response = await ts.RegisterPublicHealthNurse(request, AccessToken);
             if (response.Status)
             {
                 // The local record is built from the same field values sent to the server so both

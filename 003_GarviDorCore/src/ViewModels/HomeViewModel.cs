@@ -19,7 +19,6 @@ using Xamarin.Auth;
 using GarviDor.Services;
 
 using Settings = Acr.Settings.Settings;
-using GarviDor.Core.Models.Settings;
 using GarviDor.Core.Infrastructure;
 
 namespace GarviDor.Core.ViewModels

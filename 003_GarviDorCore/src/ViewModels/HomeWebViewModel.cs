@@ -115,7 +115,7 @@ namespace GarviDor.Core.ViewModels
             if (i > 0)
             {
                 string date = url.Substring(i + 5);
-                ShowViewModel<CalendarViewModel>(new { Date = date });
+                ShowViewModel<CalendarViewModel>(new { initDate = date });
             }
         }
 
@@ -123,7 +123,7 @@ namespace GarviDor.Core.ViewModels
         {
             // Uses the same yyyy-MM-dd form that GotoCalendar reads from URLs.
             string date = DateTime.Today.ToString("yyyy-MM-dd");
-            ShowViewModel<CalendarViewModel>(new { Date = date });
+            ShowViewModel<CalendarViewModel>(new { initDate = date });
         }
 
     }

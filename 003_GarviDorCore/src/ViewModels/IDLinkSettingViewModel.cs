@@ -6,10 +6,8 @@ using GarviDor.Core.Http;
 using GarviDor.Core.Services;
 using GarviDor.Core.Services.Interfaces;
 using GarviDor.Core.Utils;
-using MvvmCross.Core.Navigation;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
-using static Consts.Consts;
 namespace GarviDor.Core.ViewModels
 {
     /// <summary>
@@ -49,16 +47,16 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public string AppleUserId
         {
-            get => _secretDataUtil.Get(SettingsKey.AppleUserId);
+            get => _secretDataUtil.Get(ValsatoDefine.SecretData_AppleUserID);
             set
             {
                 if (value == null)
                 {
-                    _secretDataUtil.Remove(SettingsKey.AppleUserId);
+                    _secretDataUtil.Remove(ValsatoDefine.SecretData_AppleUserID);
                 }
                 else
                 {
-                    _secretDataUtil.Set(SettingsKey.AppleUserId, value);
+                    _secretDataUtil.Set(ValsatoDefine.SecretData_AppleUserID, value);
                 }
             }
         }
@@ -66,11 +64,11 @@ namespace GarviDor.Core.ViewModels
         /// <summary>
         /// Null when no login type has been saved.
         /// </summary>
-        public string LoginType => Settings.Local.Get<string>(SettingsKey.LoginType, null);
+        public string LoginType => Settings.Local.Get<string>(ValsatoDefine.SettingServiceKey_LoginType, null);
 
         public void GoToFAQView()
         {
-            ShowViewModel<LocalContentWebViewModel>(new {url = "page-faq.html", title = "よくある質問", isHiddenNativeHeader = false, showCloseButton = false, isShowProgressIndicator = true});
+            ShowViewModel<LocalContentWebViewModel>(new {filePath = "page-faq.html", title = "よくある質問", isHiddenNativeHeader = false, showCloseButton = false, isShowProgressIndicator = true});
         }
         /// <summary>
         /// Returns true on success; on failure shows a dialog and returns false.
@@ -79,7 +77,7 @@ namespace GarviDor.Core.ViewModels
         {
             bool isSuccess = false;
             IsConnecting = true;
-            var response = await _webService.IDCooperationAsync(bodyRequest, type, AccessToken);
+            var response = await ts.IDCooperationAsync(bodyRequest, type, AccessToken, SessionIDForWEB);
             if (response.Status)
             {
                 isSuccess = true;
@@ -109,7 +107,7 @@ namespace GarviDor.Core.ViewModels
         public async Task<bool> IDCooperationDelete(LoginTypeEnum type)
         {
             bool isSuccess = false;
-            var response =await _webService.IDCooperationDeleteAsync(type,AccessToken);
+            var response =await ts.IDCooperationDeleteAsync(type,AccessToken);
             if (response.Status)
             {
                 isSuccess = true;
@@ -174,10 +172,20 @@ namespace GarviDor.Core.ViewModels
             catch (Exception e)
             {
                 Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", e.Message,
-                    callBack: () => { });
+                    action: () => { });
             }
 
             return isSuccess;
+        }
+
+        public class PageParam
+        {
+            public PageParam(string title)
+            {
+                this.title = title;
+            }
+
+            public string title { get; set; }
         }
     }
 }

@@ -3,7 +3,6 @@ using GarviDor.Core.Enums;
 using GarviDor.Core.Services;
 using GarviDor.Core.Views.Params;
 using MvvmCross.Plugins.Messenger;
-using static Consts.Consts;
 
 namespace GarviDor.Core.ViewModels
 {
@@ -58,7 +57,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public void GotonativeCoopetation()
         {
-            if (Settings.Local.Get<string>(SettingsKey.LoginType, null) == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest))
+            if (Settings.Local.Get<string>(ValsatoDefine.SettingServiceKey_LoginType, null) == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest))
             {
                 ShowViewModel<GuestBackupViewModel>(new {title = "バックアップ設定"});
             }

@@ -64,7 +64,7 @@ namespace GarviDor.Core.ViewModels
                                      switch (item.ScheduleType)
                                      {
                                          // イベント
-                                         case (int) ScheduleDataType.EVENT:
+                                         case (int) Enums.DailyScheduleTypeEnum.EventItem:
                                              {
                                                  var url =
                                                      string.Format(
@@ -75,7 +75,7 @@ namespace GarviDor.Core.ViewModels
                                              break;
 
                                          // 乳幼児健診
-                                         case (int) ScheduleDataType.BABYHEALTHUPEXAM:
+                                         case (int) Enums.DailyScheduleTypeEnum.InfantMedicalExamItem:
                                              {
                                                  var url =
                                                      string.Format(
@@ -86,7 +86,7 @@ namespace GarviDor.Core.ViewModels
                                              break;
 
                                          // かかりつけ医スケジュール
-                                         case (int)ScheduleDataType.MHSCHEDULE:
+                                         case (int)Enums.DailyScheduleTypeEnum.MaternityHealthExamItem:
                                              {
                                                  // A doctor visit opens a page only when SubTitle is
                                                  // set, because SubTitle fills the second path

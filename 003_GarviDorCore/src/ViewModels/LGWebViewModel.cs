@@ -4,7 +4,6 @@ using GarviDor.Core.Enums;
 using GarviDor.Core.Http;
 using GarviDor.Core.Manager;
 using GarviDor.Core.Models.Entity;
-using GarviDor.Core.Models.Json;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
 using MvvmCross.Core.ViewModels;
@@ -93,7 +92,7 @@ namespace GarviDor.Core.ViewModels
 
         public void GotoNativeLogin()
         {
-            ShowViewModel<LoginNewAccountViewModel>(new { Title = "ログイン" });
+            ShowViewModel<LoginNewAccountViewModel>(new { title = "ログイン" });
         }
 
         public void GotoIDLinkSettingView()
@@ -103,11 +102,11 @@ namespace GarviDor.Core.ViewModels
             //GuestBackupViewModel
             if (loginType == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest))
             {
-                ShowViewModel<GuestBackupViewModel>(new { Title = "バックアップ設定" });
+                ShowViewModel<GuestBackupViewModel>(new { title = "バックアップ設定" });
             }
             else
             {
-                ShowViewModel<IDLinkSettingViewModel>(new { Title = "アカウント連携" });
+                ShowViewModel<IDLinkSettingViewModel>(new { title = "アカウント連携" });
             }
         }
 
@@ -122,5 +121,27 @@ namespace GarviDor.Core.ViewModels
             BackToSourceView = 2
         }
 
+
+        /// <summary>
+        /// Navigation parameters; the names and defaults are Init's.
+        /// </summary>
+        public class LGWebParam
+        {
+            public string url { get; set; }
+            public string title { get; set; }
+            public bool isNeedAsync { get; set; } = true;
+            public bool needMenu { get; set; } = true;
+        }
+
+        public class PageParam : LGWebParam
+        {
+            public PageParam(string url, string title = null, bool isNeedAsync = true, bool needMenu = true)
+            {
+                this.url = url;
+                this.title = title;
+                this.isNeedAsync = isNeedAsync;
+                this.needMenu = needMenu;
+            }
+        }
     }
 }

@@ -66,5 +66,13 @@ namespace GarviDor.Core.ViewModels {
 		public string CreateEmailTemplate() {
 			return _emailService.CreateEmailTemplate();
 		}
+
+		public class LocalContentWebParam
+		{
+			public string filePath { get; set; }
+			public string title { get; set; }
+			public bool isLocalContents { get; set; } = true;
+			public bool needMenu { get; set; } = true;
+		}
 	}
 }

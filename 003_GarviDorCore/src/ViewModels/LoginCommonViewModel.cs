@@ -8,7 +8,6 @@ using GarviDor.Core.Enums;
 using Acr.Settings;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
-using GarviDor.Core.Model;
 using GarviDor.Core.Models.Entity;
 using GarviDor.Core.Manager;
 using Plugin.Badge.Abstractions;
@@ -143,10 +142,10 @@ namespace GarviDor.Core.ViewModels
 				_openMailAddressLoginCommand = _openMailAddressLoginCommand ??
 					new MvxCommand(() =>
 					{
-						ShowViewModel<WebLoginViewModel>(new WebLoginParam
+						ShowViewModel<WebLoginViewModel>(new WebLoginViewModel.WebLoginParam
 						{
-							IsNewAccount = _isNewAccount,
-							LoginType = (int)LoginTypeEnum.MailAddress,
+							isNewAccount = _isNewAccount,
+							loginType = (int)LoginTypeEnum.MailAddress,
 						});
 					});
 				return _openMailAddressLoginCommand;
@@ -161,10 +160,10 @@ namespace GarviDor.Core.ViewModels
 				_openLunaIDLoginCommand = _openLunaIDLoginCommand ??
 					new MvxCommand(() =>
 					{
-						ShowViewModel<WebLoginViewModel>(new WebLoginParam
+						ShowViewModel<WebLoginViewModel>(new WebLoginViewModel.WebLoginParam
 						{
-							IsNewAccount = _isNewAccount,
-							LoginType = (int)LoginTypeEnum.TelbeDexID,
+							isNewAccount = _isNewAccount,
+							loginType = (int)LoginTypeEnum.LunaID,
 						});
 					});
 				return _openLunaIDLoginCommand;
@@ -179,10 +178,10 @@ namespace GarviDor.Core.ViewModels
 				_openUidLoginCommand = _openUidLoginCommand ??
 					new MvxCommand(() =>
 					{
-						ShowViewModel<WebLoginViewModel>(new WebLoginParam
+						ShowViewModel<WebLoginViewModel>(new WebLoginViewModel.WebLoginParam
 						{
-							IsNewAccount = _isNewAccount,
-							LoginType = (int)LoginTypeEnum.UID,
+							isNewAccount = _isNewAccount,
+							loginType = (int)LoginTypeEnum.UID,
 						});
 					});
 				return _openUidLoginCommand;
@@ -204,9 +203,9 @@ namespace GarviDor.Core.ViewModels
                             // Stored as the string "True", not a bool, so readers must compare
                             // against the string form.
                             Settings.Local.Set("SettingServiceKey_IsTelbeDexShiIDLogin", true.ToString());
-                            ShowViewModel<WebAuthWebViewModel>(new WebViewParam
+                            ShowViewModel<WebAuthWebViewModel>(new WebAuthWebViewModel.WebAuthWebParam
                             {
-                                Url = "https://login.example/LocalId/Login",
+                                url = "https://login.example/LocalId/Login",
                             });
                         }
                     });
@@ -281,7 +280,7 @@ namespace GarviDor.Core.ViewModels
                             Token = account.AuthorizationCode,
                         };
 
-                    result =  await OpenIDLogin(request, (int)LoginTypeEnum.AppleID, isForIos);
+                    result =  await OpenIDLogin(request, (int)LoginTypeEnum.Apple, isForIos);
                 }
             }
             catch(Exception e)
@@ -321,7 +320,7 @@ namespace GarviDor.Core.ViewModels
 			Settings.Local.Set("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
 
 			// If this call throws, IsConnecting is never reset to false.
-			LoginResponse res = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
+			LoginResponse res = await ts.OpenIDLoginAsync(bodyRequest, type);
 
 			// isSuccess turns true only on the forced-sync path; every other branch, including a
 			// successful registration, returns false.
@@ -385,12 +384,12 @@ namespace GarviDor.Core.ViewModels
 						// routes below.
 						if (LoginType == (int)LoginTypeEnum.Twitter)
 						{
-							ShowViewModel<LGWebViewModel>(new LGWebParam
+							ShowViewModel<LGWebViewModel>(new LGWebViewModel.LGWebParam
 							{
-								Url = "https://login.example/Error/TwitterRegisterClose",
-								Title = "ログイン",
-								Finish = false,
-								LoginFlag = false,
+								url = "https://login.example/Error/TwitterRegisterClose",
+								title = "ログイン",
+								isNeedAsync = false,
+								needMenu = false,
 							});
 							IsConnecting = false;
                             return isSuccess;
@@ -402,18 +401,18 @@ namespace GarviDor.Core.ViewModels
 						{
 							// Local-government codes starting with "14" use the web profile form;
 							// other codes save the stored profile directly.
-							if (!String.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase))
+							if (!String.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase) && !SettingsManager.Settings.LorrimexDisabled)
 							{
-								ShowViewModel<LoginProfileWebViewModel>(new LoginProfileWebParam
+								ShowViewModel<LoginProfileWebViewModel>(new LoginProfileWebViewModel.LoginProfileParam
 								{
-									Name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
-									ZipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
-									Sex = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
-									BirthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
-									Address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
-									MailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
-									AccessTokenForWEB = AccessTokenForWEB,
-									SessionIDForWEB = SessionIDForWEB
+									name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
+									zipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
+									gender = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
+									birthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
+									address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
+									mailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
+									accessTokenForWEB = AccessTokenForWEB,
+									sessionIDForWEB = SessionIDForWEB
 								});
 							}
 							else
@@ -435,10 +434,10 @@ namespace GarviDor.Core.ViewModels
 						{
 							// The user has no account yet and did not come from new-account
 							// creation, so profile input opens with the web session values.
-							ShowViewModel<NewAccountLoginProfileViewModel>(new NewAccountLoginProfileParam
+							ShowViewModel<NewAccountLoginProfileViewModel>(new NewAccountLoginProfileViewModel.NewAccountLoginProfileParam
 							{
-								AccessTokenForWEB = AccessTokenForWEB,
-								SessionIDForWEB = SessionIDForWEB
+								accessTokenForWEB = AccessTokenForWEB,
+								sessionIDForWEB = SessionIDForWEB
 							});
 
 						}
@@ -465,13 +464,12 @@ namespace GarviDor.Core.ViewModels
         }
 
         public void GoToFAQView(){
-            ShowViewModel<LocalContentWebViewModel>(new LocalContentWebParam
+            ShowViewModel<LocalContentWebViewModel>(new LocalContentWebViewModel.LocalContentWebParam
             {
-                Url = "page-faq.html",
-                Title = "よくある質問",
-                Finish = false,
-                LoginFlag = false,
-                IsFAQFlag = true
+                filePath = "page-faq.html",
+                title = "よくある質問",
+                needMenu = false,
+                isLocalContents = true
             });
             
         }

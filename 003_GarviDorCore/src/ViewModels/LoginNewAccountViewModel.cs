@@ -41,7 +41,7 @@ namespace GarviDor.Core.ViewModels
         public void Init(string title, bool isKanagawa = false)
         {
             Title = title;
-            Iskanagawa = isKanagawa;
+            Islorrimex = isKanagawa;
             InitLGItemList();
         }
 
@@ -111,7 +111,7 @@ namespace GarviDor.Core.ViewModels
             {
                 // The image also requires a non-Kanagawa screen, so Kanagawa hides it even in the
                 // new-account flow.
-                return Settings.Local.Get<bool>("IsFromNewAccountKey") && !Iskanagawa;
+                return Settings.Local.Get<bool>("IsFromNewAccountKey") && !Islorrimex;
             }
         }
 

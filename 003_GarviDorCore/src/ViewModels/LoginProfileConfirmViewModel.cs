@@ -183,7 +183,7 @@ namespace GarviDor.Core.ViewModels
             {
                 // "No answer" shows only its display name. Every other value gets "性" appended to
                 // its name.
-                if (_sex == (int)Gender.Noanswer)
+                if (_sex == (int)Gender.NotSure)
                 {
                     return EnumUtil<Gender>.DisplayName((Gender)_sex);
                 }
@@ -427,7 +427,7 @@ namespace GarviDor.Core.ViewModels
             };
             // The session ID used here is the one handed over through Init, not one from a stored
             // login.
-            var response = await _dataSyncService.LoginProfile(bodyRequest, _sessionIDForWEB);
+            var response = await ts.LoginProfile(bodyRequest, _sessionIDForWEB);
             if (response.Status)
             {
                 // The web session, web token and access token are stored only after the server
@@ -554,7 +554,7 @@ namespace GarviDor.Core.ViewModels
             bool ret = false;
             //  API呼び出し中
             IsConnecting = true;
-            var response = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
+            var response = await ts.OpenIDLoginAsync(bodyRequest, type);
             //  API呼び出し終了
             if (response.Status)
             {
@@ -585,11 +585,11 @@ namespace GarviDor.Core.ViewModels
                             // MvvmCross matches these anonymous property names to Init parameter
                             // names, so "sesssionID" must stay spelled exactly as the receiver
                             // expects.
-                            ShowViewModel<LoginProfileInputAndroidViewModel>(new { token = _token, tokenSecret = _tokenSecret, type = _loginType, accessToken = response.Data.AccessTokenForWEB, sesssionID = response.Data.SessionID });
+                            ShowViewModel<LoginProfileInputAndroidViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
                         }
                         else
                         {
-                            ShowViewModel<LoginProfileInputViewModel>(new { token = _token, tokenSecret = _tokenSecret, type = _loginType, accessToken = response.Data.AccessTokenForWEB, sesssionID = response.Data.SessionID });
+                            ShowViewModel<LoginProfileInputViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
                         }
                     }
 

@@ -408,52 +408,52 @@ namespace GarviDor.Core.ViewModels
                         // then confirm.
                         if (!String.IsNullOrEmpty(LGCode) && LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase))
                         {
-                            ShowViewModel<LoginProfileWebViewModel>(new LoginProfileWebParam
+                            ShowViewModel<LoginProfileWebViewModel>(new LoginProfileWebViewModel.LoginProfileParam
                             {
-                                Name = _name,
-                                ZipCode = _zipCode,
-                                Sex = _loginGender,
-                                BirthDayTime = _birthDayTime,
-                                Address = _address,
-                                MailAddress = _mailAddress,
-                                AccessTokenForWEB = _accessTokenForWEB,
-                                SessionIDForWEB = _sessionIDForWEB
+                                name = _name,
+                                zipCode = _zipCode,
+                                gender = _loginGender,
+                                birthDayTime = _birthDayTime,
+                                address = _address,
+                                mailAddress = _mailAddress,
+                                accessTokenForWEB = _accessTokenForWEB,
+                                sessionIDForWEB = _sessionIDForWEB
                             });
                         }
                         else if (genreInfos.Count > 0)
                         {
-                            ShowViewModel<LoginProfileGenreSelectViewModel>(new LoginProfileGenreSelectViewParam
+                            ShowViewModel<LoginProfileGenreSelectViewModel>(new LoginProfileConfirmViewModelParam
                             {
-                                Token = _token,
-                                TokenSecret = _tokenSecret,
-                                LoginType = _loginType,
-                                Name = _name,
-                                ZipCode = _zipCode,
-                                Sex = _loginGender,
-                                BirthDayTime = _birthDayTime,
-                                Address = _address,
-                                MailAddress = _mailAddress,
-                                LGCode = LGCode,
-                                AccessTokenForWEB = _accessTokenForWEB,
-                                SessionIDForWEB = _sessionIDForWEB
+                                token = _token,
+                                tokenSecret = _tokenSecret,
+                                loginType = _loginType,
+                                name = _name,
+                                zipCode = _zipCode,
+                                gender = _loginGender,
+                                birthDayTime = _birthDayTime,
+                                address = _address,
+                                mailAddress = _mailAddress,
+                                lgCode = LGCode,
+                                accessTokenForWEB = _accessTokenForWEB,
+                                sessionIDForWEB = _sessionIDForWEB
                             });
                         }
                         else
                         {
                             ShowViewModel<LoginProfileConfirmViewModel>(new LoginProfileConfirmViewModelParam
                             {
-                                Token = _token,
-                                TokenSecret = _tokenSecret,
-                                LoginType = _loginType,
-                                Name = _name,
-                                ZipCode = _zipCode,
-                                Sex = _loginGender,
-                                BirthDayTime = _birthDayTime,
-                                Address = _address,
-                                MailAddress = _mailAddress,
-                                LGCode = LGCode,
-                                AccessTokenForWEB = _accessTokenForWEB,
-                                SessionIDForWEB = _sessionIDForWEB
+                                token = _token,
+                                tokenSecret = _tokenSecret,
+                                loginType = _loginType,
+                                name = _name,
+                                zipCode = _zipCode,
+                                gender = _loginGender,
+                                birthDayTime = _birthDayTime,
+                                address = _address,
+                                mailAddress = _mailAddress,
+                                lgCode = LGCode,
+                                accessTokenForWEB = _accessTokenForWEB,
+                                sessionIDForWEB = _sessionIDForWEB
                             });
                         }
                     });

@@ -40,7 +40,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         string _zipCode = GarviDor.Core.Utils.SettingsManager.Settings.ProfileInputShowDefaultZipCode_iOS ? GarviDor.Core.Utils.SettingsManager.Settings.ProfileInputDefaultZipCode : null;
         string _address = GarviDor.Core.Utils.SettingsManager.Settings.ProfileInputShowDefaultZipCode_iOS ? GarviDor.Core.Utils.SettingsManager.Settings.ProfileInputDefaultAddress : null;
-        int _loginGender = (int)GenderTypeEnum.NoAnswer;
+        int _loginGender = (int)Gender.NotSure;
         bool _isFemaleSelected;
         bool _isManSelected;
         /// <summary>
@@ -250,7 +250,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     IsManSelected = false;
                     IsNoAnswerSelected = false;
-                    LoginGender = (int)GenderTypeEnum.Female;
+                    LoginGender = (int)Gender.Female;
                     RaisePropertyChanged(() => LoginGender);
                     RaisePropertyChanged(() => IsFemaleSelected);
                     RaisePropertyChanged(() => IsManSelected);
@@ -270,7 +270,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     IsFemaleSelected = false;
                     IsNoAnswerSelected = false;
-                    LoginGender = (int)GenderTypeEnum.Male;
+                    LoginGender = (int)Gender.Male;
                     RaisePropertyChanged(() => LoginGender);
                     RaisePropertyChanged(() => IsManSelected);
                     RaisePropertyChanged(() => IsFemaleSelected);
@@ -290,7 +290,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     IsFemaleSelected = false;
                     IsManSelected = false;
-                    LoginGender = (int)GenderTypeEnum.NoAnswer;
+                    LoginGender = (int)Gender.NotSure;
                     RaisePropertyChanged(() => LoginGender);
                     RaisePropertyChanged(() => IsManSelected);
                     RaisePropertyChanged(() => IsFemaleSelected);
@@ -436,21 +436,21 @@ namespace GarviDor.Core.ViewModels
                     {
                         // The web sign-up receives only the profile fields and web session values,
                         // not the token, login type or LG code.
-                        ShowViewModel<LoginProfileWebViewModel>(new {Name = _name, ZipCode = _zipCode, LoginGender = _loginGender,
-                                                                     BirthDayTime = _birthDayTime, Address = _address, MailAddress = _mailAddress,
-                                                                     AccessTokenForWEB = _accessTokenForWEB, SessionIDForWEB = _sessionIDForWEB});
+                        ShowViewModel<LoginProfileWebViewModel>(new {name = _name, zipCode = _zipCode, gender = _loginGender,
+                                                                     birthDayTime = _birthDayTime, address = _address, mailAddress = _mailAddress,
+                                                                     accessTokenForWEB = _accessTokenForWEB, sessionIDForWEB = _sessionIDForWEB});
                     }
                     else if (genreInfos.Count > 0)
                     {
-                        ShowViewModel<LoginProfileGenreSelectViewModel>(new {Token = _token, TokenSecret = _tokenSecret, LoginType = _loginType, Name = _name,
-                                                                             ZipCode = _zipCode, LoginGender = _loginGender, BirthDayTime = _birthDayTime, Address = _address, MailAddress = _mailAddress,
-                                                                             LGCode = LGCode, AccessTokenForWEB = _accessTokenForWEB, SessionIDForWEB = _sessionIDForWEB});
+                        ShowViewModel<LoginProfileGenreSelectViewModel>(new {token = _token, tokenSecret = _tokenSecret, loginType = _loginType, name = _name,
+                                                                             zipCode = _zipCode, gender = _loginGender, birthDayTime = _birthDayTime, address = _address, mailAddress = _mailAddress,
+                                                                             lgCode = LGCode, accessTokenForWEB = _accessTokenForWEB, sessionIDForWEB = _sessionIDForWEB});
                     }
                     else
                     {
-                        ShowViewModel<LoginProfileConfirmViewModel>(new {Token = _token, TokenSecret = _tokenSecret, LoginType = _loginType, Name = _name,
-                            ZipCode = _zipCode, LoginGender = _loginGender, BirthDayTime = _birthDayTime, Address = _address, MailAddress = _mailAddress,
-                            LGCode = LGCode, AccessTokenForWEB = _accessTokenForWEB, SessionIDForWEB = _sessionIDForWEB});
+                        ShowViewModel<LoginProfileConfirmViewModel>(new {token = _token, tokenSecret = _tokenSecret, loginType = _loginType, name = _name,
+                            zipCode = _zipCode, gender = _loginGender, birthDayTime = _birthDayTime, address = _address, mailAddress = _mailAddress,
+                            lgCode = LGCode, accessTokenForWEB = _accessTokenForWEB, sessionIDForWEB = _sessionIDForWEB});
                     }
                 });
                 return _openLoginProfileConfirmOrGenreSelectViewCommand;

@@ -111,16 +111,16 @@ namespace GarviDor.Core.ViewModels
 
         private LoginProfileTemplate BuildLoginProfileTemplateHtml(string url, string name, int sex, string zipCode, string address, int birthYear, int birthMonth, int birthDay, string mailAddress = "")
         {
-            var loginProfileTemplateData = new LoginProfileTemplateData();
+            var loginProfileTemplateData = new NewAccountProfileTemplate();
 
             loginProfileTemplateData.Url = url;
             loginProfileTemplateData.Name = name;
             loginProfileTemplateData.Sex = sex;
             loginProfileTemplateData.ZipCode = zipCode;
             loginProfileTemplateData.Address = address;
-            loginProfileTemplateData.BirthYear = birthYear;
-            loginProfileTemplateData.BirthMonth = birthMonth;
-            loginProfileTemplateData.BirthDay = birthDay;
+            loginProfileTemplateData.BirthYear = birthYear.ToString();
+            loginProfileTemplateData.BirthMonth = birthMonth.ToString();
+            loginProfileTemplateData.BirthDay = birthDay.ToString();
             loginProfileTemplateData.MailAddress = mailAddress;
 
             return new LoginProfileTemplate { Model = loginProfileTemplateData };
@@ -153,7 +153,7 @@ namespace GarviDor.Core.ViewModels
                 bool isSuccess = (result == HttpResultEnum.OK);
                 if (result == HttpResultEnum.OK)
                 {
-                    ShowViewModel<SelectBabyOrChildViewModel>(new { Title = "お子さまの登録", isFromLoginProfileWebView = true });
+                    ShowViewModel<SelectBabyOrChildViewModel>(new { title = "お子さまの登録", isFromProfileRegister = true });
                     IsConnecting = false;
                     return isSuccess;
                 }
@@ -177,6 +177,18 @@ namespace GarviDor.Core.ViewModels
             }
 
             return httpResult;
+        }
+
+        public class LoginProfileParam
+        {
+            public string name { get; set; }
+            public string zipCode { get; set; }
+            public int gender { get; set; }
+            public DateTime birthDayTime { get; set; }
+            public string address { get; set; }
+            public string mailAddress { get; set; }
+            public string accessTokenForWEB { get; set; }
+            public string sessionIDForWEB { get; set; }
         }
     }
 }

@@ -4,7 +4,6 @@ using GarviDor.Core.Extentions;
 using GarviDor.Core.Http;
 using GarviDor.Core.Manager;
 using GarviDor.Core.Models.Entity;
-using GarviDor.Core.Models.Pages;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
 using GarviDor.Services;
@@ -103,7 +102,7 @@ namespace GarviDor.Core.ViewModels
             get
             {
                 // ChildType : 0:母子手帳を登録 1:出産済み 2:妊娠中
-                if (!((int)(ChildType.Born)).Equals(CurrentChild.ChildType))
+                if (!((int)(ChildType.Baby)).Equals(CurrentChild.ChildType))
                 {
                     return false;
                 }
@@ -125,7 +124,7 @@ namespace GarviDor.Core.ViewModels
         {
             get
             {
-                return ValsatoDefine.Valtara.Equals(LGCode);
+                return LocalGovernmentID.Valtara.Equals(LGCode);
             }
         }
 
@@ -133,7 +132,7 @@ namespace GarviDor.Core.ViewModels
         {
             get
             {
-                return ValsatoDefine.Obvolor.Equals(LGCode);
+                return LocalGovernmentID.Obvolor.Equals(LGCode);
             }
         }
 
@@ -221,7 +220,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public async Task<HttpResultEnum> GetNewsCount()
         {
-            CityNewsResponse response = await this.WebApiClient.GetCityNewsCount(this.SessionIDForWEB, this.AccessTokenForWEB);
+            CityNewsResponse response = await this.ts.GetCityNewsCount(this.SessionIDForWEB, this.AccessTokenForWEB);
 
             // The badge is shown only when logged in and the server reports at least one new item;
             // a zero, a failed status or a logged-out user hides it.
@@ -379,7 +378,7 @@ namespace GarviDor.Core.ViewModels
 
                 switch (notice.Type)
                 {
-                    case (int)NoticeTargetType.ChildId:
+                    case (int)NoticeEnum.NeedOneChildCheck:
                         // A ChildId notice needs at least one child with ChildType 1; the first
                         // such child's id goes to the page.
                         if (IsExistChild && MainViewChildsList.Exists(x => x.ChildType == 1))
@@ -395,7 +394,7 @@ namespace GarviDor.Core.ViewModels
                         }
                         break;
 
-                    case (int)NoticeTargetType.Anyone:
+                    case (int)NoticeEnum.NoCheck:
                         isShowNoticeWindow = true;
                         NoticeWebViewID = string.Empty;
                         NoticeWebViewUrl = Path.Combine(fileUtil.NoticeHtmlFolderPath(), notice.ContentPath);
@@ -406,7 +405,7 @@ namespace GarviDor.Core.ViewModels
                         }
                         break;
 
-                    case (int)NoticeTargetType.GroupId:
+                    case (int)NoticeEnum.IDCoopeartionCheck:
                         // A Twitter login skips this block, so the notice is discarded below
                         // without being shown.
                         if (Settings.Local.Get<String>("LoginType") != EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Twitter))
@@ -470,7 +469,7 @@ namespace GarviDor.Core.ViewModels
             {
                 PushDeliveryIDs = new List<string>() { pushId }
             };
-            this.WebApiClient.CollectRemotePushInfo(request, this.AccessToken);
+            this.ts.CollectRemotePushInfo(request, this.AccessToken);
         }
 
         /// <summary>

@@ -24,6 +24,10 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public static BabyRegisterTemplateData _newAccountBabyInfo;
         /// <summary>
+        /// The fetus icon colour the view picked (FetusIconColorType); kept with the draft.
+        /// </summary>
+        public int ChildIconColor { get; set; }
+        /// <summary>
         /// When true, Start skips restoring _newAccountBabyInfo. The continue commands set it, and
         /// GoBack clears it.
         /// </summary>
@@ -83,6 +87,7 @@ namespace GarviDor.Core.ViewModels
             {
                 _name = _newAccountBabyInfo.Name;
                 _sex = _newAccountBabyInfo.Sex;
+                ChildIconColor = _newAccountBabyInfo.ImgColor ?? 0;
                 // int.Parse throws if BirthYear is not numeric.
                 if (int.Parse(_newAccountBabyInfo.BirthYear) == 1)
                 {
@@ -315,11 +320,12 @@ namespace GarviDor.Core.ViewModels
                         Sex = 9,
                         BirthYear = _babyExpectBirthDate.Year.ToString(),
                         BirthMonth = _babyExpectBirthDate.Month.ToString(),
-                        BirthDay = _babyExpectBirthDate.Day.ToString()
+                        BirthDay = _babyExpectBirthDate.Day.ToString(),
+                        ImgColor = ChildIconColor
                     };
                     // Marks the data as consumed so Start does not refill it on a later visit.
                     _hasRegistered = true;
-                    ShowViewModel<NewAccountChildRegisterViewModel>(new {fromMebyoPage = _isFromMebyoPage});
+                    ShowViewModel<NewAccountChildRegisterViewModel>(new {isFromMebyoPage = _isFromMebyoPage});
                 }); 
                 return _openChildRegisetrViewCommand;
             }
@@ -345,8 +351,8 @@ namespace GarviDor.Core.ViewModels
                         Sex = 9,
                         BirthYear = _babyExpectBirthDate.Year.ToString(),
                         BirthMonth = _babyExpectBirthDate.Month.ToString(),
-                        BirthDay = _babyExpectBirthDate.Day.ToString()
-
+                        BirthDay = _babyExpectBirthDate.Day.ToString(),
+                        ImgColor = ChildIconColor
                     };
                     _hasRegistered = true;
                     // delete related child info in local database (only deleted when select the same fetus for back button)
@@ -355,7 +361,7 @@ namespace GarviDor.Core.ViewModels
                     if (Settings.Local.Get("IsFromNewAccountKey", false) && !_isFromMebyoPage)
                     {
 
-                        ShowViewModel<LoginNewAccountViewModel>(new { type = "バックアップ設定" });
+                        ShowViewModel<LoginNewAccountViewModel>(new { title = "バックアップ設定" });
 
                     }
                     else //previous option
@@ -394,7 +400,8 @@ namespace GarviDor.Core.ViewModels
                 Sex = _sex,
                 BirthYear = _babyExpectBirthDate.Year.ToString(),
                 BirthMonth = _babyExpectBirthDate.Month.ToString(),
-                BirthDay = _babyExpectBirthDate.Day.ToString()
+                BirthDay = _babyExpectBirthDate.Day.ToString(),
+                ImgColor = ChildIconColor
             };
 
             _hasRegistered = false;

@@ -5,11 +5,8 @@ namespace GarviDor.Core.ViewModels
     using System.Linq;
     using System.Windows.Input;
     using Acr.Settings;
-    using GarviDor.Core.CustomControl;
     using GarviDor.Core.Enums;
     using GarviDor.Core.Http;
-    using GarviDor.Core.Http.Params;
-    using GarviDor.Core.InputValidator;
     using GarviDor.Core.Services;
     using GarviDor.Core.Utils;
     using GarviDor.Core.Validator;
@@ -49,7 +46,7 @@ namespace GarviDor.Core.ViewModels
         private string _childName = null;
 
         // 子どもの性別
-        private int _childGender = (int)SexEnum.UnSelected;
+        private int _childGender = (int)Gender.UnSelected;
 
         // 女性が選ばれていいるか
         private bool _isFemaleSelected = false;
@@ -124,13 +121,13 @@ namespace GarviDor.Core.ViewModels
                 _childName = newChild.Name;
                 _childGender = newChild.Sex;
 
-                if (_childGender == (int)SexEnum.Male)
+                if (_childGender == (int)Gender.Male)
                 {
                     _isMaleSelected = true;
-                } else if (_childGender == (int)SexEnum.Female)
+                } else if (_childGender == (int)Gender.Female)
                 {
                     _isFemaleSelected = true;
-                } else if (_childGender == (int)SexEnum.UnKnow)
+                } else if (_childGender == (int)Gender.NotSure)
                 {
                     _isUnKnowSelected = true;
                 }
@@ -164,13 +161,13 @@ namespace GarviDor.Core.ViewModels
                 _childName = newChild.Name;
                 _childGender = newChild.Sex;
 
-                if (_childGender == (int)SexEnum.Male)
+                if (_childGender == (int)Gender.Male)
                 {
                     _isMaleSelected = true;
-                } else if (_childGender == (int)SexEnum.Female)
+                } else if (_childGender == (int)Gender.Female)
                 {
                     _isFemaleSelected = true;
-                } else if (_childGender == (int)SexEnum.UnKnow)
+                } else if (_childGender == (int)Gender.NotSure)
                 {
                     _isUnKnowSelected = true;
                 }
@@ -262,7 +259,7 @@ namespace GarviDor.Core.ViewModels
                     IsUnKnowSelected = false;
                     // Goes through the ChildGender setter so the sex validator runs and clears its
                     // error.
-                    ChildGender = (int)SexEnum.Female;
+                    ChildGender = (int)Gender.Female;
                     RaisePropertyChanged(() => ChildGender);
                     RaisePropertyChanged(() => IsFemaleSelected);
                     RaisePropertyChanged(() => IsMaleSelected);
@@ -286,7 +283,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     IsFemaleSelected = false;
                     IsUnKnowSelected = false;
-                    ChildGender = (int)SexEnum.Male;
+                    ChildGender = (int)Gender.Male;
                     RaisePropertyChanged(() => ChildGender);
                     RaisePropertyChanged(() => IsMaleSelected);
                     RaisePropertyChanged(() => IsFemaleSelected);
@@ -310,7 +307,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     IsFemaleSelected = false;
                     IsMaleSelected = false;
-                    ChildGender = (int)SexEnum.UnKnow;
+                    ChildGender = (int)Gender.NotSure;
                     RaisePropertyChanged(() => ChildGender);
                     RaisePropertyChanged(() => IsFemaleSelected);
                     RaisePropertyChanged(() => IsMaleSelected);

@@ -628,7 +628,7 @@ namespace GarviDor.Core.ViewModels {
 					}else{
 						ShowViewModel<SelectBabyOrChildViewModel>(new{
 							title="お子さまの登録",
-							isFromProfile=true
+							isFromProfileRegister=true
 						});
 					}
 
@@ -697,6 +697,12 @@ namespace GarviDor.Core.ViewModels {
 				AreaCandidates = null;
 			}
 			return HttpResultEnum.OK;
+		}
+
+		public class NewAccountLoginProfileParam
+		{
+			public string accessTokenForWEB { get; set; }
+			public string sessionIDForWEB { get; set; }
 		}
 	}
 

@@ -1,7 +1,6 @@
 using GarviDor.Core.Enums;
 using GarviDor.Core.Extentions;
 using GarviDor.Core.Manager;
-using GarviDor.Core.Models.Pages;
 using GarviDor.Core.Services;
 using GarviDor.Core.Views;
 using MvvmCross.Core.ViewModels;
@@ -84,7 +83,7 @@ namespace GarviDor.Core.ViewModels
                             switch (item.NotificationType)
                             {
                                 // プリセットメッセージ
-                                case (int)NotificationTypeEnum.Preset:
+                                case (int)NotificationTypeEnum.Notification:
                                     // Marks the sync state dirty so data changed on the opened
                                     // page is synced when the user returns.
                                     DataSyncManager.GetInstance().IsDirty = true;
@@ -102,7 +101,7 @@ namespace GarviDor.Core.ViewModels
                                     }
                                     break;
 
-                                case (int)NotificationTypeEnum.IDLink:
+                                case (int)NotificationTypeEnum.IDLinkNotification:
                                     DataSyncManager.GetInstance().IsDirty = true;
 
                                     this.ShowViewModel<LGWebViewModel>(
@@ -110,7 +109,7 @@ namespace GarviDor.Core.ViewModels
 
                                     break;
 
-                                case (int)NotificationTypeEnum.BookShare:
+                                case (int)NotificationTypeEnum.ShareNotification:
                                     DataSyncManager.GetInstance().IsDirty = true;
 
 
@@ -151,7 +150,7 @@ namespace GarviDor.Core.ViewModels
                                 // Event notifications build the page from ForeignID as the
                                 // schedule id; LinkURL is not used and the sync state is not
                                 // marked dirty.
-                                case (int)NotificationTypeEnum.LGPJ:
+                                case (int)NotificationTypeEnum.EventNotification:
                                     this.ShowViewModel<LGWebViewModel>(
                                         new LGWebViewModel.PageParam(String.Format("https://www.childcare-portal.example/EventReservation/Detail?scheduleId={0}", item.ForeignID), "イベント詳細")
                                     );

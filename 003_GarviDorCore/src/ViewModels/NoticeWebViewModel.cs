@@ -80,5 +80,18 @@ namespace GarviDor.Core.ViewModels
             ShowViewModel<IDLinkSettingViewModel>(new { title = "アカウント連携" });
         }
 
+
+        public class PageParam
+        {
+            public PageParam(string url, string id = null)
+            {
+                this.url = url;
+                this.id = id;
+            }
+
+            public string url { get; set; }
+            public string title { get; set; }
+            public string id { get; set; }
+        }
     }
 }

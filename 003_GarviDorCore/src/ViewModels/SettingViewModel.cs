@@ -1,6 +1,5 @@
 using GarviDor.Core.Enums;
 using GarviDor.Core.Extentions;
-using GarviDor.Core.Models.Pages;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
 using GarviDor.Core.Views;

@@ -216,7 +216,7 @@ namespace GarviDor.Core.ViewModels {
 									ShowViewModel<LoginConfirmViewModel> ();
 								}
 								else {
-									ShowViewModel<MainViewModel> (new { pushType = this.PushType, itemId = this.ItemId, pushId = this.PushId, isFromNotification = true } );
+									ShowViewModel<MainViewModel> (new { pushType = this.PushType, itemId = this.ItemId, pushId = this.PushId, isFromSplash = true } );
 								}
 							}
 						}
@@ -235,7 +235,7 @@ namespace GarviDor.Core.ViewModels {
 							// When this key is set, the terms reconfirmation page is shown
 							// instead. The sharing code is then kept for later.
 							String showIkedashiCloseComfirm = Settings.Local.Get<string>("IkedashiCloseComfirm", null);
-							ShowViewModel<LGWebViewModel>(new {url = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "https://www.portal.example/sharingmessenger/receive/" + AndroidBookSharingCode : "https://www.portal.example/Information/ReconfirmRaltetorTerms"), title = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "ブック共有" : ""), needMenu = String.IsNullOrEmpty(showIkedashiCloseComfirm), goBack = LGWebViewModel.GoBackEnum.BackToMain});
+							ShowViewModel<LGWebViewModel>(new {url = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "https://www.portal.example/sharingmessenger/receive/" + AndroidBookSharingCode : "https://www.portal.example/Information/ReconfirmRaltetorTerms"), title = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "ブック共有" : ""), needMenu = String.IsNullOrEmpty(showIkedashiCloseComfirm), goBackType = LGWebViewModel.GoBackEnum.BackToMain});
 							if (String.IsNullOrEmpty(showIkedashiCloseComfirm)) {
 								AndroidBookSharingCode = null;
 								BookShareCode = string.Empty;
@@ -253,7 +253,7 @@ namespace GarviDor.Core.ViewModels {
 						} else {
 							DataSyncManager.GetInstance().IsDirty = true;
 							String showIkedashiCloseComfirm = Settings.Local.Get<string>("IkedashiCloseComfirm", null);
-							ShowViewModel<LGWebViewModel>(new {url = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "https://www.portal.example/" + Uri.UnescapeDataString(AndroidEventUrl) : "https://www.portal.example/Information/ReconfirmRaltetorTerms"), title = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "イベント予約" : ""), needMenu = String.IsNullOrEmpty(showIkedashiCloseComfirm), goBack = LGWebViewModel.GoBackEnum.BackToMain});
+							ShowViewModel<LGWebViewModel>(new {url = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "https://www.portal.example/" + Uri.UnescapeDataString(AndroidEventUrl) : "https://www.portal.example/Information/ReconfirmRaltetorTerms"), title = (String.IsNullOrEmpty(showIkedashiCloseComfirm) ? "イベント予約" : ""), needMenu = String.IsNullOrEmpty(showIkedashiCloseComfirm), goBackType = LGWebViewModel.GoBackEnum.BackToMain});
 							if (String.IsNullOrEmpty(showIkedashiCloseComfirm)) {
 								AndroidEventUrl = null;
 								EventUrl = string.Empty;

@@ -86,7 +86,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     const string url = "https://www.handbook-service.example/guide";
                     // Cache = false reloads the guide each time it is opened.
-                    ShowViewModel<LocalContentWebViewModel>(new { Url = url, Title = "ご利用ガイド", Cache = false });
+                    ShowViewModel<LocalContentWebViewModel>(new { filePath = url, title = "ご利用ガイド", Cache = false });
 
                 }
             });
@@ -104,7 +104,7 @@ namespace GarviDor.Core.ViewModels
                 Title = "お問い合わせ",
                 SelectAction = () =>
                 {
-                    ShowViewModel<LocalContentWebViewModel>(new { HtmlFileName = "page-contact.html", Title = "お問い合わせ" });
+                    ShowViewModel<LocalContentWebViewModel>(new { filePath = "page-contact.html", title = "お問い合わせ" });
                 }
             });
             //利用規約
@@ -114,7 +114,7 @@ namespace GarviDor.Core.ViewModels
                 SelectAction = () =>
                 {
                     // The two terms entries share a page and differ only by the "#pp" anchor.
-                    ShowViewModel<LGWebViewModel>(new { Url = "https://www.handbook-service.example/terms", Title = "利用規約", NeedMenu = false, IsNeedAsync = true });
+                    ShowViewModel<LGWebViewModel>(new { url = "https://www.handbook-service.example/terms", title = "利用規約", needMenu = false, isNeedAsync = true });
                 }
             });
             //個人情報の取り扱いについて
@@ -123,7 +123,7 @@ namespace GarviDor.Core.ViewModels
                 Title = "個人情報の取り扱いについて",
                 SelectAction = () =>
                 {
-                    ShowViewModel<LGWebViewModel>(new { Url = "https://www.handbook-service.example/terms#pp", Title = "個人情報の取り扱いについて", NeedMenu = false, IsNeedAsync = true });
+                    ShowViewModel<LGWebViewModel>(new { url = "https://www.handbook-service.example/terms#pp", title = "個人情報の取り扱いについて", needMenu = false, isNeedAsync = true });
                 }
             });
             //個人情報保護方針
@@ -135,7 +135,7 @@ namespace GarviDor.Core.ViewModels
                     // PrivacyUrl is a static field initialised when the type loads, so it is
                     // already set when this lambda runs.
                     ShowViewModel<LocalContentWebViewModel>(
-                        new { Url = PrivacyUrl, Title = "個人情報保護方針", Cache = false });
+                        new { filePath = PrivacyUrl, title = "個人情報保護方針", Cache = false });
                 }
             });
             // The key is null for every group, so the groups carry no header key.
@@ -155,7 +155,7 @@ namespace GarviDor.Core.ViewModels
                 Title = "掲載情報について",
                 SelectAction = () =>
                 {
-                    ShowViewModel<LGWebViewModel>(new { Url = "https://www.handbook-service.example/SourceOfReference", Title = "掲載情報について", NeedMenu = false });
+                    ShowViewModel<LGWebViewModel>(new { url = "https://www.handbook-service.example/SourceOfReference", title = "掲載情報について", needMenu = false });
                 }
             });
             return new SettingListGroup(null, rtinfo);
@@ -176,7 +176,7 @@ namespace GarviDor.Core.ViewModels
                 SelectAction = () =>
                 {
                     ShowViewModel<LocalContentWebViewModel>(
-                        new { HtmlFileName = "page-app.html", Title = "アプリケーションプライバシーポリシー" });
+                        new { filePath = "page-app.html", title = "アプリケーションプライバシーポリシー" });
                 }
             });
             rtinfo.Add(new SettingMenuContent
@@ -184,7 +184,7 @@ namespace GarviDor.Core.ViewModels
                 Title = "サービス改善への協力",
                 SelectAction = () =>
                 {
-                    ShowViewModel<GAViewModel>(new { Title = "サービス改善への協力" });
+                    ShowViewModel<GAViewModel>(new { title = "サービス改善への協力" });
                 }
             });
             return new SettingListGroup(null, rtinfo);
@@ -222,7 +222,7 @@ namespace GarviDor.Core.ViewModels
                 SelectAction = () =>
                 {
                     ShowViewModel<LocalContentWebViewModel>(
-                        new { HtmlFileName = "license.html", Title = "オープンソースライセンス" });
+                        new { filePath = "license.html", title = "オープンソースライセンス" });
                 }
             });
             return new SettingListGroup(null, rtinfo);
@@ -240,7 +240,7 @@ namespace GarviDor.Core.ViewModels
         public void GoToFAQView()
         {
             const string url = "page-faq.html";
-            ShowViewModel<LocalContentWebViewModel>(new { Url = url, Title = "よくある質問", Cache = false, IsLocalFile = true, NeedMenu = true });
+            ShowViewModel<LocalContentWebViewModel>(new { filePath = url, title = "よくある質問", Cache = false, isLocalContents = true, needMenu = true });
         }
 
         private static readonly string PrivacyUrl = "http://www.company-site.example/?page_id=17";

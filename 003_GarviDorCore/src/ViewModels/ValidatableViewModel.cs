@@ -1,7 +1,7 @@
 using GarviDor.Core.Services;
 using GarviDor.Core.Validator;
 using MvvmCross.Base;
-using MvvmCross.Plugin.Messenger;
+using MvvmCross.Plugins.Messenger;
 using MvvmCross.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace GarviDor.Core.ViewModels
     /// <summary>
     /// Adds per-property validators; Errors holds one message for each property that fails.
     /// </summary>
-    public abstract class ValidatableViewModel<TParameter> : LoginCommonViewModel<TParameter> where TParameter : class
+    public abstract class ValidatableViewModel : LoginCommonViewModel
     {
         readonly Dictionary<string, IValidator> _validators;
         public ObservableDictionary<string, string> Errors { get; set; }

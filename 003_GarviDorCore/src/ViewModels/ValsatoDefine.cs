@@ -304,5 +304,9 @@ namespace GarviDor.Core.ViewModels
 		public static readonly string HealthCareMail = "health@city.example";
 		public static string PortalCityTelbedexUrl = "portal.city.example";
 		public static readonly string HighCharExporttUrl = "https://export.highcharts.com";
+		/// <summary>
+		/// Paths of the DX links (priverel-dx-custom-app scheme) that open the QR scanner.
+		/// </summary>
+		public static readonly string[] QRCodeScanURLs = { "/ScanChild/", "/ScanMedicalInst/" };
 	}
 }

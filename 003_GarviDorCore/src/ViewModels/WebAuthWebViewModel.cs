@@ -5,10 +5,8 @@ using GarviDor.Core.Enums;
 using GarviDor.Core.Manager;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
-using MvvmCross.Core.Navigation;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
-using static Consts.Consts;
 
 namespace GarviDor.Core.ViewModels
 {
@@ -59,9 +57,9 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public void ShowProfileLoginView(string sessionid, string accessTokenForWeb, bool isForIOS =false)
         {
-            Settings.Local.Set(SettingsKey.LoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
-            Settings.Local.Set(SettingsKey.OldLoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
-            ShowViewModel<NewAccountLoginProfileViewModel>(new {sessionid = sessionid,accessTokenForWeb = accessTokenForWeb});
+            Settings.Local.Set(ValsatoDefine.SettingServiceKey_LoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
+            Settings.Local.Set(ValsatoDefine.SettingServiceKey_OldLoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
+            ShowViewModel<NewAccountLoginProfileViewModel>(new {sessionIDForWEB = sessionid,accessTokenForWEB = accessTokenForWeb});
         }
         
         /// <summary>
@@ -72,13 +70,13 @@ namespace GarviDor.Core.ViewModels
         {
             bool isSuccess = false;
             IsConnecting = true;
-            var response =  await _webService.LoginAsync(sessionID, accessTokenForWeb);
+            var response =  await ts.LoginAsync(sessionID, accessTokenForWeb);
             // An empty access token means login failed; the settings and tokens are left untouched
             // in that case.
             if (!string.IsNullOrEmpty(response.Data.AccessToken))
             {
-                Settings.Local.Set(SettingsKey.LoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
-                Settings.Local.Set(SettingsKey.OldLoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
+                Settings.Local.Set(ValsatoDefine.SettingServiceKey_LoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
+                Settings.Local.Set(ValsatoDefine.SettingServiceKey_OldLoginType, EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TelbedexId));
                 AccessToken = response.Data.AccessToken;
                 AccessTokenForWEB = response.Data.AccessTokenForWEB;
                 SessionIDForWEB = response.Data.SessionID;
@@ -95,7 +93,7 @@ namespace GarviDor.Core.ViewModels
                     return isSuccess;
                 }
                 Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "データ同期に失敗しました。\r\n" + result,
-                    callBack: () => { this.Close(this); });
+                    action: () => { this.Close(this); });
                 IsConnecting = false;
                 return isSuccess;
             }
@@ -105,5 +103,10 @@ namespace GarviDor.Core.ViewModels
             return isSuccess;
         }
 
+
+        public class WebAuthWebParam
+        {
+            public string url { get; set; }
+        }
     }
 }

@@ -46,17 +46,17 @@ namespace GarviDor.Core.ViewModels
         }
 
         /// <summary>
-        /// The title falls back to the third option for any login type other than Basic or Mail.
+        /// The title falls back to the third option for any login type other than UID or MailAddress.
         /// </summary>
         public void Init(bool isNewAccount, int loginType)
         {
             _isNewAccount = isNewAccount;
             LoginType = loginType;
-            if (loginType == (int)LoginTypeEnum.Basic)
+            if (loginType == (int)LoginTypeEnum.UID)
             {
                 WebLoginViewTitle = "uID  登録";
             }
-            else if (loginType == (int)LoginTypeEnum.Mail)
+            else if (loginType == (int)LoginTypeEnum.MailAddress)
             {
                 WebLoginViewTitle = "メールアドレスの登録";
             }
@@ -101,7 +101,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public String WebViewUrl()
         {
-            if (LoginType == (int)LoginTypeEnum.Mail)
+            if (LoginType == (int)LoginTypeEnum.MailAddress)
             {
                 if (_isNewAccount)
                 {
@@ -141,7 +141,7 @@ namespace GarviDor.Core.ViewModels
             // the backup settings and reports that the account already exists.
             if (Settings.Local.Get("IsFromNewAccountKey", false))
             {
-                ShowViewModel<LoginNewAccountViewModel>(new { Title = "バックアップ設定" });
+                ShowViewModel<LoginNewAccountViewModel>(new { title = "バックアップ設定" });
                 if (isForIos)
                 {
                     //return to webview do nothing 
@@ -176,11 +176,11 @@ namespace GarviDor.Core.ViewModels
                             if (!string.IsNullOrEmpty(lgCode) &&
                                 lgCode.StartsWith("14", StringComparison.OrdinalIgnoreCase))
                             {
-                                ShowViewModel<LoginProfileFinishViewModel>(new { Title = "マイME-BYO登録完了" });
+                                ShowViewModel<LoginProfileFinishViewModel>(new { titleMsg = "マイME-BYO登録完了" });
                             }
                             else
                             {
-                                ShowViewModel<LoginProfileFinishViewModel>(new { Title = "プロフィール登録完了" });
+                                ShowViewModel<LoginProfileFinishViewModel>(new { titleMsg = "プロフィール登録完了" });
                             }
                         }
                         else
@@ -229,14 +229,14 @@ namespace GarviDor.Core.ViewModels
             {
                 ShowViewModel<LoginProfileWebViewModel>(new
                 {
-                    Name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
-                    ZipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
-                    Gender = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
-                    BirthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
-                    Address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
-                    MailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
-                    AccessTokenForWEB = AccessTokenForWEB,
-                    SessionIDForWEB = SessionIDForWEB
+                    name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
+                    zipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
+                    gender = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
+                    birthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
+                    address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
+                    mailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
+                    accessTokenForWEB = AccessTokenForWEB,
+                    sessionIDForWEB = SessionIDForWEB
                 });
             }
             else
@@ -273,7 +273,7 @@ namespace GarviDor.Core.ViewModels
 
         public void GotoNativeLogin()
         {
-            ShowViewModel<LoginNewAccountViewModel>(new { Title = "バックアップ設定" });
+            ShowViewModel<LoginNewAccountViewModel>(new { title = "バックアップ設定" });
         }
 
         /// <summary>
@@ -285,8 +285,17 @@ namespace GarviDor.Core.ViewModels
             Settings.Local.Set("LoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
             Settings.Local.Set("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
 
-            ShowViewModel<NewAccountLoginProfileViewModel>(new { SessionIDForWEB = this.SessionIDForWEB, AccessTokenForWEB = this.AccessTokenForWEB });
+            ShowViewModel<NewAccountLoginProfileViewModel>(new { sessionIDForWEB = this.SessionIDForWEB, accessTokenForWEB = this.AccessTokenForWEB });
         }
 
+
+        /// <summary>
+        /// Navigation parameters; the names are Init's parameter names.
+        /// </summary>
+        public class WebLoginParam
+        {
+            public bool isNewAccount { get; set; }
+            public int loginType { get; set; }
+        }
     }
 }

@@ -1,7 +1,5 @@
 namespace GarviDor.Core.Views
 {
-    using GarviDor.Core.Models.Common;
-    using GarviDor.Core.Models.DTO;
     using GarviDor.Core.Models.Entity;
 
     public class CategoryDto

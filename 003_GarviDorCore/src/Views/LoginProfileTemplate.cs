@@ -5,7 +5,7 @@ namespace GarviDor.Core.Views
     [System.CodeDom.Compiler.GeneratedCode("RazorTemplatePreprocessor", "2.6.0.0")]
     public class LoginProfileTemplate : LoginProfileTemplateBase
     {
-        public LoginProfileTemplateData Model
+        public NewAccountProfileTemplate Model
         {
             get; set;
         }

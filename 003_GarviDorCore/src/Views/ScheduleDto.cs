@@ -1,8 +1,6 @@
 namespace GarviDor.Core.Views
 {
     using GarviDor.Core.Bootstrap;
-    using GarviDor.Core.Models.Common;
-    using GarviDor.Core.Models.DTO;
     using GarviDor.Core.Models.Entity;
     using GarviDor.Core.Models.Logic;
     using MvvmCross.Core.ViewModels;

@@ -64,7 +64,7 @@ namespace GarviDor.Services
                 var needShowNoticeList = noticeDao.FindNeedShowNoticeByDate();
                 foreach (Notice nn in needShowNoticeList)
                 {
-                    if ((int)NoticeType.Constant != nn.Type)
+                    if ((int)NoticeEnum.Constant != nn.Type)
                     {
                         nn.IsNeedShow = false;
                         noticeDao.Update(nn);

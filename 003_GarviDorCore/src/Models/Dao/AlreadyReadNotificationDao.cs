@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using GarviDor.Core.Utils;
+using GarviDor.Core.ViewModels;
 
 namespace GarviDor.Core.Models.Dao
 {

@@ -41,31 +41,31 @@ namespace GarviDor.Core.Models.Logic
 
             switch (category)
             {
-                case (int)InfantMedicalExaminationAge.Month1:
+                case (int)InfantMedicalExaminationEnum.OneMonth:
                     // Checkups up to nine months are set a week before the month mark; e.g. born
                     // 2020/01/31, Month1 gives 2020/02/22, since AddMonths clamps to 02/29.
                     schedule = babyBirthday.AddMonths(1).AddDays(-7);
                     break;
-                case (int)InfantMedicalExaminationAge.Month3:
+                case (int)InfantMedicalExaminationEnum.ThreeMonths:
                     schedule = babyBirthday.AddMonths(3).AddDays(-7);
                     break;
-                case (int)InfantMedicalExaminationAge.Month6:
+                case (int)InfantMedicalExaminationEnum.SixMonths:
                     schedule = babyBirthday.AddMonths(6).AddDays(-7);
                     break;
-                case (int)InfantMedicalExaminationAge.Month9:
+                case (int)InfantMedicalExaminationEnum.NineMonths:
                     schedule = babyBirthday.AddMonths(9).AddDays(-7);
                     break;
-                case (int)InfantMedicalExaminationAge.Month12:
+                case (int)InfantMedicalExaminationEnum.TwelveMonths:
                     // From twelve months on, the date falls on the month or year mark itself.
                     schedule = babyBirthday.AddMonths(12);
                     break;
-                case (int)InfantMedicalExaminationAge.Month18:
+                case (int)InfantMedicalExaminationEnum.OneYearAndAHalf:
                     schedule = babyBirthday.AddMonths(18);
                     break;
-                case (int)InfantMedicalExaminationAge.Month24:
+                case (int)InfantMedicalExaminationEnum.TwoYears:
                     schedule = babyBirthday.AddYears(2);
                     break;
-                case (int)InfantMedicalExaminationAge.Month36:
+                case (int)InfantMedicalExaminationEnum.ThreeYears:
                     schedule = babyBirthday.AddYears(3);
                     break;
                 default:

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using GarviDor.Core.Models.Dao;
 using GarviDor.Core.Models.Entity;
-using GarviDor.Core.Models.Web;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
 using GarviDor.Core.Views;
