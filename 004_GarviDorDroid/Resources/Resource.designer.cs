@@ -138,6 +138,8 @@ namespace GarviDor.Droid
             public static int keyboardToolViewFoucsDown = 0;
             public static int keyboardToolViewFoucsUp = 0;
             public static int legendButton = 0;
+            public static int LGTitle = 0;
+            public static int LGTitleByPriverelLogo = 0;
             public static int listview_genre_select = 0;
             public static int LoadingBarImageView = 0;
             public static int LoadingBarLayout = 0;
@@ -179,15 +181,19 @@ namespace GarviDor.Droid
             public static int MainViewLinearLayout = 0;
             public static int MainViewTabBar = 0;
             public static int MainViewTabDivider = 0;
+            public static int MainViewTitle = 0;
             public static int MainViewToolbar = 0;
             public static int MainWebView = 0;
             public static int maternityArrowPic = 0;
             public static int maternityCheckButton = 0;
+            public static int MenuViewListView = 0;
             public static int MenuViewMenuContentTextView = 0;
             public static int Name = 0;
             public static int newSettingMenuListView = 0;
             public static int NothingButton = 0;
             public static int NoticeListView = 0;
+            public static int NoticeViewItemDateTxt = 0;
+            public static int NoticeViewItemMessage = 0;
             public static int notificationSwitch = 0;
             public static int open = 0;
             public static int OpenBabyRegisterView = 0;
@@ -215,6 +221,8 @@ namespace GarviDor.Droid
             public static int RecommendAreaRightButton = 0;
             public static int RecommendIcon = 0;
             public static int RecommendTitle = 0;
+            public static int RecordContentIcon = 0;
+            public static int RecordContentTitle = 0;
             public static int RecordGridView = 0;
             public static int RregulationTextView = 0;
             public static int scheduleChildName = 0;
@@ -266,6 +274,7 @@ namespace GarviDor.Droid
             public static int UseUIDLogin = 0;
             public static int vaccineNotificationSwitch = 0;
             public static int vaccineSchedulerLoginButton = 0;
+            public static int ValsatoLogo = 0;
             public static int WebView_CloseButton = 0;
             public static int YesterdayNotificationCheckBox = 0;
             public static int ZenleroButton = 0;
@@ -316,8 +325,10 @@ namespace GarviDor.Droid
             public static int Item_LGScheduleDetailVaccine = 0;
             public static int Item_MenuRow = 0;
             public static int item_MyPlan = 0;
+            public static int Item_NoticeRow = 0;
             public static int Item_RecommendView = 0;
             public static int Item_RecommendViewExtra = 0;
+            public static int Item_RecordView = 0;
             public static int Item_ScheduleDetailItem = 0;
             public static int Item_ScheduleDetailMaternityCheck = 0;
             public static int Item_ScheduleDetailMemo = 0;
@@ -334,6 +345,8 @@ namespace GarviDor.Droid
             public static int LoginProfileGenreSelectView = 0;
             public static int LoginProfileInputAndroidView = 0;
             public static int MainView = 0;
+            public static int MainViewToolBar = 0;
+            public static int MenuView = 0;
             public static int MultiLanguageView = 0;
             public static int NewAccountBabyRegisterView = 0;
             public static int NewAccountChildRegisterView = 0;
@@ -435,6 +448,7 @@ namespace GarviDor.Droid
             public static int img_info_fetus_xxhdpi = 0;
             public static int img_info_infant_xxhdpi = 0;
             public static int line_selviro_bnr_mono = 0;
+            public static int logo_bypriverel_xxhdpi = 0;
             public static int logo_facebook_xxhdpi = 0;
             public static int logo_twitter_xxhdpi = 0;
             public static int MaternityHealthExamCheckBackground = 0;

@@ -61,23 +61,23 @@ namespace GarviDor.Droid
             }
             catch (ValsatoLocalDiskException)
             {
-                fileState = FileStateEnum.NOT_ENOUGH_STORAGE;
+                fileState = FileStateEnum.LOCALSTORAGE_ERROR;
             }
             catch (WebException)
             {
                 // Every WebException, timeouts and server errors included, is reported as
-                // NOT_FOUND.
-                fileState = FileStateEnum.NOT_FOUND;
+                // CONNECTION_ERROR.
+                fileState = FileStateEnum.CONNECTION_ERROR;
             }
             catch (IOException)
             {
-                fileState = FileStateEnum.IO_EXCEPTION;
+                fileState = FileStateEnum.FILE_ERROR;
             }
             catch (Exception)
             {
                 // Any other failure, such as a malformed URL, ends up here rather than being
                 // thrown to the caller.
-                fileState = FileStateEnum.NOT_DEFINE;
+                fileState = FileStateEnum.UNKNOWN_ERROR;
             }
 
             return fileState;

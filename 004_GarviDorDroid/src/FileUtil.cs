@@ -106,21 +106,21 @@ namespace GarviDor.Droid
             catch (IOException err)
             {
                 System.Console.WriteLine("解凍エラー >>> {0}", err);
-                result = ExtractResult.IO_EXCEPTION;
+                result = ExtractResult.IO_ERROR;
             }catch (InvalidDataException err)
             {
                 System.Console.WriteLine("解凍エラー >>> {0}", err);
-                result = ExtractResult.INVALID_DATA_EXCEPTION;
+                result = ExtractResult.INVALID_ERROR;
             }
             catch(TypeInitializationException err)
             {
                 System.Console.WriteLine("解凍エラー >>> {0}", err);
-                result = ExtractResult.TYPE_INITIALIZATION_EXCEPTION;
+                result = ExtractResult.ENCORDING_ERROR;
             }
             catch (Exception err)
             {
                 System.Console.WriteLine("解凍エラー >>> {0}", err);
-                result = ExtractResult.NOT_DEFINE;
+                result = ExtractResult.OTHER_ERROR;
             }
 
             // The archive is deleted only after a successful extraction, so a failed one keeps the

@@ -23,7 +23,7 @@ namespace GarviDor.Droid {
 
         protected View view;
 
-        public IDCooperationPopupView(Context context, string title, string content, bool isShow, Action leftButtonAction, bool isFromGuest = false) {
+        public IDCooperationPopupView(Context context, string title, string content = "", bool isShow = false, Action leftButtonAction = null, bool isFromGuest = false) {
             _context = context;
             _title = title;
             _content = content;

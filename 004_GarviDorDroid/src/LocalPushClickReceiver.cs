@@ -6,7 +6,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.App;
 using GarviDor.Core;
-using GarviDor.Core.Environment;
+using GarviDor.Core.Enums;
 using GarviDor.Core.Utils;
 using GarviDor.Droid.Utils;
 using GarviDor.Droid.Views;
@@ -56,7 +56,7 @@ namespace GarviDor.Droid
             } else {
                 intent.SetClass(context, typeof(MainView));
             }
-            intent.PutExtra(NotificationUtil.IntentKeyPushType, (int)PushCategoryType.PushCategorySpecifiyView);
+            intent.PutExtra(NotificationUtil.IntentKeyPushType, (int)PushType.Plan);
             intent.PutExtra(NotificationUtil.IntentKeyPushItemID, linkUrl);
             return intent;
         }
@@ -77,11 +77,11 @@ namespace GarviDor.Droid
             var notificationId = intent.GetIntExtra(BaseNotificationUtil.IDKey, -1);
             var redirectsToVaccinationRecordView = intent.GetBooleanExtra(BaseNotificationUtil.VaccineRecordPromotionKey, false);
 
-            // Force-update alarms never produce a notification.
-            if (scheduleCategory == (int)ScheduleCategory.ScheduleCategoryForceUpdate) { return; }
+            // Memo alarms never produce a notification (memos are never reminded).
+            if (scheduleCategory == (int)ScheduleCategoryEnum.Memo) { return; }
 
             Intent resultIntent = null;
-            if (scheduleCategory == (int)ScheduleCategory.CategoryCVRecordPush) {
+            if (scheduleCategory == (int)ScheduleCategoryEnum.MyPlan) {
                 // Tap actions for this category need both a child id and a link; if either is
                 // missing, nothing is shown.
                 if (string.IsNullOrEmpty(childId) || string.IsNullOrEmpty(linkUrl)) { return; }
@@ -89,15 +89,15 @@ namespace GarviDor.Droid
             }
             // Date-based categories open that day's schedule; one-time child items are sent to the
             // launcher instead.
-            if ((scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChild && itemScheduleType != (int)SettingItemScheduleType.Once)
-                || scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChildVaccine
-                || scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChildPlan
-                || scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChildCheckup)
+            if ((scheduleCategory == (int)ScheduleCategoryEnum.MaternityHealthExamination && itemScheduleType != (int)ScheduleTypeEnum.NoSchedule)
+                || scheduleCategory == (int)ScheduleCategoryEnum.Vaccine
+                || scheduleCategory == (int)ScheduleCategoryEnum.Event
+                || scheduleCategory == (int)ScheduleCategoryEnum.CMSInfantMedicalExamination || scheduleCategory == (int)ScheduleCategoryEnum.NormalInfantMedicalExamination)
             {
                 if (date == DateTime.MinValue) { return; }
                 resultIntent = CreateDailyScheduleViewIntent(context, date);
             }
-            if (scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChildPicture && redirectsToVaccinationRecordView)
+            if (scheduleCategory == (int)LocalNotificationCategoryEnum.VcPromotion && redirectsToVaccinationRecordView)
             {
                 if (date == DateTime.MinValue) { return; }
                 resultIntent = CreateVaccinationViewIntent(context, childId);
@@ -105,12 +105,12 @@ namespace GarviDor.Droid
             }
 
             // Categories that match none of these branches leave resultIntent null.
-            if (scheduleCategory == (int)ScheduleCategory.ScheduleCategoryOther || (scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChildPicture && !redirectsToVaccinationRecordView))
+            if (scheduleCategory == (int)ScheduleCategoryEnum.Other || scheduleCategory == (int)LocalNotificationCategoryEnum.VcChildCreation || (scheduleCategory == (int)LocalNotificationCategoryEnum.VcPromotion && !redirectsToVaccinationRecordView))
             {
                 resultIntent = CreateLaunchIntent(context, scheduleCategory);
             }
 
-            if (scheduleCategory == (int)ScheduleCategory.ScheduleCategoryChild && itemScheduleType == (int)SettingItemScheduleType.Once)
+            if (scheduleCategory == (int)ScheduleCategoryEnum.MaternityHealthExamination && itemScheduleType == (int)ScheduleTypeEnum.NoSchedule)
             {
                 resultIntent = CreateLaunchIntent(context, scheduleCategory);
             }

@@ -25,7 +25,7 @@ namespace GarviDor.Droid
                 Task.Run(() =>
                 {
                     var dataSyncService = MvvmCross.Mvx.IoCProvider.Resolve<Core.Services.IDataSyncService>();
-                    var request = new Core.Dto.Request.CollectRemotePushInfoRequest
+                    var request = new CollectRemotePushInfoRequest
                     {
                         PushDeliveryIDs = new System.Collections.Generic.List<string>() { pushId }
                     };

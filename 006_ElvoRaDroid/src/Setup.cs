@@ -125,8 +125,8 @@ namespace ElvoRa.Droid
 			// MEMO カスタム処理がある場合には、ココの下に処理を記述する。
 			// DI 登録
 			Mvx.RegisterSingleton<INotificationUtil>(new NotificationUtil(_appContext));
-			Mvx.RegisterSingleton<IErrorHandler>(new ErrorHandler());
-			Mvx.RegisterSingleton<IFileUtil>(new FileUtil());
+			Mvx.RegisterSingleton<IErrorHandler>(new ErrorHandler(_appContext));
+			Mvx.RegisterSingleton<IFileUtil>(new FileUtil(_appContext));
 			Mvx.RegisterSingleton<IFileDownloadManager>(new FileDownloadManager());
 			Mvx.RegisterSingleton<IDialogUtil>(new DialogUtil());
 			Mvx.RegisterSingleton<ISecretDataUtil>(new SecretDataUtil());

@@ -19,10 +19,10 @@ namespace Acr.Settings
         Dictionary<string, JToken> _values;
         string _filePath;
 
-        /// <summary>The file that holds the values; the host points it at the app's files directory.</summary>
+        /// <summary>The file that holds the values, in the app's home (private files) folder unless set.</summary>
         public string FilePath
         {
-            get { return _filePath ?? (_filePath = Path.Combine(Directory.GetCurrentDirectory(), "settings.json")); }
+            get { return _filePath ?? (_filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "settings.json")); }
             set { lock (_lock) { _filePath = value; _values = null; } }
         }
 

@@ -16,7 +16,7 @@ namespace Device
     public static class Program
     {
         const string Usage =
-@"usage: Device <BribeVio|ElvoRa|ASSEMBLY.dll> [script-file] [--data DIR] [--fresh] [--log]
+@"usage: Device <BribeVio|ElvoRa|ASSEMBLY.dll> [script-file] [--data DIR] [--fresh] [--log] [--locale ja-JP]
 commands (one per line; '#' starts a comment):
   tap ID|LABEL          tap a view by id name (NAME[N] = N-th match), or a dialog button / menu item / text by label; 'tap home' = up
   type ID TEXT          replace the text of an EditText (DatePicker: yyyy-MM-dd, TimePicker: HH:mm)
@@ -42,6 +42,7 @@ commands (one per line; '#' starts a comment):
             var positional = new List<string>();
             string dataDir = null;
             bool fresh = false, log = false;
+            string locale = "ja-JP";
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -49,6 +50,7 @@ commands (one per line; '#' starts a comment):
                     case "--data": dataDir = args[++i]; break;
                     case "--fresh": fresh = true; break;
                     case "--log": log = true; break;
+                    case "--locale": locale = args[++i]; break;
                     case "-h": case "--help": Console.WriteLine(Usage); return 0;
                     default: positional.Add(args[i]); break;
                 }
@@ -59,6 +61,8 @@ commands (one per line; '#' starts a comment):
                 return 2;
             }
 
+            // The phone's language setting (a Japanese phone unless told otherwise).
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo(locale);
             var app = LoadApp(positional[0]);
             dataDir = dataDir ?? Path.Combine(Directory.GetCurrentDirectory(), "device-data", app.GetName().Name);
             if (fresh && Directory.Exists(dataDir)) Directory.Delete(dataDir, true);

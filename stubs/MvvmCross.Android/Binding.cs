@@ -162,8 +162,8 @@ namespace MvvmCross.Platforms.Android.Binding.Target
             switch (value)
             {
                 case ViewStates s: state = s; break;
-                case MvvmCross.UI.MvxVisibility v: state = v == MvvmCross.UI.MvxVisibility.Visible ? ViewStates.Visible : v == MvvmCross.UI.MvxVisibility.Hidden ? ViewStates.Invisible : ViewStates.Gone; break;
-                case MvvmCross.Platform.UI.MvxVisibility v: state = v == MvvmCross.Platform.UI.MvxVisibility.Visible ? ViewStates.Visible : v == MvvmCross.Platform.UI.MvxVisibility.Hidden ? ViewStates.Invisible : ViewStates.Gone; break;
+                case MvvmCross.UI.MvxVisibility v: state = v == MvvmCross.UI.MvxVisibility.Visible ? ViewStates.Visible : ViewStates.Gone; break;
+                case MvvmCross.Platform.UI.MvxVisibility v: state = v == MvvmCross.Platform.UI.MvxVisibility.Visible ? ViewStates.Visible : ViewStates.Gone; break;
                 case bool b: state = b ? ViewStates.Visible : ViewStates.Gone; break;
                 default: state = value == null ? ViewStates.Gone : ViewStates.Visible; break;
             }
@@ -190,6 +190,8 @@ namespace MvvmCross.Platforms.Android.Binding.Target
             object item = ((AdapterView)Target).GetItemAtPosition(e.Position);
             if (item is Java.Lang.JavaObjectWrapper wrapper)
                 item = wrapper.Instance;
+            if (item == null)
+                return;
             if (_command != null && _command.CanExecute(item))
                 _command.Execute(item);
         }

@@ -7,6 +7,7 @@ using Android.App;
 using Android.Content;
 using Android.Host;
 using MvvmCross.Base;
+using MvvmCross.Binding;
 using MvvmCross.Binding.Bindings.Target.Construction;
 using MvvmCross.Core;
 using MvvmCross.Platforms.Android.Binding;
@@ -81,6 +82,7 @@ namespace MvvmCross.Platforms.Android.Core
                 else
                     AndroidHost.Post(action);
             };
+            MvxBindingLog.Write = message => global::Android.Util.Log.Warn("MvxBind", message);
             MvxSqliteConnectionFactory.BasePath = ApplicationContext.FilesDir.Path;
             _app = CreateApp();
             ViewAssemblies = ViewAssembliesOfApp().Distinct().ToList();

@@ -128,7 +128,8 @@ namespace MvvmCross.Platforms.Android.Views
             var key = intent?.GetStringExtra(LaunchDataKey);
             if (key != null)
                 lock (Requests)
-                    Requests.TryGetValue(key, out request);
+                    if (Requests.TryGetValue(key, out request))
+                        Requests.Remove(key);
             if (request == null)
             {
                 var viewModelType = MvxViewTypes.ViewModelFor(viewType);

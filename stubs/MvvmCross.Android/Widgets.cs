@@ -73,7 +73,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public override Java.Lang.Object GetItem(int position)
         {
             var item = GetRawItem(position);
-            return item as Java.Lang.Object ?? new Java.Lang.JavaObjectWrapper(item);
+            return item == null ? null : item as Java.Lang.Object ?? new Java.Lang.JavaObjectWrapper(item);
         }
 
         public override long GetItemId(int position) => position;
@@ -187,6 +187,30 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         {
             get => new DateTime(Year, Month + 1, DayOfMonth);
             set => UpdateDate(value.Year, value.Month - 1, value.Day);
+        }
+
+        public event EventHandler ValueChanged;
+    }
+}
+
+namespace MvvmCross.Platforms.Android.Binding.Views
+{
+    /// <summary>Time picker with a bindable Value (TimeSpan, two-way through ValueChanged).</summary>
+    public class MvxTimePicker : TimePicker
+    {
+        public MvxTimePicker(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            TimeChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public TimeSpan Value
+        {
+            get => new TimeSpan(Hour, Minute, 0);
+            set
+            {
+                Hour = value.Hours;
+                Minute = value.Minutes;
+            }
         }
 
         public event EventHandler ValueChanged;

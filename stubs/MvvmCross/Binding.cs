@@ -1,6 +1,8 @@
 // Stand-in for MvvmCross (not served on NuGet): platform-independent binding engine (source paths, target bindings, converters, fluent sets, MvxBind parser).
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
@@ -9,6 +11,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Input;
 using MvvmCross.Base;
+using MvvmCross.Binding.Binders;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Binding.Bindings.Target.Construction;
 using MvvmCross.Converters;
@@ -24,39 +27,10 @@ namespace MvvmCross.Binding
         OneWayToSource
     }
 
-    /// <summary>Converters by name: a class XValueConverter (or XConverter) is registered as X.</summary>
-    internal static class MvxValueConverterRegistry
+    /// <summary>Where binding failures are reported (the platform points it at its log); they never stop the app.</summary>
+    internal static class MvxBindingLog
     {
-        static readonly Dictionary<string, IMvxValueConverter> Converters = new Dictionary<string, IMvxValueConverter>();
-
-        internal static void Add(string name, IMvxValueConverter converter)
-        {
-            lock (Converters)
-                Converters[name] = converter;
-        }
-
-        internal static void AddFrom(Assembly assembly)
-        {
-            foreach (var type in assembly.GetTypes().Where(t => typeof(IMvxValueConverter).IsAssignableFrom(t) && !t.IsAbstract
-                                                               && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null))
-            {
-                var name = type.Name;
-                foreach (var suffix in new[] { "ValueConverter", "Converter" })
-                    if (name.EndsWith(suffix, StringComparison.Ordinal) && name.Length > suffix.Length)
-                    {
-                        name = name.Substring(0, name.Length - suffix.Length);
-                        break;
-                    }
-                Add(name, (IMvxValueConverter)Activator.CreateInstance(type));
-            }
-        }
-
-        internal static IMvxValueConverter Find(string name)
-        {
-            lock (Converters)
-                return Converters.TryGetValue(name, out var converter) ? converter
-                    : throw new KeyNotFoundException("No value converter named " + name);
-        }
+        internal static Action<string> Write { get; set; } = message => Console.Error.WriteLine("MvxBind: " + message);
     }
 
     /// <summary>One binding as written: target name, source path, converter and mode.</summary>
@@ -155,16 +129,50 @@ namespace MvvmCross.Binding
         }
     }
 
-    /// <summary>Follows a dotted property path ("." is the source itself), listening for changes on every step.</summary>
+    /// <summary>
+    /// Follows a source path ("." is the source itself; "A.B", "Errors['Name']", "Items[0].Name"),
+    /// listening for changes on every step. A step that cannot be read (null on the way, a missing
+    /// key) gives null.
+    /// </summary>
     internal sealed class MvxSourcePath : IDisposable
     {
-        readonly string[] _parts;
-        readonly List<(INotifyPropertyChanged Owner, PropertyChangedEventHandler Handler)> _listeners = new List<(INotifyPropertyChanged, PropertyChangedEventHandler)>();
+        sealed class Step
+        {
+            public string Property;
+            public object Index;
+            public bool IsIndexer;
+        }
+
+        readonly List<Step> _steps = new List<Step>();
+        readonly List<Action> _unlisteners = new List<Action>();
         object _root;
 
         public MvxSourcePath(string path)
         {
-            _parts = string.IsNullOrWhiteSpace(path) || path.Trim() == "." ? new string[0] : path.Trim().Split('.');
+            path = (path ?? "").Trim();
+            var i = 0;
+            while (i < path.Length)
+            {
+                var c = path[i];
+                if (c == '.' || char.IsWhiteSpace(c))
+                    i++;
+                else if (c == '[')
+                {
+                    var close = path.IndexOf(']', i);
+                    var key = path.Substring(i + 1, close - i - 1).Trim();
+                    object index = key.Length >= 2 && (key[0] == '\'' || key[0] == '"') ? key.Substring(1, key.Length - 2)
+                        : int.TryParse(key, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : (object)key;
+                    _steps.Add(new Step { Index = index, IsIndexer = true });
+                    i = close + 1;
+                }
+                else
+                {
+                    var startName = i;
+                    while (i < path.Length && path[i] != '.' && path[i] != '[')
+                        i++;
+                    _steps.Add(new Step { Property = path.Substring(startName, i - startName).Trim() });
+                }
+            }
         }
 
         public event Action Changed;
@@ -179,60 +187,96 @@ namespace MvvmCross.Binding
         {
             Unlisten();
             var current = _root;
-            for (var i = 0; i < _parts.Length && current != null; i++)
+            foreach (var step in _steps)
             {
-                var name = _parts[i];
+                if (current == null)
+                    break;
                 if (current is INotifyPropertyChanged notifier)
                 {
                     PropertyChangedEventHandler handler = (s, e) =>
                     {
-                        if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == name)
-                        {
-                            Listen();
-                            Changed?.Invoke();
-                        }
+                        if (string.IsNullOrEmpty(e.PropertyName) || (step.IsIndexer ? e.PropertyName.StartsWith("Item", StringComparison.Ordinal) : e.PropertyName == step.Property))
+                            OnChanged();
                     };
                     notifier.PropertyChanged += handler;
-                    _listeners.Add((notifier, handler));
+                    _unlisteners.Add(() => notifier.PropertyChanged -= handler);
                 }
-                current = Property(current, name)?.GetValue(current);
+                if (step.IsIndexer && current is INotifyCollectionChanged collection)
+                {
+                    NotifyCollectionChangedEventHandler handler = (s, e) => OnChanged();
+                    collection.CollectionChanged += handler;
+                    _unlisteners.Add(() => collection.CollectionChanged -= handler);
+                }
+                current = Read(current, step);
             }
+        }
+
+        void OnChanged()
+        {
+            Listen();
+            Changed?.Invoke();
         }
 
         void Unlisten()
         {
-            foreach (var (owner, handler) in _listeners)
-                owner.PropertyChanged -= handler;
-            _listeners.Clear();
+            foreach (var unlisten in _unlisteners)
+                unlisten();
+            _unlisteners.Clear();
         }
 
         static PropertyInfo Property(object owner, string name)
             => owner.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)
                ?? throw new MissingMemberException(owner.GetType().FullName, name);
 
+        static PropertyInfo Indexer(object owner)
+            => owner.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(p => p.GetIndexParameters().Length == 1)
+               ?? throw new MissingMemberException(owner.GetType().FullName, "Item[]");
+
+        static object Read(object owner, Step step)
+        {
+            if (!step.IsIndexer)
+                return Property(owner, step.Property).GetValue(owner);
+            if (owner is IList list && step.Index is int position)
+                return position >= 0 && position < list.Count ? list[position] : null;
+            var indexer = Indexer(owner);
+            var key = MvxBindingValue.ConvertTo(step.Index, indexer.GetIndexParameters()[0].ParameterType);
+            var containsKey = owner.GetType().GetMethod("ContainsKey");
+            if (containsKey != null && !(bool)containsKey.Invoke(owner, new[] { key }))
+                return null;
+            return indexer.GetValue(owner, new[] { key });
+        }
+
         /// <summary>The value at the end of the path, or null when a step on the way is null.</summary>
         public object GetValue()
         {
             var current = _root;
-            foreach (var name in _parts)
+            foreach (var step in _steps)
             {
                 if (current == null)
                     return null;
-                current = Property(current, name).GetValue(current);
+                current = Read(current, step);
             }
             return current;
         }
 
         public void SetValue(object value)
         {
-            if (_parts.Length == 0)
+            if (_steps.Count == 0)
                 return;
             var owner = _root;
-            for (var i = 0; i < _parts.Length - 1 && owner != null; i++)
-                owner = Property(owner, _parts[i]).GetValue(owner);
+            for (var i = 0; i < _steps.Count - 1 && owner != null; i++)
+                owner = Read(owner, _steps[i]);
             if (owner == null)
                 return;
-            var property = Property(owner, _parts[_parts.Length - 1]);
+            var last = _steps[_steps.Count - 1];
+            if (last.IsIndexer)
+            {
+                var indexer = Indexer(owner);
+                if (indexer.CanWrite)
+                    indexer.SetValue(owner, MvxBindingValue.ConvertTo(value, indexer.PropertyType), new[] { MvxBindingValue.ConvertTo(last.Index, indexer.GetIndexParameters()[0].ParameterType) });
+                return;
+            }
+            var property = Property(owner, last.Property);
             if (property.CanWrite)
                 property.SetValue(owner, MvxBindingValue.ConvertTo(value, property.PropertyType));
         }
@@ -339,7 +383,7 @@ namespace MvvmCross.Binding
         }
 
         void Report(string what, Exception e)
-            => Console.Error.WriteLine("MvxBind: failed to " + what + " for " + _description.TargetName + " " + _description.SourcePath + ": " + (e.InnerException ?? e).Message);
+            => MvxBindingLog.Write("failed to " + what + " for " + _description.TargetName + " " + _description.SourcePath + ": " + (e.InnerException ?? e).Message);
 
         public void Dispose()
         {
@@ -408,7 +452,7 @@ namespace MvvmCross.Binding.Bindings.Target
         protected abstract void SetValueImpl(object target, object value);
     }
 
-    /// <summary>A public property of the target; two-way when the target has an event named PropertyChanged-style "{Name}Changed".</summary>
+    /// <summary>A public property of the target; two-way when the target also has an event named "{Name}Changed".</summary>
     internal class MvxPropertyInfoTargetBinding : MvxConvertingTargetBinding
     {
         readonly PropertyInfo _property;
@@ -587,7 +631,7 @@ namespace MvvmCross.Binding.BindingContext
                 }
                 catch (Exception e)
                 {
-                    Console.Error.WriteLine("MvxBind: cannot bind " + target.GetType().Name + "." + description.TargetName + " to " + description.SourcePath + ": " + e.Message);
+                    MvxBindingLog.Write("cannot bind " + target.GetType().Name + "." + description.TargetName + " to " + description.SourcePath + ": " + e.Message);
                 }
             }
         }
@@ -689,6 +733,46 @@ namespace MvvmCross.Binding.BindingContext
             if (!(body is ParameterExpression))
                 throw new ArgumentException("Binding expression must be a property path: " + body);
             return names.Count == 0 ? "." : string.Join(".", names);
+        }
+    }
+}
+
+namespace MvvmCross.Binding.Binders
+{
+    using MvvmCross.Converters;
+
+    /// <summary>Converters by name: a class XValueConverter (or XConverter) is registered as X.</summary>
+    public static class MvxValueConverterRegistry
+    {
+        static readonly Dictionary<string, IMvxValueConverter> Converters = new Dictionary<string, IMvxValueConverter>();
+
+        internal static void Add(string name, IMvxValueConverter converter)
+        {
+            lock (Converters)
+                Converters[name] = converter;
+        }
+
+        internal static void AddFrom(Assembly assembly)
+        {
+            foreach (var type in assembly.GetTypes().Where(t => typeof(IMvxValueConverter).IsAssignableFrom(t) && !t.IsAbstract
+                                                               && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null))
+            {
+                var name = type.Name;
+                foreach (var suffix in new[] { "ValueConverter", "Converter" })
+                    if (name.EndsWith(suffix, StringComparison.Ordinal) && name.Length > suffix.Length)
+                    {
+                        name = name.Substring(0, name.Length - suffix.Length);
+                        break;
+                    }
+                Add(name, (IMvxValueConverter)Activator.CreateInstance(type));
+            }
+        }
+
+        internal static IMvxValueConverter Find(string name)
+        {
+            lock (Converters)
+                return Converters.TryGetValue(name, out var converter) ? converter
+                    : throw new KeyNotFoundException("No value converter named " + name);
         }
     }
 }

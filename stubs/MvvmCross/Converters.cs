@@ -52,8 +52,7 @@ namespace MvvmCross.UI
     public enum MvxVisibility
     {
         Visible,
-        Collapsed,
-        Hidden
+        Collapsed
     }
 }
 
@@ -63,8 +62,7 @@ namespace MvvmCross.Platform.UI
     public enum MvxVisibility
     {
         Visible,
-        Collapsed,
-        Hidden
+        Collapsed
     }
 }
 
@@ -125,8 +123,8 @@ namespace MvvmCross.Plugins.Visibility
     {
         public void EnsureLoaded()
         {
-            MvvmCross.Binding.MvxValueConverterRegistry.Add("Visibility", new MvvmCross.Plugin.Visibility.MvxVisibilityValueConverter());
-            MvvmCross.Binding.MvxValueConverterRegistry.Add("InvertedVisibility", new MvvmCross.Plugin.Visibility.MvxInvertedVisibilityValueConverter());
+            MvvmCross.Binding.Binders.MvxValueConverterRegistry.Add("Visibility", new MvvmCross.Plugin.Visibility.MvxVisibilityValueConverter());
+            MvvmCross.Binding.Binders.MvxValueConverterRegistry.Add("InvertedVisibility", new MvvmCross.Plugin.Visibility.MvxInvertedVisibilityValueConverter());
         }
     }
 }

@@ -26,8 +26,8 @@ namespace MvvmCross.Navigation
 
     /// <summary>
     /// v6 navigation builds and initialises the view model first, then shows it; v5 ShowViewModel
-    /// hands over a request that the view loads. Every request shown is kept in ShownRequests; with
-    /// no presenter registered (unit tests) that is all that happens.
+    /// hands over a request that the view loads. With no presenter registered (unit tests) the
+    /// request is only kept in ShownRequests.
     /// </summary>
     public class MvxNavigationService : IMvxNavigationService
     {
@@ -69,10 +69,11 @@ namespace MvvmCross.Navigation
 
         internal static void Show(MvxViewModelRequest request)
         {
-            lock (ShownRequests)
-                ShownRequests.Add(request);
             if (Mvx.TryResolve<IMvxViewPresenter>(out var presenter))
                 presenter.Show(request);
+            else
+                lock (ShownRequests)
+                    ShownRequests.Add(request);
         }
 
         internal static void CloseView(IMvxViewModel viewModel)

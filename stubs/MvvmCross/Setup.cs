@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using MvvmCross.Binding;
+using MvvmCross.Binding.Binders;
 using MvvmCross.Navigation;
 using MvvmCross.Platform.Plugins;
 using MvvmCross.ViewModels;

@@ -23,7 +23,7 @@ namespace GarviDor.Core.Extentions
         /// </summary>
         public static async Task<T> Timeout<T>(this Task<T> task, TimeSpan timeout)
         {
-            await task.Timeout(timeout);
+            await ((Task)task).Timeout(timeout);
             return await task;
         }
     }

@@ -55,6 +55,8 @@ namespace GarviDor.Core.Services
         private static readonly string UpdateBadgeApi = ApplicationURL + "api/AppPush/UpdateBadge";
         private static readonly string RegisterCalendarMemoApi = ApplicationURL + "api/AppUser/RegisterCalendarMemo";
         private static readonly string CollectRemotePushInfoApi = ApplicationURL + "api/AppPush/Read";
+        private static readonly string DecodeQRCodeApi = ApplicationURL + "api/AppDX/DecodeQRCode";
+        private static readonly string MedicalInstitutionsApi = ApplicationURL + "api/AppDX/MedicalInstitutions?userID={0}&lgCode={1}&code={2}";
 
 
         /// <summary>ジャンル情報取得API</summary>
@@ -2081,6 +2083,21 @@ namespace GarviDor.Core.Services
                 }
             }
             return response;
+        }
+
+        /// <summary>DX参加用QRコード登録API</summary>
+        public async Task<BaseResponse> SaveDecodedQRCode(QRCodeDecodeAPIRequest data, string accessToken)
+        {
+            var responseResult = await GetResponseAsync(DecodeQRCodeApi, "POST", data, accessToken);
+            return new BaseResponse { Status = responseResult.StatusCode == HttpStatusCode.OK, Message = responseResult.Description };
+        }
+
+        /// <summary>予診票提出先の医療機関確認API</summary>
+        public async Task<BaseResponse> MedicalInstitutions(string userID, string lgCode, string code, string accessToken)
+        {
+            var url = string.Format(MedicalInstitutionsApi, Uri.EscapeDataString(userID ?? ""), Uri.EscapeDataString(lgCode ?? ""), Uri.EscapeDataString(code ?? ""));
+            var responseResult = await GetResponseAsync(url, "GET", null, accessToken);
+            return new BaseResponse { Status = responseResult.StatusCode == HttpStatusCode.OK, Message = responseResult.Description };
         }
 
         /// <summary>ジャンル情報取得API</summary>

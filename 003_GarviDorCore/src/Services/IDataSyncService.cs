@@ -149,5 +149,15 @@ namespace GarviDor.Core.Services
 		/// <returns>ソーシャルログイン情報が返却される</returns>
 		Task<GetIDCooperationListResponse> GetIDCoopearationListAsync(IDCooperationRequest data , string accessToken);
 
+		/// <summary>
+		/// DXサービスの参加用QRコードを子どもに登録する（Status: 登録できたか）
+		/// </summary>
+		Task<BaseResponse> SaveDecodedQRCode(QRCodeDecodeAPIRequest data, string accessToken);
+
+		/// <summary>
+		/// 予診票の提出先医療機関コードを確認する（Status: 提出できる医療機関か）
+		/// </summary>
+		Task<BaseResponse> MedicalInstitutions(string userID, string lgCode, string code, string accessToken);
+
 	}
 }

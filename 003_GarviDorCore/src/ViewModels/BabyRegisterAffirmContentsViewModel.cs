@@ -37,8 +37,9 @@ namespace GarviDor.Core.ViewModels
         /// Called by MvvmCross navigation with the values the entry screen passed; the parameter
         /// names must match that screen's anonymous object, or the value arrives as its default.
         /// </summary>
-        public void Init(string name, int sex, DateTime babyExpectBirthDate, string momWeight, string momHeight, string bMI, bool isFromSetting)
+        public void Init(string name, int sex, DateTime babyExpectBirthDate, string momWeight, string momHeight, string bMI, bool isFromSetting, int childIconColor = 0)
         {
+            ChildIconColor = childIconColor;
             _name = name;
             _sex = sex;
             _babyExpectBirthDate = babyExpectBirthDate;
@@ -47,6 +48,8 @@ namespace GarviDor.Core.ViewModels
             _bMI = bMI;
             _isFromSetting = isFromSetting;
         }
+
+        public int ChildIconColor { get; set; }
 
         public string Name
         {
@@ -207,7 +210,8 @@ namespace GarviDor.Core.ViewModels
                 BirthDay = _babyExpectBirthDate.Day.ToString(),
                 Sex = _sex,
                 MomWeight = _momWeight,
-                MomHeight = _momHeight
+                MomHeight = _momHeight,
+                ImgColor = ChildIconColor
             };
             LoginFetusResponse getBabyResult = await ts.LoginFetus(request, AccessToken);
             if (getBabyResult.Status)

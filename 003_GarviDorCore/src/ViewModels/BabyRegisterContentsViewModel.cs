@@ -26,6 +26,10 @@ namespace GarviDor.Core.ViewModels
         private MvxCommand _openLoginProfileFinishViewCommand;
         private MvxCommand _openBabyRegisterAffirmViewCommand;
         /// <summary>
+        /// The icon colour (FetusIconColorType value) the screen's colour radios set.
+        /// </summary>
+        public int ChildIconColor { get; set; }
+        /// <summary>
         /// Male is preselected, but _sex also defaults to 0, so Sex is 0 without any radio change.
         /// </summary>
         private bool _isMaleSelected = true;
@@ -287,7 +291,8 @@ namespace GarviDor.Core.ViewModels
                         momWeight = _momWeight,
                         momHeight = _momHeight,
                         bMI = _bMI,
-                        isFromSetting = _isFromSetting
+                        isFromSetting = _isFromSetting,
+                        childIconColor = ChildIconColor
                     });
                 });
                 return _openBabyRegisterAffirmViewCommand;

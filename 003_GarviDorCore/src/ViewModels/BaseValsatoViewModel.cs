@@ -10,6 +10,7 @@ using MvvmCross.Plugins.Messenger;
 using MvvmCross.Navigation;
 using Xamarin.Auth;
 using GarviDor.Core.Enums;
+using GarviDor.Core.Http;
 using GarviDor.Core.Services;
 using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels.Common;
@@ -196,6 +197,22 @@ namespace GarviDor.Core.ViewModels
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Registers the join QR code scanned for the DX child; Status tells whether the server took it.
+		/// </summary>
+		public Task<BaseResponse> SaveDecodedQRCode(string childID, string qrCode)
+		{
+			return ts.SaveDecodedQRCode(new QRCodeDecodeAPIRequest { ChildID = childID, EncodedQRCode = qrCode }, AccessToken);
+		}
+
+		/// <summary>
+		/// Checks the medical-institution code scanned for a submission; Status tells whether it is known.
+		/// </summary>
+		public Task<BaseResponse> MedicalInstitutions(string userID, string lgCode, string qrCode)
+		{
+			return ts.MedicalInstitutions(userID, lgCode, qrCode, AccessToken);
 		}
 	}
 }

@@ -4,11 +4,10 @@ using Firebase.Messaging;
 using MvvmCross.Platforms.Android.Core;
 using System;
 using Android.Support.V4.App;
-using Android.Media;
 using GarviDor.Core.Utils;
 using GarviDor.Core.Services;
 using System.Threading.Tasks;
-using GarviDor.Core.Dto.Request;
+using GarviDor.Core.Enums;
 using System.Collections.Generic;
 using GarviDor.Droid.Utils;
 using Acr.Settings;
@@ -49,7 +48,7 @@ namespace GarviDor.Droid.Services {
             try {
                 targetPushType = int.Parse(message.Data["pushType"]);
             }catch(Exception) { 
-                targetPushType = (int)PushCategoryType.PushCategoryNone;
+                targetPushType = (int)PushType.Default;
             }
 
             string targetItemId;
@@ -71,7 +70,7 @@ namespace GarviDor.Droid.Services {
             } else {
                 MvxAndroidSetupSingleton.EnsureSingletonAvailable(this).EnsureInitialized();
 
-                if (targetPushType == (int)PushCategoryType.PushCategoryNone) {
+                if (targetPushType == (int)PushType.Default) {
                     CreateNotification(this, SettingsManager.Settings.NotificationTitle, targetMessage, pushDeliveryId);
                 } else {
                     // Navigating pushes without an item id are dropped.

@@ -4,7 +4,6 @@ using Android.Gms.Auth.Api.SignIn;
 using Android.Gms.Common.Apis;
 using Android.Util;
 using Android.Webkit;
-using GarviDor.Core.Models.Response;
 using GarviDor.Core.ViewModels;
 using System;
 
@@ -122,11 +121,20 @@ namespace GarviDor.Droid.Utils
         }
 
         /// <summary>
+        /// Saves the WebView's portal cookies as they are now, e.g. without the session after a
+        /// forced logout.
+        /// </summary>
+        public static void UpdateCookie(Context context)
+        {
+            CookieManager.Instance.Flush();
+            SharedPreferenceManager.SetCookies(context, CookieManager.Instance.GetCookie("https://www.portal.example/") ?? string.Empty);
+        }
+
+        /// <summary>
         /// The cookies are stored only when both session_id and AccessToken are present. Each value
         /// is the text after the first '=' in its segment.
         /// </summary>
-        public static void SaveCookies<T>(Context context, BaseDataSyncViewModel<T> viewModel)
-            where T : class
+        public static void SaveCookies(Context context, BaseDataSyncViewModel viewModel)
         {
             string cookies = CookieManager.Instance.GetCookie("https://www.portal.example/");
             if (!string.IsNullOrEmpty(cookies) && cookies.Contains("session_id") && cookies.Contains("AccessToken"))

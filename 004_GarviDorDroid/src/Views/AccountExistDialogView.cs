@@ -1,5 +1,4 @@
 using Android.App;
-using Android.Text.Method;
 using Android.OS;
 using Android.Widget;
 using GarviDor.Core.ViewModels;

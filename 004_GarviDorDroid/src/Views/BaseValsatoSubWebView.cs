@@ -7,7 +7,6 @@ using Android.Widget;
 using System;
 using Xamarin.Auth;
 using Java.Interop;
-using MvvmCross.Platforms.Android.Views.Fragments;
 using Android.Webkit;
 using GarviDor.Core.ViewModels;
 using GarviDor.Core.ViewModels.Common;
@@ -15,28 +14,19 @@ using GarviDor.ViewModels.Common;
 using ZXing.Mobile;
 using Xamarin.Facebook.Login.Widget;
 using ZXing.Common;
-using GarviDor.Core.Manager.IoC;
 using Xamarin.Facebook;
-using Xamarin.Facebook.Appevents;
 using Xamarin.Facebook.Login;
-using Xamarin.Facebook.AppLinks;
 using Android.Gms.Common.Apis;
 using Android.Gms.Common;
 using Android.Gms.Auth.Api.SignIn;
-using GarviDor.Core.ViewModels.Mhws;
-using GarviDor.Core.RestAPI;
-using GarviDor.Core.ViewModels.Navigations.Mhws;
-using GarviDor.Core.ViewModels.Navigations.CGMBITS;
-using GarviDor.Core.ViewModels.BaseSettings;
 using GarviDor.Droid.Utils;
-using Android.Provider;
 
 namespace GarviDor.Droid.Views
 {
     /// <summary>
     /// 差替え可能な子画面部分のWebビュー
     /// </summary>
-    public class BaseValsatoSubWebView<T> : BaseMvxFragment where T : class
+    public class BaseValsatoSubWebView : BaseMvxFragment
     {
         /// <summary>
         /// MvxWebView
@@ -63,7 +53,7 @@ namespace GarviDor.Droid.Views
         public const int RC_SIGN_IN = 9001;
         public bool _openWithBrowser = true;
 
-        private GarviDor.ViewModels.Common.BaseMainViewModel<T> BaseMainViewModel => ViewModel as GarviDor.ViewModels.Common.BaseMainViewModel<T>;
+        private GarviDor.ViewModels.Common.BaseMainViewModel BaseMainViewModel => ViewModel as GarviDor.ViewModels.Common.BaseMainViewModel;
 
         public static int REQUESTCODE_OTHER = 20001;
         public static int REQUESTCODE_KITKAT = 30001;

@@ -25,8 +25,7 @@ using Android.Net;
 
 namespace GarviDor.Droid.Views
 {
-    public class BaseValsatoView<T> : MvxActionBarWithKeyBoradToolBarActivity, IResultCallback
-        where T : class
+    public class BaseValsatoView : MvxActionBarWithKeyBoradToolBarActivity, IResultCallback
     {
         protected MvxWebView WebView;
         protected CommonWebViewClient WebViewClient;
@@ -41,7 +40,7 @@ namespace GarviDor.Droid.Views
         bool isCooperation = false;
 
         protected CustomProgressDialog ProgressDialog;
-        protected BaseValsatoViewModel<T> BaseValsatoViewModel => ViewModel as BaseValsatoViewModel<T>;
+        protected BaseValsatoViewModel BaseValsatoViewModel => ViewModel as BaseValsatoViewModel;
 
         // ダウンロード関連
         private readonly string[] PermissionsStorage =
@@ -69,7 +68,7 @@ namespace GarviDor.Droid.Views
 
             ProgressDialog = new CustomProgressDialog(this, "", true, false);
 
-            this.CreateBindingSet<BaseValsatoView<T>, BaseValsatoViewModel<object>>()
+            this.CreateBindingSet<BaseValsatoView, BaseValsatoViewModel>()
                .Bind<CustomProgressDialog>(ProgressDialog)
                .For(x => x.Visible)
                .To(vm => vm.IsConnecting)
@@ -252,7 +251,7 @@ namespace GarviDor.Droid.Views
 
         public virtual async void DataSync()
         {
-            var result = await BaseValsatoViewModel.DataSync(SyncTypeEnum.ServerToLocal);
+            var result = await BaseValsatoViewModel.DataSync(SyncTypeEnum.ForceSync);
             if (result == HttpResultEnum.Unauthorized)
             {
                 BaseValsatoViewModel.RestoreAllData();
@@ -575,6 +574,7 @@ namespace GarviDor.Droid.Views
         public IValueCallback UploadMsg
         {
             get { return _uploadMsg; }
+            set { _uploadMsg = value; }
         }
 
         public CommonWebChromeClient(Activity activity)

@@ -7,8 +7,6 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels;
-using GarviDor.Core.ViewModels.ChildSyncTab;
-using GarviDor.Core.ViewModels.Menu;
 using GarviDor.Droid.Utils;
 using Android.Content;
 using Android.Graphics;

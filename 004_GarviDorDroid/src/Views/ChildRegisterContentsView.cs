@@ -7,8 +7,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using GarviDor.Droid.Utils;
-using GarviDor.Core.Constants.Dictionaries;
-using GarviDor.Core.Constants;
 using GarviDor.Core.Enums;
 using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels;
@@ -222,7 +220,7 @@ namespace GarviDor.Droid.Views
                 case Android.Resource.Id.Home:
                     this.Finish();
                     return true;
-                case Resource.Id.MainMenu:
+                case var id when id == Resource.Id.MainMenu:
                     ShowMenuView();
                     return true;
                 default:

@@ -13,7 +13,6 @@ using MvvmCross.Droid.Support.V7.AppCompat;
 
 using GarviDor.Droid.Utils;
 using GarviDor.Core.ViewModels;
-using GarviDor.Core.Constants.Dictionaries;
 using GarviDor.Core.Utils;
 using MvvmCross.Plugin.Messenger;
 using GarviDor.Core.ViewModels.Messages;

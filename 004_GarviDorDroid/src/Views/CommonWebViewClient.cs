@@ -155,7 +155,7 @@ namespace GarviDor.Droid.Views
             if (SettingsManager.Settings.ReviewpopupEnabled)
             {
                 LoadJS(view, ShowReviewpopupManager.GetInstance().SetJSCodeForEventListener(ReviewpopupTypeEnum.Vaccination));
-                LoadJS(view, ShowReviewpopupManager.GetInstance().SetJSCodeForEventListener(ReviewpopupTypeEnum.MaternityGraph));
+                LoadJS(view, ShowReviewpopupManager.GetInstance().SetJSCodeForEventListener(ReviewpopupTypeEnum.Maternitygraph));
                 LoadJS(view, ShowReviewpopupManager.GetInstance().SetJSCodeForEventListener(ReviewpopupTypeEnum.Anniversary));
                 LoadJS(view, ShowReviewpopupManager.GetInstance().SetJSCodeForEventListener(ReviewpopupTypeEnum.Diary));
             }

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Runtime;
 using MvvmCross.Platforms.Android.Binding.Views;
-using Android.Database;
 
 namespace GarviDor.Droid.Views
 {

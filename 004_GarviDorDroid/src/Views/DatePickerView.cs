@@ -17,7 +17,7 @@ namespace GarviDor.Droid.Views
     /// </summary>
     public class DatePickerView : MvxDialogFragment
     {
-        public static string SchedulePickerTag = "SchedulePickerTag";
+        public const string SchedulePickerTag = "SchedulePickerTag";
         public static string CompletionPickerTag = "CompletionPickerTag";
         public static string CancelPickerTag = "CancelPickerTag";
         public bool UseCustomTitle;

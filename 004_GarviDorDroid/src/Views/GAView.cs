@@ -8,7 +8,6 @@ using Android.Webkit;
 using GarviDor.Core.Enums;
 using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels;
-using GarviDor.Droid.Models;
 using GarviDor.Droid.Utils;
 using MvvmCross.Droid.Support.V7.AppCompat;
 using Android.Support.V7.App;

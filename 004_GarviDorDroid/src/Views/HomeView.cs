@@ -19,7 +19,6 @@ using GarviDor.ViewModels.Messages;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.IoC;
-using MvvmCross.Logging;
 using MvvmCross.Platforms.Android;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
@@ -281,7 +280,7 @@ namespace GarviDor.Droid.Views
             }
 
             // Webviewの遷移前にもどってきた場合、元に戻す
-            if (!HomeWebView.shouldSwitchLannenexTitle) { 
+            if (!HomeWebView.shouldSwitchJiimoTitle) { 
                 _parentView.ResetToolBar();
             }
 
@@ -484,19 +483,19 @@ namespace GarviDor.Droid.Views
             dialog.CloseButtonDrawable = drawInnerFrame;
 
             switch (childIconTypeColor){
-                case ChildIconColorType.Pink:
+                case ChildIconColorType.ImgColor_0:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_pink_xxhdpi);
                     break;
-                case ChildIconColorType.Orange:
+                case ChildIconColorType.ImgColor_1:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_orange_xxhdpi);
                     break;
-                case ChildIconColorType.Green:
+                case ChildIconColorType.ImgColor_2:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_geen_xxhdpi);
                     break;                
-                case ChildIconColorType.Brown:
+                case ChildIconColorType.ImgColor_3:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_red_xxhdpi);
                     break;
-                case ChildIconColorType.Blue:
+                case ChildIconColorType.ImgColor_4:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_blue_xxhdpi);
                     break;
             }
@@ -575,19 +574,19 @@ namespace GarviDor.Droid.Views
 
             switch (childIconTypeColor)
             {
-                case FetusIconColorType.Pink:
+                case FetusIconColorType.ImgColor_0:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_pink_xxhdpi);
                     break;
-                case FetusIconColorType.Orange:
+                case FetusIconColorType.ImgColor_1:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_orange_xxhdpi);
                     break;
-                case FetusIconColorType.Brown:
+                case FetusIconColorType.ImgColor_2:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_red_xxhdpi);
                     break;
-                case FetusIconColorType.Green:
+                case FetusIconColorType.ImgColor_3:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_geen_xxhdpi);
                     break;
-                case FetusIconColorType.Blue:
+                case FetusIconColorType.ImgColor_4:
                     _usefulInfoDetailButton.SetImageResource(Resource.Drawable.icon_advice_popup_blue_xxhdpi);
                     break;
             }
@@ -647,15 +646,15 @@ namespace GarviDor.Droid.Views
         {
             // A stored colour outside the enum range, whether negative or above Blue, falls back
             // to Orange. This keeps the lookups that follow on a defined member.
-            return (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor < 0 || (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor > ChildIconColorType.Blue ?
-                ChildIconColorType.Orange : (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor;
+            return (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor < 0 || (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor > ChildIconColorType.ImgColor_4 ?
+                ChildIconColorType.ImgColor_1 : (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor;
         }
 
         private FetusIconColorType GetCurrentChildColor()
         {
             // Same range check as GetCurrentChildImgColor, applied to the fetus colour enum.
-            return (FetusIconColorType)HomeViewModel.CurrentChild.ImgColor < 0 || (FetusIconColorType)HomeViewModel.CurrentChild.ImgColor > FetusIconColorType.Blue ?
-                FetusIconColorType.Orange : (FetusIconColorType)HomeViewModel.CurrentChild.ImgColor;
+            return (FetusIconColorType)HomeViewModel.CurrentChild.ImgColor < 0 || (FetusIconColorType)HomeViewModel.CurrentChild.ImgColor > FetusIconColorType.ImgColor_4 ?
+                FetusIconColorType.ImgColor_1 : (FetusIconColorType)HomeViewModel.CurrentChild.ImgColor;
         }
 
         private StateListDrawable SetSelectorBackground(
@@ -1088,7 +1087,7 @@ namespace GarviDor.Droid.Views
             ChildIconColorType childIconTypeColor;
 
             // Only negative values fall back to Orange here. A value above Blue is cast as it is.
-            childIconTypeColor = HomeViewModel.CurrentChild.ImgColor >= 0 ? (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor : ChildIconColorType.Orange;
+            childIconTypeColor = HomeViewModel.CurrentChild.ImgColor >= 0 ? (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor : ChildIconColorType.ImgColor_1;
 
             string stgc2 = EnumUtil<ChildIconColorType>.DisplayDescription(childIconTypeColor);
             Color childIconColor2 = Color.ParseColor("#" + stgc2);
@@ -1158,7 +1157,7 @@ namespace GarviDor.Droid.Views
                 {
                     ChildIconColorType childIconTypeColor;
 
-                    childIconTypeColor = HomeViewModel.CurrentChild.ImgColor >= 0 ? (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor : ChildIconColorType.Orange;
+                    childIconTypeColor = HomeViewModel.CurrentChild.ImgColor >= 0 ? (ChildIconColorType)HomeViewModel.CurrentChild.ImgColor : ChildIconColorType.ImgColor_1;
 
                     string stg = EnumUtil<ChildIconColorType>.DisplayDescription(childIconTypeColor);
                     Color childIconColor = Color.ParseColor("#" + stg);
@@ -1172,23 +1171,23 @@ namespace GarviDor.Droid.Views
 
                     switch (childIconTypeColor)
                     {
-                        case ChildIconColorType.Pink:
+                        case ChildIconColorType.ImgColor_0:
                             imageID = Resource.Drawable.icon_qa_pink_xxhdpi;
                             rightArrowID = Resource.Drawable.arrow_right_s_pink_xxhdpi;
                             break;
-                        case ChildIconColorType.Orange:
+                        case ChildIconColorType.ImgColor_1:
                             imageID = Resource.Drawable.icon_qa_orange_xxhdpi;
                             rightArrowID = Resource.Drawable.arrow_right_s_orange_xxhdpi;
                             break;
-                        case ChildIconColorType.Green:
+                        case ChildIconColorType.ImgColor_2:
                             imageID = Resource.Drawable.icon_qa_green_xxhdpi;
                             rightArrowID = Resource.Drawable.arrow_right_s_green_xxhdpi;
                             break;
-                        case ChildIconColorType.Brown:
+                        case ChildIconColorType.ImgColor_3:
                             imageID = Resource.Drawable.icon_qa_red_xxhdpi;
                             rightArrowID = Resource.Drawable.arrow_right_s_red_xxhdpi;
                             break;
-                        case ChildIconColorType.Blue:
+                        case ChildIconColorType.ImgColor_4:
                             imageID = Resource.Drawable.icon_qa_blue_xxhdpi;
                             rightArrowID = Resource.Drawable.arrow_right_s_blue_xxhdpi;
                             break;

@@ -26,18 +26,14 @@ using Java.Lang;
 using GarviDor.Core.Enums;
 using GarviDor.Core.ViewModels;
 using GarviDor.Core.ViewModels.Messages;
-using GarviDor.Core.Resource;
 using GarviDor.Core.Utils;
 using GarviDor.ViewModels.Common;
 using GarviDor.Droid.Utils;
 using Acr.Settings;
 using GarviDor.Core.Manager;
-using GarviDor.Core.Exceptions;
-using GarviDor.Core.Models.Common;
 using GarviDor.Core.Models.Params;
 using GarviDor.Core.Models.Entity;
 using MvvmCross.Platforms.Android;
-using GarviDor.Core.BLCode;
 using static Android.Views.ViewTreeObserver;
 using Firebase.DynamicLinks;
 using ZXing.Mobile;
@@ -59,7 +55,7 @@ namespace GarviDor.Droid.Views
         }
     }
 
-    public class HomeWebView : BaseValsatoSubWebView<object>
+    public class HomeWebView : BaseValsatoSubWebView
     {
         private View _view;
         private View _childListViewArea;
@@ -79,7 +75,7 @@ namespace GarviDor.Droid.Views
         private MvxSubscriptionToken _qrCodeScanSkipMessageToken;
         private static bool isShowDialog = false;
         private bool isFromTab = false;
-        private UrlEnum _urlEnum = UrlEnum.NONE;
+        private UrlEnum _urlEnum = UrlEnum.UrlNotDefined;
         public static bool shouldNotifyJiimoUser = false;
         public static bool shouldSwitchJiimoTitle = false;
 
@@ -94,13 +90,13 @@ namespace GarviDor.Droid.Views
         {
             var mainViewModel = (MainViewModel)_parentView?.ViewModel;
             bar.Visible = true;
-            var res = await mainViewModel.DataSync(SyncTypeEnum.ANNUAL);
+            var res = await mainViewModel.DataSync(SyncTypeEnum.CheckSync);
             bar.Visible = false;
             if (res == HttpResultEnum.OK)
             {
                 HomeWebViewModel.GotoCalendar(url);
             }
-            else if (res == HttpResultEnum.BAD_REQUEST)
+            else if (res == HttpResultEnum.BadRequest)
             {
                 Mvx.Resolve<IDialogUtil>().ShowCompleteDialog("", "データ同期に失敗しました。\n再度ログインしなおしてください。", ()=> { });
             }
@@ -415,7 +411,7 @@ namespace GarviDor.Droid.Views
          
             // Only URL kinds that have no cached copy yet ask the page to send its HTML back
             // through ShowHTML; once cached, later loads skip this round trip.
-            if(urlEnum != UrlEnum.NONE && WebViewManager.GetInstance().CheckHtmlData(urlEnum) == false){
+            if(urlEnum != UrlEnum.UrlNotDefined && WebViewManager.GetInstance().CheckHtmlData(urlEnum) == false){
                 _urlEnum = urlEnum;
                 // The markup is wrapped in a head tag so that GetTitleInHtml can find the title in
                 // the string that comes back.
@@ -434,14 +430,14 @@ namespace GarviDor.Droid.Views
             if (e.Url.Contains("https://www.jiimo.biz"))
             {
                 this._parentView._toolbarHeader.WebViewHeader = "オンライン予約";
-                this._parentView._toolbarHeader.ShowHeader(MainViewToolbar.HeaderStatus.WebWiew);
+                this._parentView._toolbarHeader.ShowHeader(HeaderStatusEnum.Header_WebWiew);
                 //Remove title bar in jiimo web view
                 LoadJS("javascript:document.getElementsByTagName(\"header\")[0].style.display=\"none\"");
             }
             else if (!string.IsNullOrEmpty(_parentView.MainViewModel.ToolBarTitle))
             {
                 this._parentView._toolbarHeader.WebViewHeader = _parentView.MainViewModel.ToolBarTitle.Replace("\n","");
-                this._parentView._toolbarHeader.ShowHeader(MainViewToolbar.HeaderStatus.WebWiew);
+                this._parentView._toolbarHeader.ShowHeader(HeaderStatusEnum.Header_WebWiew);
             }
             // The anniversary flag is set by a reviewpopupanniversary link in
             // ShouldOverrideUrlLoad; it is consumed on the next finished page whether or not that
@@ -451,11 +447,11 @@ namespace GarviDor.Droid.Views
                 if (e.Url.Contains("Anniversary/detail"))
                 {
                     SharedPreferenceManager.AddSubmitAnniversaryNumber(this.Context);
-                    // The stored counter is compared against the numeric value of the ANNIVERSARY
+                    // The stored counter is compared against the numeric value of the Anniversary
                     // enum member, so changing that enum value changes the threshold.
-                    if (SharedPreferenceManager.GetSubmitAnniversaryNumber(this.Context) >= (int) ReviewpopupTypeEnum.ANNIVERSARY)
+                    if (SharedPreferenceManager.GetSubmitAnniversaryNumber(this.Context) >= (int) ReviewpopupTypeEnum.Anniversary)
                     {
-                        WebViewClient.Reviewpopup(ReviewpopupTypeEnum.ANNIVERSARY, this.WebView);
+                        WebViewClient.Reviewpopup(ReviewpopupTypeEnum.Anniversary, this.WebView);
                     }
                 }
                 ShowReviewpopupManager.GetInstance().IsPopupAnniversary = false;
@@ -479,9 +475,9 @@ namespace GarviDor.Droid.Views
                 case ChildListMode.All:
                     ShowChildList(null);
                     break;
-                case ChildListMode.Child:
-                case ChildListMode.Mother:
-                    // Child and Mother modes both list just entries whose type matches the current
+                case ChildListMode.Infant:
+                case ChildListMode.Fetus:
+                    // Infant and Fetus modes both list just entries whose type matches the current
                     // child, so one bar never mixes children and the mother.
                     ShowChildList(child => child.ChildType.Equals(HomeWebViewModel.CurrentChild.ChildType));
                     break;
@@ -520,7 +516,7 @@ namespace GarviDor.Droid.Views
             }
             if (e.Url.Contains("reviewpopupmaternitygraph"))
             {
-                WebViewClient.Reviewpopup(ReviewpopupTypeEnum.GRAPH, this.WebView);
+                WebViewClient.Reviewpopup(ReviewpopupTypeEnum.Maternitygraph, this.WebView);
                 return;
             }
             if (e.Url.Contains("reviewpopupdiary"))
@@ -530,7 +526,7 @@ namespace GarviDor.Droid.Views
                 // counter keeps growing after that, so each later submission also qualifies.
                 if (SharedPreferenceManager.GetSubmitDiaryNumber(this.Context) >= 3)
                 {
-                    WebViewClient.Reviewpopup(ReviewpopupTypeEnum.DIARY, this.WebView);
+                    WebViewClient.Reviewpopup(ReviewpopupTypeEnum.Diary, this.WebView);
                 }
                 return;
             }
@@ -612,7 +608,7 @@ namespace GarviDor.Droid.Views
             {
                 if (Activity.CheckSelfPermission(Manifest.Permission.WriteExternalStorage) == Permission.Granted)
                 {
-                    DownloadPdfFile(filename, accessToken, url);
+                    BaseValsatoView.DownloadPdfFile(filename, accessToken, url);
                 }
                 else
                 {
@@ -640,7 +636,7 @@ namespace GarviDor.Droid.Views
             }
             else
             {
-                DownloadPdfFile(filename, accessToken, url);
+                BaseValsatoView.DownloadPdfFile(filename, accessToken, url);
             }
         }
 
@@ -653,7 +649,7 @@ namespace GarviDor.Droid.Views
                 // request is interrupted, counts as refusal.
                 if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
                 {
-                    DownloadPdfFile(_pdfFileName, HomeWebViewModel.AccessToken, _pdfUrl);
+                    BaseValsatoView.DownloadPdfFile(_pdfFileName, HomeWebViewModel.AccessToken, _pdfUrl);
                 }
                 else
                 {
@@ -692,20 +688,20 @@ namespace GarviDor.Droid.Views
             var title = WebViewManager.GetInstance().GetTitleInHtml(html);
 
             // Pages are told apart by title; a growth page holding the input block is cached as
-            // DETAIL, one without it as GRAPH.
+            // UrlMedicalCheckup, one without it as UrlInfantGraph.
             if (title.Contains("成長のきろく"))
             {
                 if (html.Contains("bbs bt-n-sp pt40 pb40 pt15-sp pb20-sp bg-white"))
                 {
-                    WebViewManager.GetInstance().SetHtmlData(UrlEnum.DETAIL, html);
+                    WebViewManager.GetInstance().SetHtmlData(UrlEnum.UrlMedicalCheckup, html);
                 }
                 else
                 {
-                    WebViewManager.GetInstance().SetHtmlData(UrlEnum.GRAPH, html);
+                    WebViewManager.GetInstance().SetHtmlData(UrlEnum.UrlInfantGraph, html);
                 }
 
             }else if(title.Contains("子育て情報")){
-                 WebViewManager.GetInstance().SetHtmlData(UrlEnum.MATERNITY_MANUAL, html);
+                 WebViewManager.GetInstance().SetHtmlData(UrlEnum.UrlMaternityMedicalCheckup, html);
             }
       }
 

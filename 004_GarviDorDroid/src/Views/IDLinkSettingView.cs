@@ -150,11 +150,11 @@ namespace GarviDor.Droid.Views
         List<LoginTypeEnum> allLoginTypeList = new List<LoginTypeEnum>() {
             LoginTypeEnum.Google,
             LoginTypeEnum.Facebook,
-            LoginTypeEnum.LnlnId,
-            LoginTypeEnum.OriginalId,
+            LoginTypeEnum.LunaID,
+            LoginTypeEnum.MailAddress,
             LoginTypeEnum.Microsoft,
-            LoginTypeEnum.Uid,
-            LoginTypeEnum.Telbedex,
+            LoginTypeEnum.UID,
+            LoginTypeEnum.TelbedexId,
         };
 
         /// <summary>
@@ -690,12 +690,12 @@ namespace GarviDor.Droid.Views
                         }
                     };
                     break;
-                case LoginTypeEnum.Uid:
+                case LoginTypeEnum.UID:
                     textViewbutton.Click += (a, b) =>
                     {
                         if (cooperationStatusList[index])
                         {
-                            ShowIsDeleteDialog(LoginTypeEnum.Uid);
+                            ShowIsDeleteDialog(LoginTypeEnum.UID);
                         }
                         else
                         {
@@ -704,12 +704,12 @@ namespace GarviDor.Droid.Views
                         }
                     };
                     break;
-                case LoginTypeEnum.LnlnId:
+                case LoginTypeEnum.LunaID:
                     textViewbutton.Click += (a, b) =>
                     {
                         if (cooperationStatusList[index])
                         {
-                            ShowIsDeleteDialog(LoginTypeEnum.LnlnId);
+                            ShowIsDeleteDialog(LoginTypeEnum.LunaID);
                         }
                         else
                         {
@@ -718,12 +718,12 @@ namespace GarviDor.Droid.Views
                         }
                     };
                     break;
-                case LoginTypeEnum.OriginalId:
+                case LoginTypeEnum.MailAddress:
                     textViewbutton.Click += (a, b) =>
                     {
                         if (cooperationStatusList[index])
                         {
-                            ShowIsDeleteDialog(LoginTypeEnum.OriginalId);
+                            ShowIsDeleteDialog(LoginTypeEnum.MailAddress);
                         }
                         else
                         {
@@ -732,12 +732,12 @@ namespace GarviDor.Droid.Views
                         }
                     };
                     break;
-                case LoginTypeEnum.Telbedex:
+                case LoginTypeEnum.TelbedexId:
                     textViewbutton.Click += (a, b) =>
                     {
                         if (cooperationStatusList[index])
                         {
-                            ShowIsDeleteDialog(LoginTypeEnum.Telbedex);
+                            ShowIsDeleteDialog(LoginTypeEnum.TelbedexId);
                         }
                         else
                         {
@@ -914,11 +914,11 @@ namespace GarviDor.Droid.Views
         {
             // Other result kinds are ignored. Only a completed link or an account already in use
             // produce UI.
-            if (message.LinkType == IDLinkResultEnum.OtherAccountCooperated)
+            if (message.LinkType == IDLinkResultEnum.CooperationSuccessed)
             {
                 ShowCooperatedDialog();
             }
-            else if (message.LinkType == IDLinkResultEnum.AccountInUse)
+            else if (message.LinkType == IDLinkResultEnum.CooperationUnavailable)
             {
                 ShowIDLinkUnavailableDialog();
             }

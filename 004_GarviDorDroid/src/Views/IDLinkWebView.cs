@@ -9,7 +9,6 @@ using Android.Widget;
 using Android.Webkit;
 using Android.Views.InputMethods;
 using MvvmCross;
-using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Views;
 using MvvmCross.Plugin.Messenger;
 using GarviDor.Core.Enums;
@@ -167,22 +166,22 @@ namespace GarviDor.Droid.Views
             if (e.Url.StartsWith("https://www.health-app.example/IDCooperationSetting?isSuccess=", StringComparison.OrdinalIgnoreCase))
             {
                 // A result that is neither true nor false, including an empty value, stays
-                // NotExistID.
-                var idLinkResult = IDLinkResultEnum.NotExistID;
+                // CooperationFailed.
+                var idLinkResult = IDLinkResultEnum.CooperationFailed;
                 if (e.Url.StartsWith("https://www.health-app.example/IDCooperationSetting?isSuccess=true", StringComparison.OrdinalIgnoreCase))
                 {
-                    idLinkResult = IDLinkResultEnum.Success;
+                    idLinkResult = IDLinkResultEnum.CooperationSuccessed;
                 }
                 else if (e.Url.StartsWith("https://www.health-app.example/IDCooperationSetting?isSuccess=false", StringComparison.OrdinalIgnoreCase))
                 {
-                    idLinkResult = IDLinkResultEnum.Failure;
+                    idLinkResult = IDLinkResultEnum.CooperationFailed;
                 }
 
                 // Only a guest that links successfully is upgraded in place. It gets both
                 // login-type keys, the main view, and a cleared guest key. Every other outcome
                 // goes back to the native screen with the result.
                 var oldLoginType = Settings.Local.Get<string>("LoginType", null);
-                if(idLinkResult==IDLinkResultEnum.Success && oldLoginType==EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest))
+                if(idLinkResult==IDLinkResultEnum.CooperationSuccessed && oldLoginType==EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest))
                 {
                     Settings.Local.Set("LoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)IDLinkWebViewModel.LoginType));
                     Settings.Local.Set("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)IDLinkWebViewModel.LoginType));
@@ -196,8 +195,8 @@ namespace GarviDor.Droid.Views
                     IDLinkWebViewModel.GotonativeCoopetation();
                     //Send message to native
                     var messenger = Mvx.Resolve<IMvxMessenger>();
-                    // Listeners of IDLinkMessage receive the result, whether it is Failure or
-                    // NotExistID, or Success for a user who was not a guest.
+                    // Listeners of IDLinkMessage receive the result, whether it is CooperationFailed
+                    // (false or unknown), or CooperationSuccessed for a user who was not a guest.
                     messenger.Publish(new IDLinkMessage(this, idLinkResult));
                 }
                 _webView.StopLoading();
@@ -288,9 +287,9 @@ namespace GarviDor.Droid.Views
         protected void LoadCooperationPage()
         {
             var UrlToLoad = IDLinkWebViewModel.WebViewUrl;
-            // Only the Sunsan login type sends an AppCode request header with the page request.
+            // Only the TelbedexId login type sends an AppCode request header with the page request.
             // All other types load the URL plain.
-            if ((LoginTypeEnum)IDLinkWebViewModel.LoginType != LoginTypeEnum.Sunsan)
+            if ((LoginTypeEnum)IDLinkWebViewModel.LoginType != LoginTypeEnum.TelbedexId)
             {
                 _webView.LoadUrl(UrlToLoad);
             }

@@ -81,7 +81,7 @@ namespace GarviDor.Droid.Views
             // type, the as yields null and the indexer throws.
             var data = (_listView.Adapter.ItemsSource as List<LGDailyScheduleContent>)[position];
             // ワクチン予定
-            if(data.ScheduleType == LGScheduleUtil.ScheduleType.Vaccine && data.VaccineStatus == 1)
+            if(data.ScheduleType == (int)GarviDor.Core.Enums.DailyScheduleTypeEnum.VaccineItem && data.VaccineStatus == 1)
             {
                 Intent intent = new Intent(Activity, typeof(MainView));
                 intent.PutExtra("garvidor.droid.views.MainView.CurrentChildId", data.ChildId);

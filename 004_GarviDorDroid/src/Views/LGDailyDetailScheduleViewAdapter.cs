@@ -101,7 +101,7 @@ namespace GarviDor.Droid.Views
                 _scheduleList.Add(new LGDailyScheduleContent()
                 {
                     Title = scheduleGroup.Key,
-                    ScheduleType = (int)ScheduleTypeValue.ItemHeader
+                    ScheduleType = (int)DailyScheduleTypeEnum.SectionTitle
                 });
                 foreach (var scheduleContent in scheduleGroup)
                 {
@@ -133,14 +133,14 @@ namespace GarviDor.Droid.Views
 
             switch (schedule.ScheduleType)
             {
-                case (int)ScheduleTypeValue.ItemHeader:
+                case (int)DailyScheduleTypeEnum.SectionTitle:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailSection, parent, false);
 
                     var itemHeader = view.FindViewById<TextView>(Resource.Id.scheduleDetailSectionTxt);
                     itemHeader.Text = schedule.Title;
                     break;
 
-                case (int)ScheduleTypeValue.VaccineHeader:
+                case (int)DailyScheduleTypeEnum.VaccineHeader:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailSubHeader, parent, false);
 
                     view.SetBackgroundColor(_context.Resources.GetColor(Resource.Color.LGDailyDetailScheduleAdapterClassColor));
@@ -151,7 +151,7 @@ namespace GarviDor.Droid.Views
                     SetVaccineHeaderStatusImg(vaccineHeaderImage, schedule.VaccineStatus);
                     break;
 
-                case (int)ScheduleTypeValue.HealthyHeader:
+                case (int)DailyScheduleTypeEnum.InfantMedicalExamHeader:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailSubHeader, parent, false);
 
                     view.SetBackgroundColor(_context.Resources.GetColor(Resource.Color.LGDailyDetailScheduleAdapterClassColor));
@@ -162,7 +162,7 @@ namespace GarviDor.Droid.Views
                     healthHeaderImg.SetImageResource(Resource.Drawable.ico_event_s_xxhdpi);
                     break;
 
-                case (int)ScheduleTypeValue.MaternityHeader:
+                case (int)DailyScheduleTypeEnum.EventHeader:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailSubHeader, parent, false);
 
                     view.SetBackgroundColor(_context.Resources.GetColor(Resource.Color.LGDailyDetailScheduleAdapterClassColor));
@@ -173,7 +173,7 @@ namespace GarviDor.Droid.Views
                     maternityHeaderImg.SetImageResource(Resource.Drawable.ico_health_s_xxhdpi);
                     break;
 
-                case (int)ScheduleTypeValue.VaccinePlan:
+                case (int)DailyScheduleTypeEnum.VaccineItem:
                     view = _inflater.Inflate(Resource.Layout.Item_LGScheduleDetailVaccine, parent, false);
                     var vaccineTitle = view.FindViewById<TextView>(Resource.Id.txtDetailVaccineName);
                     var vaccineAux = view.FindViewById<ImageView>(Resource.Id.arrowPic);
@@ -181,22 +181,22 @@ namespace GarviDor.Droid.Views
                     vaccineTitle.Text = schedule.Title;
                     // Plan rows for one child form a run. Only the last plan row of that child
                     // shows the divider and gets a fixed height of 32 dp.
-                    if (schedule.VaccineStatus == (int)VaccineStatusType.Plan)
+                    if (schedule.VaccineStatus == (int)VaccineStatusEnum.UnVaccination)
                     {
                         // The search matches on ChildId, so rows that belong to other children
                         // never count toward this child's run.
                         LGDailyScheduleContent schedule1 =
                              _scheduleList.First
                                 (o => (o.ChildId == _scheduleList[position].ChildId &&
-                                    o.ScheduleType == (int)ScheduleTypeValue.VaccinePlan &&
-                                    o.VaccineStatus == (int)VaccineStatusType.Plan));
+                                    o.ScheduleType == (int)DailyScheduleTypeEnum.VaccineItem &&
+                                    o.VaccineStatus == (int)VaccineStatusEnum.UnVaccination));
                         _scheduleList.IndexOf(schedule1);
 
                         LGDailyScheduleContent schedule2 =
                             _scheduleList.Last
                                 (o => (o.ChildId == _scheduleList[position].ChildId &&
-                                    o.ScheduleType == (int)ScheduleTypeValue.VaccinePlan &&
-                                    o.VaccineStatus == (int)VaccineStatusType.Plan));
+                                    o.ScheduleType == (int)DailyScheduleTypeEnum.VaccineItem &&
+                                    o.VaccineStatus == (int)VaccineStatusEnum.UnVaccination));
                         // Compares by position, because Last returns an item and LastIndexOf turns
                         // it back into an index.
                         if (_scheduleList.LastIndexOf(schedule2) == position)
@@ -217,15 +217,15 @@ namespace GarviDor.Droid.Views
                         LGDailyScheduleContent schedule3 =
                              _scheduleList.First
                                 (o => (o.ChildId == _scheduleList[position].ChildId &&
-                                    o.ScheduleType == (int)ScheduleTypeValue.VaccinePlan &&
-                                    o.VaccineStatus == (int)VaccineStatusType.Jyo));
+                                    o.ScheduleType == (int)DailyScheduleTypeEnum.VaccineItem &&
+                                    o.VaccineStatus == (int)VaccineStatusEnum.Vaccinated));
                         int firstIndex = _scheduleList.IndexOf(schedule3);
 
                         LGDailyScheduleContent schedule4 =
                             _scheduleList.Last
                                 (o => (o.ChildId == _scheduleList[position].ChildId &&
-                                    o.ScheduleType == (int)ScheduleTypeValue.VaccinePlan &&
-                                    o.VaccineStatus == (int)VaccineStatusType.Jyo));
+                                    o.ScheduleType == (int)DailyScheduleTypeEnum.VaccineItem &&
+                                    o.VaccineStatus == (int)VaccineStatusEnum.Vaccinated));
                         int lastIndex = _scheduleList.LastIndexOf(schedule4);
                         // Number of rows in the run. This assumes the run's rows are contiguous in
                         // the list.
@@ -252,26 +252,26 @@ namespace GarviDor.Droid.Views
 
                     // When a DividerRow follows, this row's own divider is hidden so that two
                     // lines are not drawn.
-                    if (_scheduleList[position + 1].ScheduleType == (int)ScheduleTypeValue.DividerRow)
+                    if (_scheduleList[position + 1].ScheduleType == (int)DailyScheduleTypeEnum.DividerRow)
                     {
                         divider.Visibility = ViewStates.Gone;
                     }
                     break;
 
-                case (int)ScheduleTypeValue.VaccineResult:
+                case (int)DailyScheduleTypeEnum.EventItem:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailItem, parent, false);
 
                     var vaccineItemTitle = view.FindViewById<TextView>(Resource.Id.scheduleDetailItemVaccineTitle);
                     vaccineItemTitle.Text = schedule.Title;
                     vaccineItemTitle.Paint.FakeBoldText = true;
 
-                    if (_scheduleList[position + 1].ScheduleType == (int)ScheduleTypeValue.DividerRow)
+                    if (_scheduleList[position + 1].ScheduleType == (int)DailyScheduleTypeEnum.DividerRow)
                     {
                         view.FindViewById(Resource.Id.itemDividerRow).Visibility = ViewStates.Gone;
                     }
                     break;
 
-                case (int)ScheduleTypeValue.MaternityResult:
+                case (int)DailyScheduleTypeEnum.MaternityHealthExamItem:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailMaternityCheck, parent, false);
 
                     var maternityTitle = view.FindViewById<TextView>(Resource.Id.scheduleReservation);
@@ -307,20 +307,20 @@ namespace GarviDor.Droid.Views
                     };
                     break;
                     
-                case (int)ScheduleTypeValue.HealthyResult:
+                case (int)DailyScheduleTypeEnum.InfantMedicalExamItem:
                     view = _inflater.Inflate(Resource.Layout.Item_ScheduleDetailItem, parent, false);
 
                     var healthyItemTitle = view.FindViewById<TextView>(Resource.Id.scheduleDetailItemVaccineTitle);
                     healthyItemTitle.Text = schedule.Title;
                     healthyItemTitle.Paint.FakeBoldText = true;
 
-                    if (_scheduleList[position + 1].ScheduleType == (int)ScheduleTypeValue.DividerRow)
+                    if (_scheduleList[position + 1].ScheduleType == (int)DailyScheduleTypeEnum.DividerRow)
                     {
                         view.FindViewById(Resource.Id.itemDividerRow).Visibility = ViewStates.Gone;
                     }
                     break;
 
-                case (int)ScheduleTypeValue.Button:
+                case (int)DailyScheduleTypeEnum.Button:
                     view = _inflater.Inflate(Resource.Layout.Item_LGScheduleDetailButton, parent, false);
 
                     var hospitalInfo = view.FindViewById<LinearLayout>(Resource.Id.hospitalInfo);
@@ -335,7 +335,7 @@ namespace GarviDor.Droid.Views
                         button.Visibility = ViewStates.Gone;
                         txtButton.Visibility = ViewStates.Visible;
                     }
-                    else if (schedule.VaccineStatus == (int)VaccineStatusType.Jyo)
+                    else if (schedule.VaccineStatus == (int)VaccineStatusEnum.Vaccinated)
                     {
                         if (!String.IsNullOrEmpty(schedule.HospitalName))
                         {
@@ -367,11 +367,11 @@ namespace GarviDor.Droid.Views
                     }
                     break;
 
-                case (int)ScheduleTypeValue.DividerRow:
+                case (int)DailyScheduleTypeEnum.DividerRow:
                     view = _inflater.Inflate(Resource.Layout.Item_LGScheduleDetailDividerRow, parent, false);
                     break;
 
-                case (int)ScheduleTypeValue.ChildName:
+                case (int)DailyScheduleTypeEnum.ChildNameItem:
                     view = _inflater.Inflate(Resource.Layout.Item_LGScheduleChildName, parent, false);
 
                     var scheduleChildName = view.FindViewById<TextView>(Resource.Id.scheduleChildName);
@@ -410,7 +410,7 @@ namespace GarviDor.Droid.Views
                     scheduleChildName.Text = schedule.Title;
                     break;
                     
-                case (int)ScheduleTypeValue.Memo:
+                case (int)DailyScheduleTypeEnum.MemoItem:
 
                     // The state and the typed text are read from the previous holder before a new
                     // one may replace it. This is what lets a rebind restore an edit that was in
@@ -462,7 +462,7 @@ namespace GarviDor.Droid.Views
             {
                 imageView.SetImageResource(Resource.Drawable.ico_guide_s_xxhdpi);
             }
-            else if (vaccineStatus == (int)VaccineStatusType.Jyo)
+            else if (vaccineStatus == (int)VaccineStatusEnum.Vaccinated)
             {
                 imageView.SetImageResource(Resource.Drawable.ico_will_s_xxhdpi);
             }

@@ -216,7 +216,7 @@ namespace GarviDor.Droid.Views
             {
                 return;
             }
-            LGDailyScheduleViewModel.Prepare(new LGDailyScheduleViewModel.LGDailyScheduleParam() { selectedDate = eventDateString });
+            LGDailyScheduleViewModel.Init(eventDateString);
 
             //ProcessInforFromPushNotification function will be run twice time, and if one is run in OnNewIntent, then
             //LoadDataViewPager will be called twice, The results of the two times loads are not equal,this can cause many problems.

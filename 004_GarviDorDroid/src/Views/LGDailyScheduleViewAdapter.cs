@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.OS;
-using Android.Provider;
 using Android.Runtime;
 using Android.Support.V4.App;
 using Android.Support.V4.View;
@@ -10,7 +9,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels;
-using GarviDor.Droid.Views.DailySchedules;
 using MvvmCross.Droid.Support.V4;
 using MvvmCross.ViewModels;
 using System;

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
-using Android.Provider;
 using Android.Views;
 using Android.Webkit;
 using Android.Widget;
@@ -11,23 +10,14 @@ using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels.Messages;
 using GarviDor.Droid.Utils;
 using GarviDor.Core.ViewModels;
-using GarviDor.Core.ViewModels.Converters;
-using GarviDor.Droid.Controllers;
-using GarviDor.Droid.Models;
-using GarviDor.Droid.Resources.wv.js;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
 using System;
-using GarviDor.Core.BusinessLogics;
 using GarviDor.Core.Enums;
 using System.Linq;
-using Android.OS.Storage;
 using Android.Support.V4.App;
-using Org.Json;
-using GarviDor.Droid.Views.BottomNotification;
 using ZXing.Mobile;
 using ZXing;
-using GarviDor.Droid.StaticParserClasses;
 using System.Diagnostics;
 using System.Web;
 using Java.Interop;
@@ -35,7 +25,7 @@ using Java.Interop;
 namespace GarviDor.Droid.Views
 {
 	[Activity(Name = "garvidor.droid.views.LGWebView", Label = "", ScreenOrientation = ScreenOrientation.Portrait, WindowSoftInputMode = SoftInput.AdjustResize)]
-	public class LGWebView : BaseValsatoView<LGWebViewModel.LGWebParam>
+	public class LGWebView : BaseValsatoView
 	{
 		/// <summary>
 		/// The ?? guards keep a second OnCreate on the same instance from adding duplicate
@@ -306,12 +296,12 @@ namespace GarviDor.Droid.Views
 			{
 				return;
 			}
-			// The base action opens MainView only when GoBackType is MainView; otherwise it does
+			// The base action opens MainView only when GoBackType is BackToMain; otherwise it does
 			// nothing.
 			DataSyncAction = (a, b) =>
 			{
 				Intent intent = null;
-				if (LGWebViewModel.GoBackType == LGWebViewModel.GoBackEnum.MainView)
+				if (LGWebViewModel.GoBackType == LGWebViewModel.GoBackEnum.BackToMain)
 				{
 					intent = new Intent(this, typeof(MainView));
 				}
@@ -340,7 +330,7 @@ namespace GarviDor.Droid.Views
 				}
 			}
 			// WebView history is used unless GoBackType forces the activity to close.
-			if (LGWebViewModel.GoBackType != LGWebViewModel.GoBackEnum.Finish && WebView.CanGoBack())
+			if (LGWebViewModel.GoBackType != LGWebViewModel.GoBackEnum.BackToSourceView && WebView.CanGoBack())
 			{
 				WebView.GoBack();
 			}
@@ -368,12 +358,12 @@ namespace GarviDor.Droid.Views
 		public async void GotoCalendarViewWithDataSync(string url)
 		{
 
-			var result = await LGWebViewModel.DataSync(SyncTypeEnum.AllSync);
-			if (result == Core.Enums.HttpResultEnum.Success)
+			var result = await LGWebViewModel.DataSync(SyncTypeEnum.ForceSync);
+			if (result == Core.Enums.HttpResultEnum.OK)
 			{
 				LGWebViewModel.GotoCalendar(url);
 			}
-			else if (result == Core.Enums.HttpResultEnum.Error)
+			else if (result == Core.Enums.HttpResultEnum.BadRequest)
 			{
 
 				Mvx.Resolve<IDialogUtil>().ShowCompleteDialog("",
@@ -406,9 +396,9 @@ namespace GarviDor.Droid.Views
 		void OnQRCodeScanSkip(QRCodeJoinScanSkipMessage message)
 		{
 			string url = "https://www.handbook.example/dx/input/{0}".Formats(LGWebViewModel.DXChildID);
-			// Skipping the scan opens the input page with the Normal source type; a successful
-			// scan uses DXInput instead.
-			url = string.Format("{0}?dxSourceTypes={1}", url, (byte)DXDataSourceTypes.Normal);
+			// Skipping the scan opens the input page with the Manual source type; a successful
+			// scan uses QRCode instead.
+			url = string.Format("{0}?dxSourceTypes={1}", url, (byte)Core.DXSourceTypes.Manual);
 			WebView.LoadUrl(url);
 		}
 
@@ -421,7 +411,7 @@ namespace GarviDor.Droid.Views
 				if ((await LGWebViewModel.SaveDecodedQRCode(LGWebViewModel.DXChildID, message.QRCode)).Status)
 				{
 					string url = "https://www.handbook.example/dx/input/{0}".Formats(LGWebViewModel.DXChildID);
-					url = string.Format("{0}?dxSourceTypes={1}", url, (byte)DXDataSourceTypes.DXInput);
+					url = string.Format("{0}?dxSourceTypes={1}", url, (byte)Core.DXSourceTypes.QRCode);
 					WebView.LoadUrl(url);
 				}
 				else

@@ -13,13 +13,13 @@ using Android.Views;
 using Android.Widget;
 using Acr.Settings;
 using GarviDor.Core.Http;
+using GarviDor.Core.Enums;
 using GarviDor.Core.ViewModels;
 using GarviDor.Core.Objects;
 using GarviDor.Core.Delegate;
 using GarviDor.Core.Utils;
 using GarviDor.Droid.Utils;
 using MvvmCross.Binding.BindingContext;
-using Org.Json;
 using Xamarin.Auth;
 using Xamarin.Facebook;
 using Xamarin.Facebook.Login;
@@ -32,7 +32,7 @@ namespace GarviDor.Droid.Views
     /// the view model's OpenIDLogin with the matching LoginType, and forwards activity results to
     /// Facebook and Google.
     /// </summary>
-    public class LoginCommonView<T>: MvxActionBarActivity where T: class 
+    public class LoginCommonView: MvxActionBarActivity
     {
 		public GoogleApiClient mGoogleApiClient;
 
@@ -53,7 +53,7 @@ namespace GarviDor.Droid.Views
 
 		ICallbackManager callbackManager;
 
-        public LoginCommonViewModel<T> LoginCommonViewModel => ViewModel as LoginCommonViewModel<T>;
+        public LoginCommonViewModel LoginCommonViewModel => ViewModel as LoginCommonViewModel;
        
 		protected void InitButton()
 		{
@@ -65,7 +65,7 @@ namespace GarviDor.Droid.Views
 			gmail = FindViewById<Button>(Resource.Id.loginNewAccountViewGmailLoginButton);
 			gmail.Click += (sender, e) =>
 			{
-				GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "Google");
+				GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "Google");
 				if (GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(this) == ConnectionResult.Success)
 				{
 					// Cookies and the previous Google session are cleared first so the account
@@ -88,7 +88,7 @@ namespace GarviDor.Droid.Views
 			callbackManager = CallbackManagerFactory.Create();
 			facebook.Click += (sender, e) =>
 			{
-				GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "Facebook");
+				GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "Facebook");
 				// ログアウトしてからログイン画面の表示
 				LoginManager.Instance.LogOut();
 				// Logging out first forces the Facebook login dialog instead of reusing a cached
@@ -108,7 +108,7 @@ namespace GarviDor.Droid.Views
                     // bound properties, so it is marshalled here.
                     RunOnUiThread(async () =>
 					{
-						await LoginCommonViewModel.OpenIDLogin(request, LoginType.Facebook);
+						await LoginCommonViewModel.OpenIDLogin(request, (int)LoginTypeEnum.Facebook);
 					});
 				}
 			};
@@ -121,7 +121,7 @@ namespace GarviDor.Droid.Views
 			twitter = FindViewById<LinearLayout>(Resource.Id.loginNewAccountViewTwitterLoginLinearLayout);
 			twitter.Click += (sender, e) =>
 			{
-				GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "Twitter");
+				GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "Twitter");
 
 				// Shows the bound progress dialog; the first AuthService argument clears it again
 				// when the flow ends.
@@ -135,7 +135,7 @@ namespace GarviDor.Droid.Views
 						Token = accessToken,
 						TokenSecret = secret,
 					};
-					await LoginCommonViewModel.OpenIDLogin(request, LoginType.Twitter);
+					await LoginCommonViewModel.OpenIDLogin(request, (int)LoginTypeEnum.Twitter);
 				}).Auth1(new TweetAuthObject());
 				StartActivity(auth.GetUI(this));
 			};
@@ -146,14 +146,14 @@ namespace GarviDor.Droid.Views
 			// this button.
 			uid.Click += (sender, e) =>
 			{
-				GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "uID");
+				GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "uID");
 			};
 
 			//ルナルナid
 			lnlnId = FindViewById<Button>(Resource.Id.loginNewAccountViewLnLnIDLoginButton);
 			lnlnId.Click += (sender, e) =>
 				{
-					GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "ルナルナID");
+					GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "ルナルナID");
 				};
 
 			//メールアドレス
@@ -162,15 +162,15 @@ namespace GarviDor.Droid.Views
 			{
 				// The label differs between the backup-settings screen and the login screens so
 				// the two flows stay separable in analytics.
-				if(LoginCommonViewModel.Title == "バックアップ設定")GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "メールアドレス");
-				else GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "メールアドレスでログイン ");
+				if(LoginCommonViewModel.Title == "バックアップ設定")GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "メールアドレス");
+				else GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "メールアドレスでログイン ");
 			};
 
 			//microsoft認証
 			microsoft = FindViewById<Button>(Resource.Id.loginNewAccountViewMicrosoftLoginButton);
 			microsoft.Click += (sender, e) =>
 			{
-				GAManager.SendEvent(LoginCommonViewModel.Title, GAManager._tap, "Microsoft");
+				GAManager.SendEvent(LoginCommonViewModel.Title, GAEventAction.Tap, "Microsoft");
 
 				LoginCommonViewModel.IsConnecting = true;
 
@@ -182,7 +182,7 @@ namespace GarviDor.Droid.Views
 						Token = accessToken,
 						TokenSecret = secret,
 					};
-					await LoginCommonViewModel.OpenIDLogin(request, LoginType.Microsoft);
+					await LoginCommonViewModel.OpenIDLogin(request, (int)LoginTypeEnum.Microsoft);
 				}).Auth2(new MicrosoftAuthObject());
 				StartActivity(auth.GetUI(this));
 			};
@@ -243,7 +243,7 @@ namespace GarviDor.Droid.Views
 					Token = idToken,
 					TokenSecret = "",
 				};
-				await LoginCommonViewModel.OpenIDLogin(request, LoginType.Google);
+				await LoginCommonViewModel.OpenIDLogin(request, (int)LoginTypeEnum.Google);
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace GarviDor.Droid.Views
               Theme = "@style/SplashTheme",
               LaunchMode = LaunchMode.SingleTask,
               ScreenOrientation = ScreenOrientation.Portrait)]
-    public class LoginConfirmView: LoginCommonView<object>
+    public class LoginConfirmView: LoginCommonView
 	{
 		Button lnlnID,
 			   telbedexID,

@@ -22,7 +22,7 @@ namespace GarviDor.Droid.Views
     /// </summary>
     [Android.App.Activity(Label = "LoginNewAccountView", LaunchMode = LaunchMode.SingleTask, ScreenOrientation = ScreenOrientation.Portrait,
         Name = "garvidor.droid.views.LoginNewAccountView")]
-    public class LoginNewAccountView : LoginCommonView<LoginNewAccountViewModel.LoginNewAccountParam>
+    public class LoginNewAccountView : LoginCommonView
     {
         public LoginNewAccountViewModel LoginNewAccountViewModel => ViewModel as LoginNewAccountViewModel;
         protected CustomProgressDialog ProgressDialog;

@@ -23,7 +23,6 @@ using GarviDor.Core.Enums;
 using Android.Webkit;
 using GarviDor.Droid.Utils;
 using MvvmCross;
-using GarviDor.Droid.Models.Enums;
 using Android.Gms.Common.Apis;
 using ZXing.Net.Mobile.Android;
 using File = Java.IO.File;
@@ -120,12 +119,12 @@ namespace GarviDor.Droid.Views
             // Records the first login date of a non-guest member only once, guarded by
             // MemberIsFirstLoginKey. A guest gets a separate start date instead, which OnResume
             // uses to measure the two-week interval for the account-link dialog.
-            if (!Settings.Local.Get("MemberIsFirstLoginKey", false) && Settings.Local.Get<string>("LoginType") != EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.GUEST) && MainViewModel.IsLoggedIn)
+            if (!Settings.Local.Get("MemberIsFirstLoginKey", false) && Settings.Local.Get<string>("LoginType") != EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest) && MainViewModel.IsLoggedIn)
             {
                 Settings.Local.Set("MemberFirstLoginTimeKey", DateTime.Today);
                 Settings.Local.Set("MemberIsFirstLoginKey", true);
             }
-            else if (!Settings.Local.Get("GuestAccountDialogShowedKey", false) && Settings.Local.Get<string>("LoginType") == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.GUEST) && MainViewModel.IsLoggedIn)
+            else if (!Settings.Local.Get("GuestAccountDialogShowedKey", false) && Settings.Local.Get<string>("LoginType") == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest) && MainViewModel.IsLoggedIn)
             {
                 Settings.Local.Set("GuestAccountDialogShowedTimeKey", DateTime.Today);
                 Settings.Local.Set("GuestAccountDialogShowedKey", true);
@@ -142,7 +141,7 @@ namespace GarviDor.Droid.Views
 
             // The Twitter login notice is shown only once, because the flag is set as soon as it
             // has been shown.
-            if (Settings.Local.Get<string>("LoginType") == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.TWITTER) && !Settings.Local.Get("IsTwitterDialogShowedKey", false))
+            if (Settings.Local.Get<string>("LoginType") == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Twitter) && !Settings.Local.Get("IsTwitterDialogShowedKey", false))
             {
                 var twitterDialogView = new TwitterAnnounceView(this, "Twitterアカウントでログインを\nご利用のお客様へ", "アカウント連携する", () =>
                 {
@@ -227,7 +226,7 @@ namespace GarviDor.Droid.Views
             int days = MainViewModel.CalculateDateTime(Settings.Local.Get("GuestAccountDialogShowedTimeKey", DateTime.Today));
             // Shows the guest dialog once more than 13 days have passed, which means from the 14th
             // day on. The date is then reset, so the dialog comes back about every two weeks.
-            if (Settings.Local.Get<string>("LoginType") == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.GUEST) && days > 13 && MainViewModel.IsLoggedIn)
+            if (Settings.Local.Get<string>("LoginType") == EnumUtil<LoginTypeEnum>.DisplayName(LoginTypeEnum.Guest) && days > 13 && MainViewModel.IsLoggedIn)
             {
 
                 ShowGuestAccountDialog();
@@ -332,7 +331,7 @@ namespace GarviDor.Droid.Views
                         "このページから移動すると、予約情報は保存されません。再度予約をする場合は、最初からやり直す必要があります。", null, "キャンセル", () => {
                             OpenViewWithDataSync(ShowMenuView);
                             WebViewManager.GetInstance().CurrentWebViewUrl = "";
-                        });
+                        },"OK");
                 }
                 else
                 {
@@ -387,7 +386,7 @@ namespace GarviDor.Droid.Views
             SupportActionBar.SetHomeButtonEnabled(true);
             // Line breaks are removed so that the title fits on one header line.
             _toolbarHeader.WebViewHeader = MainViewModel.ToolBarTitle.Replace("\n", "");
-            _toolbarHeader.ShowHeader(MainViewToolbar.HeaderStatus.WebWiew);
+            _toolbarHeader.ShowHeader(HeaderStatusEnum.Header_WebWiew);
         }
         #endregion
 
@@ -409,7 +408,7 @@ namespace GarviDor.Droid.Views
                         "このページから移動すると、予約情報は保存されません。再度予約をする場合は、最初からやり直す必要があります。", null, "キャンセル", () => {
                             HomeWebView.shouldNotifyJiimoUser = false;
                             HomeTabClick();
-                        });
+                        },"OK");
                 }
                 else
                 {
@@ -425,7 +424,7 @@ namespace GarviDor.Droid.Views
                         "このページから移動すると、予約情報は保存されません。再度予約をする場合は、最初からやり直す必要があります。", null, "キャンセル", () => {
                             HomeWebView.shouldNotifyJiimoUser = false;
                             CityinfoTabClick();
-                        });
+                        },"OK");
                 }
                 else
                 {
@@ -442,7 +441,7 @@ namespace GarviDor.Droid.Views
                     {
                         HomeWebView.shouldNotifyJiimoUser = false;
                         DiaryTabClick();
-                    });
+                    },"OK");
                 }
                 else
                 {
@@ -521,21 +520,21 @@ namespace GarviDor.Droid.Views
             var manager = DataSyncManager.GetInstance();
             // Sync only runs when the manager reports that baby memo data is out of date.
             // IsFromSplash is cleared in both cases.
-            if (manager.IsSyncNeeded(SyncTypeEnum.BABY_MEMO))
+            if (manager.IsSyncNeeded(SyncTypeEnum.CheckSync))
             {
                 // The fragment is looked up before the await, so its sync bar can be hidden
                 // afterwards if it exists.
                 var home = SupportFragmentManager.FindFragmentByTag(typeof(HomeView).ToString()) as HomeView;
 
-                var result = await MainViewModel.ExecuteDataSync(SyncTypeEnum.BABY_MEMO);
+                var result = await MainViewModel.ExecuteDataSync(SyncTypeEnum.CheckSync);
                 home?.HideDatasyncBar();
                 switch (result)
                 {
-                    case HttpResultEnum.SUCCESS:
+                    case HttpResultEnum.OK:
                         break;
                     // When the server rejects the session, local data, the sharing code, cookies
                     // and the Google sign-in are all cleared, and the user is sent back to log in.
-                    case HttpResultEnum.UNAUTHORIZED:
+                    case HttpResultEnum.Unauthorized:
                         MainViewModel.RestoreAllData();
                         MainViewModel.RemoveOldLoginType();
                         SharedPreferenceManager.SetSharingCode(this, string.Empty);
@@ -544,7 +543,7 @@ namespace GarviDor.Droid.Views
                         MainViewModel.GotoLoginConfirmView();
                         Toast.MakeText(this, "データ同期に失敗しました。", ToastLength.Short).Show();
                         break;
-                    case HttpResultEnum.BAD_REQUEST:
+                    case HttpResultEnum.BadRequest:
                         Mvx.Resolve<IDialogUtil>().ShowCompleteDialog("", "データ同期に失敗しました。\n再度ログインしなおしてください。",
                             () => { });
                         break;

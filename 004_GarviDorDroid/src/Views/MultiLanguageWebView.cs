@@ -31,7 +31,7 @@ namespace GarviDor.Droid.Views
         Label = "",
         LaunchMode = LaunchMode.SingleInstance
     )]
-    public class MultiLanguageWebView : BaseValsatoView<MultiLanguageWebViewModel.MultiLanguageWebParam>
+    public class MultiLanguageWebView : BaseValsatoView
     {
         private MultiLanguageWebViewModel MultiLanguageWebViewModel
         {
@@ -59,7 +59,7 @@ namespace GarviDor.Droid.Views
             // Portal pages read the app marker, the app version and, when dynamic links are on,
             // the Firebase instance ID from the user agent. Each piece is appended to the system
             // string and separated by "; ".
-            string appVersion = ((BaseValsatoViewModel<MultiLanguageWebViewModel.MultiLanguageWebParam>)MultiLanguageWebViewModel).GetAppVersion();
+            string appVersion = ((BaseValsatoViewModel)MultiLanguageWebViewModel).GetAppVersion();
             if (SettingsManager.Settings.DynamicLinkEnable)
             {
                 var instanceId = FirebaseInstanceId.Instance.Id;

@@ -14,7 +14,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
-using GarviDor.Core.Entities;
 using GarviDor.Core.Enums;
 
 namespace GarviDor.Droid.Views

@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using Android.Support.V4.View;
 using Android.Support.V7.Widget;
-using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using GarviDor.Core.ViewModels;
 using MvvmCross.Binding.BindingContext;
@@ -12,12 +11,10 @@ using MvvmCross.Platforms.Android;
 using Android.Views;
 using Android.Widget;
 using Android.App;
-using GarviDor.Core.Models.Entities;
 using static Android.App.DatePickerDialog;
 using Android.Text;
 using GarviDor.Core.Utils;
 using MvvmCross.Binding.Bindings.Target;
-using GarviDor.Core.Resources;
 using GarviDor.Core.ViewModels.Messages;
 using MvvmCross.Plugin.Messenger;
 using GarviDor.Core.Enums;
@@ -26,7 +23,6 @@ using Acr.Settings;
 using System.Text;
 using Android.Content;
 using Android.Views.InputMethods;
-using GarviDor.Droid.Resources;
 using GarviDor.Droid.Views.Extensions;
 
 namespace GarviDor.Droid.Views

@@ -7,6 +7,7 @@ using Android.OS;
 using Android.Views;
 using Android.Content.PM;
 using GarviDor.Core.ViewModels;
+using GarviDor.Core.Enums;
 using MvvmCross.Binding;
 using GarviDor.Core.Views;
 using Android.Support.V4.App;
@@ -112,16 +113,16 @@ namespace GarviDor.Droid.Views
 
             // Vaccine and answer notices open MainView on the notice's child and ask it not to
             // return to the calendar.
-            if (currentNotice.NotificationType == (int)ValsatoDefine.NotificationType.VaccineExpPeriod 
-                || currentNotice.NotificationType == (int)ValsatoDefine.NotificationType.VaccineInoculation
-                || currentNotice.NotificationType == (int)ValsatoDefine.NotificationType.AnswerNotification)
+            if (currentNotice.NotificationType == (int)NotificationTypeEnum.ProgramNotification 
+                || currentNotice.NotificationType == (int)NotificationTypeEnum.SuitableNotification
+                || currentNotice.NotificationType == (int)NotificationTypeEnum.ChildAlerm)
             {
                 var intent = new Android.Content.Intent(this, typeof(MainView));
                 intent.PutExtra("garvidor.droid.views.MainView.CurrentChildId", currentNotice.ChildId);
                 intent.PutExtra("garvidor.droid.views.MainView.ShouldGoBackToCalendar", false);
                 StartActivity(intent);
             }
-            else if (currentNotice.NotificationType == (int)ValsatoDefine.NotificationType.JiimoNotification)
+            else if (currentNotice.NotificationType == (int)NotificationTypeEnum.JiimoNotification)
             {
                 var intent = new Android.Content.Intent(this, typeof(MainView));
                 intent.PutExtra("garvidor.droid.views.MainView.CurrentChildId", currentNotice.ChildId);
@@ -136,13 +137,13 @@ namespace GarviDor.Droid.Views
             // Analytics runs after navigation and only for three types. Answer, Jiimo and any
             // other types tap without an event.
             switch(currentNotice.NotificationType){
-                case (int)ValsatoDefine.NotificationType.Information:
+                case (int)NotificationTypeEnum.Notification:
                     GarviDor.Droid.Utils.GAManager.SendEvent("お知らせ一覧", "タップ", "運営からのお知らせ");
                     break;
-                case (int)ValsatoDefine.NotificationType.VaccineInoculation:
+                case (int)NotificationTypeEnum.SuitableNotification:
                     GarviDor.Droid.Utils.GAManager.SendEvent("お知らせ一覧", "タップ", "予防接種のお知らせ");
                     break;
-                case (int)ValsatoDefine.NotificationType.VaccineExpPeriod:
+                case (int)NotificationTypeEnum.ProgramNotification:
                     GarviDor.Droid.Utils.GAManager.SendEvent("お知らせ一覧", "タップ", "予防接種予定日お知らせ");
                     break;
                 default:

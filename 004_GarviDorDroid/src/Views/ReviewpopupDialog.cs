@@ -131,7 +131,7 @@ namespace GarviDor.Droid.Views
 			case ReviewpopupTypeEnum.Diary:
 				Label = "diary"; 
 				break;
-			case ReviewpopupTypeEnum.MaternityGraph:
+			case ReviewpopupTypeEnum.Maternitygraph:
 				Label = "maternitygraph";
 				break;
 			case ReviewpopupTypeEnum.Vaccination:

@@ -29,6 +29,7 @@ namespace GarviDor.Droid.Views
     /// from the launch intent into the view model, and listens for version-up, unregister and
     /// re-login messages.
     /// </summary>
+    [Activity(MainLauncher = true, Name = "garvidor.droid.views.SplashView", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, NoHistory = true)]
     public class SplashView : MvxActionBarActivity
     {
         public IMvxMessenger Messenger => _messenger ?? (_messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>());
@@ -48,6 +49,7 @@ namespace GarviDor.Droid.Views
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
+            ApplicationLifecycleHandler.Register(Application);
             Acr.Settings.Settings.Local.Set("SettingServiceKey_PlatformName", "Android");
             // The splash layout is only set when a saved custom image exists; OnResume looks up
             // splash_image in it and so depends on this check.

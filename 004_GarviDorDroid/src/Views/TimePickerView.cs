@@ -17,7 +17,7 @@ namespace GarviDor.Droid.Views
     /// </summary>
     public class TimePickerView : MvxDialogFragment
     {
-        public TimePickerViewModel TimePickerViewModel { get { return ViewModel as TimePickerViewModel; } }
+        public DateTimePickerViewModel TimePickerViewModel { get { return ViewModel as DateTimePickerViewModel; } }
 
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
@@ -54,7 +54,7 @@ namespace GarviDor.Droid.Views
             // keeps the last picked time.
             builder.SetPositiveButton(Resources.GetString(Resource.String.OK), (s, a) =>
             {
-                TimePickerViewModel.SendMessageCommand.Execute();
+                TimePickerViewModel.SendMessageCommand.Execute(null);
             });
 
             return builder.Create();

@@ -6,13 +6,11 @@ using Android.Content.PM;
 using Android.Webkit;
 using GarviDor.Core.ViewModels;
 using GarviDor.Droid.Utils;
-using MvvmCross.Binding.Droid.WeakSubscription;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Views;
 using Android.Content;
 using Android.Runtime;
 using Android.Views;
-using MvvmCross.WebView.Droid;
 
 namespace GarviDor.Droid.Views
 {

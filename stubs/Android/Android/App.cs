@@ -9,6 +9,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
+using ContentFrame = Android.Views.ContentFrame;
 
 namespace Android.App
 {
@@ -79,7 +80,7 @@ namespace Android.App
     }
 
     /// <summary>The application object: the app-wide context.</summary>
-    public partial class Application : ContextWrapper
+    public class Application : ContextWrapper
     {
         public Application() { }
         protected Application(IntPtr javaReference, JniHandleOwnership transfer) { }
@@ -89,6 +90,22 @@ namespace Android.App
 
         public virtual void OnCreate() { }
         public virtual void OnTerminate() { }
+
+        internal readonly List<IActivityLifecycleCallbacks> LifecycleCallbacks = new List<IActivityLifecycleCallbacks>();
+
+        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => LifecycleCallbacks.Add(callback);
+
+        /// <summary>Told of every activity's lifecycle steps, after the activity's own callback.</summary>
+        public interface IActivityLifecycleCallbacks : IJavaObject
+        {
+            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
+            void OnActivityStarted(Activity activity);
+            void OnActivityResumed(Activity activity);
+            void OnActivityPaused(Activity activity);
+            void OnActivityStopped(Activity activity);
+            void OnActivitySaveInstanceState(Activity activity, Bundle outState);
+            void OnActivityDestroyed(Activity activity);
+        }
     }
 
     internal enum ActivityState
@@ -156,14 +173,20 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
 
-        internal void PerformCreate(Bundle state) { OnCreate(state); State = ActivityState.Created; }
-        internal void PerformStart() { OnStart(); State = ActivityState.Started; }
+        internal void PerformCreate(Bundle state) { OnCreate(state); State = ActivityState.Created; Tell(c => c.OnActivityCreated(this, state)); }
+        internal void PerformStart() { OnStart(); State = ActivityState.Started; Tell(c => c.OnActivityStarted(this)); }
         internal void PerformRestart() => OnRestart();
-        internal void PerformResume() { OnResume(); OnPostResume(); State = ActivityState.Resumed; }
-        internal void PerformPause() { OnPause(); State = ActivityState.Paused; }
-        internal void PerformStop() { OnStop(); State = ActivityState.Stopped; }
-        internal void PerformDestroy() { OnDestroy(); State = ActivityState.Destroyed; }
-        internal void PerformSaveInstanceState(Bundle outState) => OnSaveInstanceState(outState);
+        internal void PerformResume() { OnResume(); OnPostResume(); State = ActivityState.Resumed; Tell(c => c.OnActivityResumed(this)); }
+        internal void PerformPause() { OnPause(); State = ActivityState.Paused; Tell(c => c.OnActivityPaused(this)); }
+        internal void PerformStop() { OnStop(); State = ActivityState.Stopped; Tell(c => c.OnActivityStopped(this)); }
+        internal void PerformDestroy() { OnDestroy(); State = ActivityState.Destroyed; Tell(c => c.OnActivityDestroyed(this)); }
+        internal void PerformSaveInstanceState(Bundle outState) { OnSaveInstanceState(outState); Tell(c => c.OnActivitySaveInstanceState(this, outState)); }
+
+        void Tell(Action<Application.IActivityLifecycleCallbacks> step)
+        {
+            foreach (var callback in AndroidHost.Application?.LifecycleCallbacks.ToList() ?? new List<Application.IActivityLifecycleCallbacks>())
+                step(callback);
+        }
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
@@ -550,7 +573,6 @@ namespace Android.App
             Buttons[whichButton] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler);
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(ButtonPositive, text, handler);
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(ButtonNegative, text, handler);
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(ButtonNeutral, text, handler);
 
         internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { Items = items; ItemsHandler = handler; }
 
@@ -559,7 +581,7 @@ namespace Android.App
             if (!IsShowing && !Created)
             {
                 // The window shows the custom title, the message, the custom view: views the device can reach.
-                var box = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+                var box = new ContentFrame(Context);
                 if (CustomTitle != null) { (CustomTitle.Parent as ViewGroup)?.RemoveView(CustomTitle); box.AddView(CustomTitle); }
                 if (View != null) { (View.Parent as ViewGroup)?.RemoveView(View); box.AddView(View); }
                 Window.SetContentView(box);
@@ -607,7 +629,6 @@ namespace Android.App
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { _items = items; _itemsHandler = handler; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons[ButtonPositive] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler); return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons[ButtonNegative] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler); return this; }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons[ButtonNeutral] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler); return this; }
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(_context.Resources.GetString(textId), handler);
             public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(_context.Resources.GetString(textId), handler);
 
@@ -646,7 +667,7 @@ namespace Android.App
         {
             _callback = callBack;
             DatePicker = new DatePicker(context) { Id = ResourceTable.IdOf("id", "datePicker", true) };
-            DatePicker.Init(year, monthOfYear, dayOfMonth, null);
+            DatePicker.Init(year, monthOfYear, dayOfMonth);
             SetView(DatePicker);
             SetButton(ButtonPositive, "OK", (s, e) =>
                 _callback?.Invoke(this, new DateSetEventArgs(DatePicker.Year, DatePicker.Month, DatePicker.DayOfMonth)));

@@ -40,16 +40,6 @@ namespace Android.Content
             }
         }
 
-        public virtual Java.IO.File CacheDir
-        {
-            get
-            {
-                var dir = Path.Combine(AndroidHost.DataDir, "cache");
-                Directory.CreateDirectory(dir);
-                return new Java.IO.File(dir);
-            }
-        }
-
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
 

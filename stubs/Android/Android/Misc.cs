@@ -145,14 +145,6 @@ namespace Android.Text
             s = Regex.Replace(s, @"<[^>]*>", "");
             return new SpannableString(WebUtility.HtmlDecode(s).TrimEnd('\n'));
         }
-
-        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => FromHtml(source);
-    }
-
-    public enum FromHtmlOptions
-    {
-        ModeLegacy = 0,
-        ModeCompact = 63,
     }
 }
 

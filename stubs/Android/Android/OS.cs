@@ -74,21 +74,12 @@ namespace Android.OS
         }
     }
 
-    public class Looper : Java.Lang.Object
-    {
-        public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => AndroidHost.IsUiThread ? MainLooper : null;
-    }
-
     /// <summary>Posts work to the UI queue drained by the host loop.</summary>
     public class Handler : Java.Lang.Object
     {
         public Handler() { }
-        public Handler(Looper looper) { }
 
         public bool Post(Action action) { AndroidHost.Post(action); return true; }
-        public bool Post(Java.Lang.IRunnable runnable) { AndroidHost.Post(runnable.Run); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { AndroidHost.PostDelayed(action, TimeSpan.FromMilliseconds(delayMillis)); return true; }
     }
 
     public static class Environment

@@ -94,8 +94,8 @@ namespace Android.Runtime
         internal static Type FindAppResource(Assembly app)
         {
             var designer = app.GetCustomAttribute<ResourceDesignerAttribute>();
-            var type = designer != null ? app.GetType(designer.FullName) : null;
-            return type ?? app.GetType(app.GetName().Name + ".Resource")
+            return app.GetType(app.GetName().Name + ".Resource")
+                ?? (designer != null && designer.IsApplication ? app.GetType(designer.FullName) : null)
                 ?? SafeTypes(app).FirstOrDefault(t => t.Name == "Resource" && !t.IsNested && t.GetNestedType("Id") != null);
         }
 

@@ -584,6 +584,12 @@ namespace Android.Views
         internal Window Window { get; }
     }
 
+    /// <summary>The window's content frame (not shown on the screen dump: its children are).</summary>
+    internal sealed class ContentFrame : Android.Widget.FrameLayout
+    {
+        internal ContentFrame(Context context) : base(context) { }
+    }
+
     public class ViewTreeObserver : Java.Lang.Object
     {
         readonly List<IOnGlobalLayoutListener> _globalLayout = new List<IOnGlobalLayoutListener>();
@@ -802,7 +808,7 @@ namespace Android.Views
             Context = context;
             var decor = new DecorView(context, this);
             DecorView = decor;
-            ContentParent = new Android.Widget.FrameLayout(context);
+            ContentParent = new ContentFrame(context);
             decor.AddView(ContentParent, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
         }
 
@@ -855,16 +861,6 @@ namespace Android.Views
     {
         public void GetMetrics(DisplayMetrics outMetrics) => outMetrics.CopyFrom(DisplayMetrics.Device());
         public void GetRealMetrics(DisplayMetrics outMetrics) => outMetrics.CopyFrom(DisplayMetrics.Device());
-        public void GetSize(Point outSize) { var m = DisplayMetrics.Device(); outSize.X = m.WidthPixels; outSize.Y = m.HeightPixels; }
-    }
-}
-
-namespace Android.Graphics
-{
-    public class Point : Java.Lang.Object
-    {
-        public int X { get; set; }
-        public int Y { get; set; }
     }
 }
 
@@ -895,23 +891,14 @@ namespace Android.Views.InputMethods
         NotAlways = 2,
     }
 
-    [Flags]
-    public enum ShowFlags
-    {
-        Implicit = 1,
-        Forced = 2,
-    }
-
     /// <summary>The soft keyboard: only whether it is up (shown on the screen dump).</summary>
     public class InputMethodManager : Java.Lang.Object
     {
         internal static readonly InputMethodManager Instance = new InputMethodManager();
         public bool KeyboardShown { get; private set; }
         public bool IsActive => View.FocusedView is Android.Widget.EditText;
-        public bool ShowSoftInput(View view, ShowFlags flags) { KeyboardShown = true; return true; }
-        public bool ShowSoftInput(View view, int flags) => ShowSoftInput(view, (ShowFlags)flags);
+        public bool ShowSoftInput(View view, int flags) { KeyboardShown = true; return true; }
         public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) { var was = KeyboardShown; KeyboardShown = false; return was; }
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => KeyboardShown = !KeyboardShown;
-        public void ToggleSoftInput(int showFlags, HideSoftInputFlags hideFlags) => ToggleSoftInput((ShowFlags)showFlags, hideFlags);
+        public void ToggleSoftInput(int showFlags, HideSoftInputFlags hideFlags) => KeyboardShown = !KeyboardShown;
     }
 }

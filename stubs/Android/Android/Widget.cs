@@ -37,6 +37,12 @@ namespace Android.Widget
             if (hint != null) Hint = ResourceTable.ResolveText(hint);
             var size = attrs.GetAttributeValue(LayoutInflater.AndroidNs, "textSize");
             if (size != null) _textSize = ResourceTable.ParseDimension(size, Resources.DisplayMetricsOf(Context));
+            string[] sides = { "drawableLeft", "drawableTop", "drawableRight", "drawableBottom" };
+            for (int i = 0; i < 4; i++)
+            {
+                var d = attrs.GetAttributeValue(LayoutInflater.AndroidNs, sides[i]) ?? (i == 0 ? attrs.GetAttributeValue(LayoutInflater.AndroidNs, "drawableStart") : i == 2 ? attrs.GetAttributeValue(LayoutInflater.AndroidNs, "drawableEnd") : null);
+                if (d != null) _compound[i] = DrawableLoader.FromAttribute(d);
+            }
             var color = attrs.GetAttributeValue(LayoutInflater.AndroidNs, "textColor");
             if (color != null && (color.StartsWith("#") || color.StartsWith("@color/")))
             {
@@ -226,12 +232,6 @@ namespace Android.Widget
         protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
-    public class ToggleButton : CompoundButton
-    {
-        public ToggleButton(Context context) : base(context) { }
-        public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class RadioButton : CompoundButton
     {
         public RadioButton(Context context) : base(context) { }
@@ -297,6 +297,16 @@ namespace Android.Widget
         protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
     }
 
+    /// <summary>A spinning or filling bar; only its progress values are kept.</summary>
+    public class ProgressBar : View
+    {
+        public ProgressBar(Context context) : base(context) { }
+        public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public bool Indeterminate { get; set; } = true;
+        public int Progress { get; set; }
+        public int Max { get; set; } = 100;
+    }
+
     public class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
@@ -329,12 +339,6 @@ namespace Android.Widget
         public int ScrollY { get; private set; }
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-    }
-
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public enum Orientation
@@ -593,12 +597,6 @@ namespace Android.Widget
         public void NotifyDataSetInvalidated() { foreach (var o in _observers.ToList()) o.OnInvalidated(); }
     }
 
-    public abstract class BaseAdapter<T> : BaseAdapter
-    {
-        public abstract T this[int position] { get; }
-        public override Java.Lang.Object GetItem(int position) => this[position] as Java.Lang.Object ?? new JavaObjectWrapper(this[position]);
-    }
-
     /// <summary>
     /// A view showing adapter items. Item views are built (GetView, recycling old ones as convertView) whenever the
     /// adapter reports a change; the host does this in its layout pass, as Android does on layout.
@@ -607,9 +605,9 @@ namespace Android.Widget
     {
         public const int InvalidPosition = -1;
         IOnItemClickListener _itemClickListener;
-        IOnItemSelectedListener _itemSelectedListener;
         EventDispatcher _dispatcher;
         int _selected = InvalidPosition;
+        int _firedSelection = InvalidPosition;
         bool _dirty;
         readonly Observer _observer;
 
@@ -641,25 +639,22 @@ namespace Android.Widget
         public Java.Lang.Object SelectedItem => GetItemAtPosition(_selected);
         public long SelectedItemId => _selected < 0 || RawAdapter == null ? long.MinValue : RawAdapter.GetItemId(_selected);
 
+        /// <summary>Selects the item; the listeners hear of a change at the next layout pass, as on Android.</summary>
         public virtual void SetSelection(int position)
         {
             if (RawAdapter == null || position < 0 || position >= RawAdapter.Count) return;
-            var changed = position != _selected;
             _selected = position;
             MarkDirty();
-            if (changed) FireSelected();
         }
 
         internal void FireSelected()
         {
             var view = this is AbsSpinner ? GetChildAt(0) : GetChildAt(_selected);
             var id = RawAdapter?.GetItemId(_selected) ?? 0;
-            _itemSelectedListener?.OnItemSelected(this, view, _selected, id);
             ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, _selected, id));
         }
 
         public IOnItemClickListener OnItemClickListener { get => _itemClickListener; set => _itemClickListener = value; }
-        public IOnItemSelectedListener OnItemSelectedListener { get => _itemSelectedListener; set => _itemSelectedListener = value; }
 
         /// <summary>Like Xamarin: the event is served by the one item-click listener slot.</summary>
         public event EventHandler<ItemClickEventArgs> ItemClick
@@ -687,6 +682,11 @@ namespace Android.Widget
             if (!_dirty) return;
             _dirty = false;
             Populate();
+            if (_selected != _firedSelection && this is AbsSpinner)
+            {
+                _firedSelection = _selected;
+                if (_selected != InvalidPosition) FireSelected();
+            }
         }
 
         internal virtual void Populate()
@@ -756,12 +756,6 @@ namespace Android.Widget
             void OnItemClick(AdapterView parent, View view, int position, long id);
         }
 
-        public interface IOnItemSelectedListener : IJavaObject
-        {
-            void OnItemSelected(AdapterView parent, View view, int position, long id);
-            void OnNothingSelected(AdapterView parent);
-        }
-
         public class ItemClickEventArgs : EventArgs
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
@@ -811,7 +805,24 @@ namespace Android.Widget
         protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public void SmoothScrollToPosition(int position) { }
+        /// <summary>A tap on a row that none of its views takes is an item click.</summary>
+        public override bool OnTouchEvent(MotionEvent e)
+        {
+            if (!Enabled) return base.OnTouchEvent(e);
+            if (e.Action == MotionEventActions.Up && e.Target != null)
+            {
+                for (int i = 0; i < ChildCount; i++)
+                {
+                    var row = GetChildAt(i);
+                    if (row.Walk().Contains(e.Target))
+                    {
+                        PerformItemClick(row, i, RawAdapter?.GetItemId(i) ?? i);
+                        break;
+                    }
+                }
+            }
+            return true;
+        }
     }
 
     public class ListView : AbsListView
@@ -825,7 +836,10 @@ namespace Android.Widget
     public class GridView : AbsListView
     {
         public GridView(Context context) : base(context) { }
-        public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public GridView(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            if (int.TryParse(attrs?.GetAttributeValue(LayoutInflater.AndroidNs, "numColumns"), out var n)) NumColumns = n;
+        }
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public int NumColumns { get; set; }
     }
@@ -885,7 +899,6 @@ namespace Android.Widget
     public class DatePicker : FrameLayout
     {
         DateTime _date = AndroidHost.Now.Date;
-        IOnDateChangedListener _listener;
 
         public DatePicker(Context context) : base(context) { }
         public DatePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -901,18 +914,13 @@ namespace Android.Widget
         public long MaxDate { get; set; } = long.MaxValue;
         public long MinDate { get; set; } = long.MinValue;
 
-        public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener)
-        {
-            _date = new DateTime(year, monthOfYear + 1, dayOfMonth);
-            _listener = onDateChangedListener;
-        }
+        internal void Init(int year, int monthOfYear, int dayOfMonth) => _date = new DateTime(year, monthOfYear + 1, dayOfMonth);
 
         public void UpdateDate(int year, int month, int dayOfMonth)
         {
             var date = Clamp(new DateTime(year, month + 1, dayOfMonth));
             if (date == _date) return;
             _date = date;
-            _listener?.OnDateChanged(this, Year, Month, DayOfMonth);
             DateChanged?.Invoke(this, new DateChangedEventArgs(Year, Month, DayOfMonth));
         }
 
@@ -925,11 +933,6 @@ namespace Android.Widget
         }
 
         public event EventHandler<DateChangedEventArgs> DateChanged;
-
-        public interface IOnDateChangedListener : IJavaObject
-        {
-            void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth);
-        }
 
         public class DateChangedEventArgs : EventArgs
         {

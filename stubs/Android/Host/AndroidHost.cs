@@ -25,7 +25,6 @@ namespace Android.Host
     {
         static readonly object Gate = new object();
         static readonly ConcurrentQueue<Action> Queue = new ConcurrentQueue<Action>();
-        static readonly List<KeyValuePair<DateTime, Action>> Delayed = new List<KeyValuePair<DateTime, Action>>();
         static readonly AutoResetEvent Posted = new AutoResetEvent(false);
         static readonly ConcurrentDictionary<string, string> TellStore = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         static int _uiThreadId = -1;
@@ -36,7 +35,6 @@ namespace Android.Host
         static readonly List<Activity> Stack = new List<Activity>();
         static readonly Dictionary<Type, Service> RunningServices = new Dictionary<Type, Service>();
         static int _startId;
-        static readonly List<Application.IActivityLifecycleCallbacks> LifecycleCallbacks = new List<Application.IActivityLifecycleCallbacks>();
         static List<Type> _componentTypes;
 
         // ---------------- boot ----------------
@@ -62,8 +60,11 @@ namespace Android.Host
         public static void Boot(Assembly appAssembly, string dataDir)
         {
             AppAssembly = appAssembly ?? throw new ArgumentNullException(nameof(appAssembly));
+            ResetState();
             DataDir = Path.GetFullPath(dataDir);
             Directory.CreateDirectory(DataDir);
+            // As on a device, HOME is the app's private files folder (libraries keep their files there).
+            System.Environment.SetEnvironmentVariable("HOME", Directory.CreateDirectory(Path.Combine(DataDir, "files")).FullName);
             _uiThreadId = System.Environment.CurrentManagedThreadId;
             _syncContext = new UiContext();
             SynchronizationContext.SetSynchronizationContext(_syncContext);
@@ -84,10 +85,18 @@ namespace Android.Host
 
         static void ReadManifest()
         {
-            var dir = string.IsNullOrEmpty(AppAssembly.Location) ? AppContext.BaseDirectory : Path.GetDirectoryName(AppAssembly.Location);
-            var file = new[] { Path.Combine(dir, "AndroidManifest.xml"), Path.Combine(dir, "Properties", "AndroidManifest.xml") }.FirstOrDefault(File.Exists);
+            // The head's manifest: embedded in its assembly (both heads can then share one output folder), else a file beside it.
+            XElement root = null;
+            var embedded = AppAssembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("AndroidManifest.xml", StringComparison.OrdinalIgnoreCase));
+            if (embedded != null)
+                using (var stream = AppAssembly.GetManifestResourceStream(embedded)) root = XDocument.Load(stream).Root;
+            else
+            {
+                var dir = string.IsNullOrEmpty(AppAssembly.Location) ? AppContext.BaseDirectory : Path.GetDirectoryName(AppAssembly.Location);
+                var file = new[] { Path.Combine(dir, "AndroidManifest.xml"), Path.Combine(dir, "Properties", "AndroidManifest.xml") }.FirstOrDefault(File.Exists);
+                if (file != null) root = XDocument.Load(file).Root;
+            }
             XNamespace a = LayoutInflater.AndroidNs;
-            var root = file == null ? null : XDocument.Load(file).Root;
             PackageName = (string)root?.Attribute("package") ?? AppAssembly.GetName().Name.ToLowerInvariant();
             VersionName = (string)root?.Attribute(a + "versionName")
                 ?? AppAssembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion?.Split('+')[0]
@@ -142,12 +151,6 @@ namespace Android.Host
             Posted.Set();
         }
 
-        public static void PostDelayed(Action action, TimeSpan delay)
-        {
-            lock (Delayed) Delayed.Add(new KeyValuePair<DateTime, Action>(DateTime.UtcNow + delay, action));
-            Posted.Set();
-        }
-
         internal static void RequestLayout() => _layoutRequested = true;
 
         /// <summary>Runs everything queued (and what that queues), then a layout pass. Returns how many actions ran.</summary>
@@ -158,15 +161,6 @@ namespace Android.Host
             for (int rounds = 0; rounds < 1000; rounds++)
             {
                 var any = false;
-                lock (Delayed)
-                {
-                    var now = DateTime.UtcNow;
-                    foreach (var due in Delayed.Where(d => d.Key <= now).ToList())
-                    {
-                        Delayed.Remove(due);
-                        Queue.Enqueue(due.Value);
-                    }
-                }
                 while (Queue.TryDequeue(out var action))
                 {
                     any = true;
@@ -200,12 +194,9 @@ namespace Android.Host
             {
                 RunPending();
                 var quiet = _syncContext != null && _syncContext.Outstanding > 0 ? busyQuietMs : quietMs;
-                int nextDelayed;
-                lock (Delayed) nextDelayed = Delayed.Count == 0 ? int.MaxValue : (int)Math.Max(0, (Delayed.Min(d => d.Key) - DateTime.UtcNow).TotalMilliseconds);
-                var wait = Math.Min(quiet, nextDelayed);
                 var left = maxWaitMs - (int)(DateTime.UtcNow - start).TotalMilliseconds;
                 if (left <= 0) return;
-                if (!Posted.WaitOne(Math.Min(wait, left)) && Queue.IsEmpty && nextDelayed > quiet) return;
+                if (!Posted.WaitOne(Math.Min(quiet, left)) && Queue.IsEmpty) return;
             }
         }
 
@@ -303,18 +294,6 @@ namespace Android.Host
             }
         }
 
-        // ---------------- activity lifecycle callbacks ----------------
-
-        internal static void RegisterLifecycleCallbacks(Application.IActivityLifecycleCallbacks callback) { lock (LifecycleCallbacks) LifecycleCallbacks.Add(callback); }
-        internal static void UnregisterLifecycleCallbacks(Application.IActivityLifecycleCallbacks callback) { lock (LifecycleCallbacks) LifecycleCallbacks.Remove(callback); }
-
-        static void Notify(Action<Application.IActivityLifecycleCallbacks> call)
-        {
-            List<Application.IActivityLifecycleCallbacks> list;
-            lock (LifecycleCallbacks) list = LifecycleCallbacks.ToList();
-            foreach (var c in list) Run(() => call(c));
-        }
-
         // ---------------- crashes and log ----------------
 
         static readonly List<string> Crashes = new List<string>();
@@ -344,25 +323,5 @@ namespace Android.Host
             LogWriter?.WriteLine(line);
             return line.Length;
         }
-    }
-}
-
-namespace Android.App
-{
-    public partial class Application
-    {
-        public interface IActivityLifecycleCallbacks : Android.Runtime.IJavaObject
-        {
-            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
-            void OnActivityStarted(Activity activity);
-            void OnActivityResumed(Activity activity);
-            void OnActivityPaused(Activity activity);
-            void OnActivityStopped(Activity activity);
-            void OnActivitySaveInstanceState(Activity activity, Bundle outState);
-            void OnActivityDestroyed(Activity activity);
-        }
-
-        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => Android.Host.AndroidHost.RegisterLifecycleCallbacks(callback);
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => Android.Host.AndroidHost.UnregisterLifecycleCallbacks(callback);
     }
 }

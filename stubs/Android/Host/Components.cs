@@ -63,6 +63,30 @@ namespace Android.Host
         /// <summary>Every broadcast sent, oldest first.</summary>
         public static IReadOnlyList<Intent> Broadcasts { get { lock (Gate) return BroadcastLog.ToList(); } }
 
+        /// <summary>A fresh device (Boot): no activities, services, windows, notifications, alarms or records.</summary>
+        static void ResetState()
+        {
+            lock (Gate)
+            {
+                Stack.Clear();
+                RunningServices.Clear();
+                DialogList.Clear();
+                PopupList.Clear();
+                ToastList.Clear();
+                NotificationList.Clear();
+                AlarmList.Clear();
+                DownloadList.Clear();
+                BroadcastLog.Clear();
+            }
+            lock (Crashes) Crashes.Clear();
+            lock (LogLines) LogLines.Clear();
+            while (Queue.TryDequeue(out _)) { }
+            TellStore.Clear();
+            _clockOffset = TimeSpan.Zero;
+            _shownToasts = _shownCrashes = 0;
+            View.FocusedView = null;
+        }
+
         // ---------------- resolving intents ----------------
 
         static readonly string[] DeviceActions =
@@ -148,6 +172,14 @@ namespace Android.Host
 
             var flags = intent.Flags;
             var mode = AttributeOf(type)?.LaunchMode ?? LaunchMode.Multiple;
+            Activity root;
+            lock (Gate) root = Stack.FirstOrDefault(a => !(a is OutsideActivity));
+            if ((flags & ActivityFlags.NewTask) != 0 && (flags & ActivityFlags.ClearTask) == 0 && root != null && IsLauncher(intent) && IsLauncher(root.Intent)
+                && root.GetType() == type)
+            {
+                // The launcher icon (or a launch intent) brings the running task to the front as it is.
+                return;
+            }
             if ((flags & ActivityFlags.ClearTask) != 0 && (flags & ActivityFlags.NewTask) != 0)
             {
                 DestroyAll();
@@ -185,6 +217,8 @@ namespace Android.Host
             PushNew(CreateActivity(type), intent, caller, requestCode);
         }
 
+        static bool IsLauncher(Intent i) => i != null && i.Action == Intent.ActionMain && i.Categories.Contains(Intent.CategoryLauncher);
+
         static Activity CreateActivity(Type type)
         {
             var activity = Construct<Activity>(type);
@@ -205,9 +239,7 @@ namespace Android.Host
                 try
                 {
                     activity.PerformCreate(null);
-                    Notify(c => c.OnActivityCreated(activity, null));
                     activity.PerformStart();
-                    Notify(c => c.OnActivityStarted(activity));
                     Resume(activity);
                 }
                 catch (Exception e) { ReportCrash(e); }
@@ -219,9 +251,10 @@ namespace Android.Host
                 {
                     var state = new Bundle();
                     Run(() => prev.PerformSaveInstanceState(state));
-                    Notify(c => c.OnActivitySaveInstanceState(prev, state));
                 }
                 Stop(prev);
+                // android:noHistory: the activity leaves the stack once another one covers it.
+                if (AttributeOf(prev.GetType())?.NoHistory == true) DestroyEntry(prev, true);
             }
         }
 
@@ -243,7 +276,6 @@ namespace Android.Host
                 {
                     activity.PerformRestart();
                     activity.PerformStart();
-                    Notify(c => c.OnActivityStarted(activity));
                 }
                 if (activity.State != ActivityState.Resumed) Resume(activity);
             }
@@ -256,7 +288,6 @@ namespace Android.Host
             activity.PendingResults.Clear();
             foreach (var r in results) Run(r);
             activity.PerformResume();
-            Notify(c => c.OnActivityResumed(activity));
             if (activity.OptionsMenu == null) CreateOptionsMenu(activity);
             if (!DialogsOf(activity).Any()) DispatchWindowFocus(activity, true);
         }
@@ -266,7 +297,6 @@ namespace Android.Host
             if (activity is OutsideActivity) { activity.State = ActivityState.Paused; return; }
             DispatchWindowFocus(activity, false);
             Run(activity.PerformPause);
-            Notify(c => c.OnActivityPaused(activity));
         }
 
         static void Stop(Activity activity)
@@ -274,7 +304,6 @@ namespace Android.Host
             if (activity is OutsideActivity) { activity.State = ActivityState.Stopped; return; }
             if (activity.State == ActivityState.Stopped || activity.State == ActivityState.Destroyed) return;
             Run(activity.PerformStop);
-            Notify(c => c.OnActivityStopped(activity));
         }
 
         static void Destroy(Activity activity)
@@ -285,7 +314,6 @@ namespace Android.Host
             if (activity is OutsideActivity) { activity.State = ActivityState.Destroyed; return; }
             Run(activity.PerformDestroy);
             activity.State = ActivityState.Destroyed;
-            Notify(c => c.OnActivityDestroyed(activity));
         }
 
         internal static void CreateOptionsMenu(Activity activity)

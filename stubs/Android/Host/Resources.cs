@@ -30,16 +30,11 @@ namespace Android.Content.Res
         public string GetString(int id, params Java.Lang.Object[] formatArgs) =>
             JavaFormat.Format(GetString(id), formatArgs.Select(a => (object)Unbox(a)).ToArray());
 
-        public string[] GetStringArray(int id) =>
-            ResourceTable.Array(ResourceTable.NameOf(id)?.Name ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x")));
-
         public int GetColor(int id) => ResourceTable.ParseColor(ResourceTable.Value(id, "color"));
         public int GetColor(int id, Theme theme) => GetColor(id);
 
         public float GetDimension(int id) => ResourceTable.ParseDimension(ResourceTable.Value(id, "dimen"), DisplayMetrics);
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-
-        public int GetInteger(int id) => int.Parse(ResourceTable.Value(id, "integer"), CultureInfo.InvariantCulture);
 
         /// <summary>The id of a resource by name and type ("drawable", "string", ...); 0 when there is none.</summary>
         public int GetIdentifier(string name, string defType, string defPackage)
@@ -58,8 +53,6 @@ namespace Android.Content.Res
         {
             null => null,
             Java.Lang.Integer i => i.IntValue(),
-            Java.Lang.Long l => l.LongValue(),
-            Java.Lang.Double d => d.DoubleValue(),
             Java.Lang.Boolean b => b.BooleanValue(),
             _ => o.ToString(),
         };
@@ -130,7 +123,6 @@ namespace Android.Host
         static Dictionary<string, Dictionary<string, int>> _ids;
         static Dictionary<int, Entry> _names;
         static Dictionary<string, Dictionary<string, string>> _values;
-        static Dictionary<string, string[]> _arrays;
         static int _nextId = 0x7f300000;
 
         /// <summary>The folder holding layout/, values/, menu/ ... (next to the app assembly).</summary>
@@ -145,7 +137,7 @@ namespace Android.Host
             }
         }
 
-        internal static void Reset() { lock (Gate) { _ids = null; _names = null; _values = null; _arrays = null; } }
+        internal static void Reset() { lock (Gate) { _ids = null; _names = null; _values = null; } }
 
         static void EnsureIds()
         {
@@ -251,7 +243,6 @@ namespace Android.Host
         {
             if (_values != null) return;
             var values = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-            var arrays = new Dictionary<string, string[]>(StringComparer.Ordinal);
             var dir = Path.Combine(ResourceDir, "values");
             if (Directory.Exists(dir))
             {
@@ -263,17 +254,11 @@ namespace Android.Host
                         if (name == null) continue;
                         var kind = e.Name.LocalName == "item" ? (string)e.Attribute("type") : e.Name.LocalName;
                         if (kind == null) continue;
-                        if (kind.EndsWith("-array", StringComparison.Ordinal) || kind == "array")
-                        {
-                            arrays[name] = e.Elements("item").Select(i => i.Value).ToArray();
-                            continue;
-                        }
                         if (!values.TryGetValue(kind, out var byName)) values[kind] = byName = new Dictionary<string, string>(StringComparer.Ordinal);
                         byName[name] = e.Value;
                     }
                 }
             }
-            _arrays = arrays;
             _values = values;
         }
 
@@ -292,15 +277,6 @@ namespace Android.Host
                     name = body.Substring(body.IndexOf('/') + 1);
                 }
                 return null;
-            }
-        }
-
-        internal static string[] Array(string name)
-        {
-            lock (Gate)
-            {
-                EnsureValues();
-                return _arrays.TryGetValue(name, out var a) ? a.Select(Text).ToArray() : throw new Content.Res.Resources.NotFoundException("array " + name);
             }
         }
 

@@ -355,6 +355,11 @@ namespace Android.Host
         static void DumpView(StringBuilder sb, View v, int depth)
         {
             if (v.Visibility != ViewStates.Visible) return;
+            if (v is ContentFrame)
+            {
+                foreach (var child in VisibleChildren(v)) DumpView(sb, child, depth);
+                return;
+            }
             sb.Append(' ', depth * 2);
             if (v is ActionBarView bar)
             {
@@ -421,7 +426,7 @@ namespace Android.Host
             var index = 0;
             foreach (var child in VisibleChildren(v))
             {
-                if (v is AdapterView || v is RecyclerView)
+                if ((v is AdapterView && !(v is AbsSpinner)) || v is RecyclerView)
                 {
                     sb.Append(' ', (depth + 1) * 2).Append("item ").Append(index++).AppendLine(":");
                     DumpView(sb, child, depth + 2);

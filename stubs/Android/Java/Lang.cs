@@ -39,8 +39,6 @@ namespace Java.Lang
 
         public static implicit operator Object(int value) => new Integer(value);
         public static implicit operator Object(bool value) => new Boolean(value);
-        public static implicit operator Object(long value) => new Long(value);
-        public static implicit operator Object(double value) => new Double(value);
         public static implicit operator Object(string value) => value == null ? null : new String(value);
         public static implicit operator Object(Object[] value) => value == null ? null : new JavaArray(value);
     }
@@ -101,22 +99,6 @@ namespace Java.Lang
         public static implicit operator Integer(int value) => new Integer(value);
     }
 
-    public sealed class Long : Object
-    {
-        readonly long _value;
-        public Long(long value) { _value = value; }
-        public long LongValue() => _value;
-        public override string ToString() => _value.ToString();
-    }
-
-    public sealed class Double : Object
-    {
-        readonly double _value;
-        public Double(double value) { _value = value; }
-        public double DoubleValue() => _value;
-        public override string ToString() => _value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-    }
-
     /// <summary>Wraps a .NET value stored where a Java object is expected (view tags, extras).</summary>
     public sealed class JavaObjectWrapper : Object
     {
@@ -130,24 +112,6 @@ namespace Java.Lang
         public Exception() { }
         public Exception(string message) : base(message) { }
         public Exception(string message, System.Exception inner) : base(message, inner) { }
-    }
-
-    public class Throwable : Exception
-    {
-        public Throwable() { }
-        public Throwable(string message) : base(message) { }
-    }
-
-    public interface IRunnable
-    {
-        void Run();
-    }
-
-    public class Runnable : Object, IRunnable
-    {
-        readonly Action _action;
-        public Runnable(Action action) { _action = action; }
-        public void Run() => _action?.Invoke();
     }
 
     public static class JavaSystem

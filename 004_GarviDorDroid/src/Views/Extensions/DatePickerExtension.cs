@@ -1,9 +1,7 @@
 using System;
 using Android.Support.V4.App;
-using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using GarviDor.Core.Delegate;
-using GarviDor.Core.Events;
 using GarviDor.Core.Utils;
 using GarviDor.Core.ViewModels;
 using MvvmCross.Platforms.Android.Views;
@@ -70,7 +68,7 @@ namespace GarviDor.Droid.Views.Extensions
         public static void OpenTimePicker(this MvxActionBarActivity activity, TimeSpan time, string tag)
         {
             var viewModel = MvxUtil.LoadViewModel(
-                new MvxViewModelRequest<TimePickerViewModel>()) as TimePickerViewModel;
+                new MvxViewModelRequest<DateTimePickerViewModel>()) as DateTimePickerViewModel;
 
             viewModel.Time = time;
 
