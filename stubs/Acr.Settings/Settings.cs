@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Android.Content;
+using Android.Host;
+using Android.Preferences;
 
 namespace Acr.Settings
 {
@@ -12,7 +15,11 @@ namespace Acr.Settings
         public static LocalSettings Local { get; } = new LocalSettings();
     }
 
-    /// <summary>Values are kept as JSON in one file, written on every change.</summary>
+    /// <summary>
+    /// Values are kept as JSON in one file, written on every change. On Android (the host booted) they live in the
+    /// app's default SharedPreferences, as Acr.Settings keeps them there: bool, int, long and string natively, other
+    /// types as JSON text, so the app's own SharedPreferences code reads the same keys.
+    /// </summary>
     public class LocalSettings
     {
         readonly object _lock = new object();
@@ -40,8 +47,23 @@ namespace Acr.Settings
             }
         }
 
+        static ISharedPreferences Prefs => AndroidHost.IsBooted ? PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context) : null;
+
         public T Get<T>(string key, T defaultValue = default(T))
         {
+            var prefs = Prefs;
+            if (prefs != null)
+            {
+                object raw;
+                if (!prefs.All.TryGetValue(key, out raw) || raw == null) return defaultValue;
+                if (raw is T) return (T)raw;
+                var text = raw as string;
+                if (text != null)
+                {
+                    try { return JsonConvert.DeserializeObject<T>(text); } catch (JsonException) { }
+                }
+                return JToken.FromObject(raw).ToObject<T>();
+            }
             lock (_lock)
             {
                 JToken token;
@@ -53,6 +75,19 @@ namespace Acr.Settings
 
         public bool Set<T>(string key, T value)
         {
+            var prefs = Prefs;
+            if (prefs != null)
+            {
+                var editor = prefs.Edit();
+                object boxed = value;
+                if (boxed == null) editor.Remove(key);
+                else if (boxed is bool) editor.PutBoolean(key, (bool)boxed);
+                else if (boxed is int) editor.PutInt(key, (int)boxed);
+                else if (boxed is long) editor.PutLong(key, (long)boxed);
+                else if (boxed is string) editor.PutString(key, (string)boxed);
+                else editor.PutString(key, JsonConvert.SerializeObject(value));
+                return editor.Commit();
+            }
             lock (_lock)
             {
                 Values[key] = value == null ? JValue.CreateNull() : JToken.FromObject(value);
@@ -63,6 +98,13 @@ namespace Acr.Settings
 
         public bool Remove(string key)
         {
+            var prefs = Prefs;
+            if (prefs != null)
+            {
+                bool had = prefs.Contains(key);
+                prefs.Edit().Remove(key).Commit();
+                return had;
+            }
             lock (_lock)
             {
                 bool removed = Values.Remove(key);
@@ -73,11 +115,15 @@ namespace Acr.Settings
 
         public bool Contains(string key)
         {
+            var prefs = Prefs;
+            if (prefs != null) return prefs.Contains(key);
             lock (_lock) return Values.ContainsKey(key);
         }
 
         public void Clear()
         {
+            var prefs = Prefs;
+            if (prefs != null) { prefs.Edit().Clear().Commit(); return; }
             lock (_lock) { Values.Clear(); Save(); }
         }
 

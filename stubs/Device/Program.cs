@@ -29,9 +29,10 @@ commands (one per line; '#' starts a comment):
   notification N        tap notification N (as numbered on the screen)
   link ID URL           the page in WebView ID follows a link to URL
   js NAME.METHOD ARGS   page script calls a JavaScript interface method of the WebView on screen
+  page ID               print the HTML the app gave WebView ID (a page built in the app, e.g. the calendar)
   result ok|cancel [URI]  answer the outside app (picker) the app is waiting on
   close                 swipe the app away from recents
-  launch                tap the app's launcher icon
+  launch [ACTION JSON]  tap the app's launcher icon; with an action and extras: opened by a link, e.g. launch VIEW {""code"":""AB12""}
   wait SECONDS          let background work run
   screen                print the screen
   quit";
@@ -156,6 +157,7 @@ commands (one per line; '#' starts a comment):
                     if (result != null) Console.WriteLine("js returned: " + result);
                     break;
                 }
+                case "page": Console.WriteLine((AndroidHost.FindView(Required(rest, "page ID")) as Android.Webkit.WebView)?.Html ?? "(no page)"); break;
                 case "result":
                 {
                     var parts = Tokens(Required(rest, "result ok|cancel [URI]"));
@@ -165,7 +167,17 @@ commands (one per line; '#' starts a comment):
                     break;
                 }
                 case "close": AndroidHost.RemoveTask(); break;
-                case "launch": AndroidHost.Launch(); break;
+                case "launch":
+                {
+                    if (rest.Length == 0) { AndroidHost.Launch(); break; }
+                    // Opened by another app or a link: the launcher activity with an action and string extras.
+                    var (action, extras) = Split(rest, "launch [ACTION JSON]");
+                    var intent = new Intent(action.Contains('.') ? action : "android.intent.action." + action)
+                        .SetClass(AndroidHost.Application, AndroidHost.MainLauncherType).SetFlags(ActivityFlags.NewTask);
+                    foreach (var extra in ParseData(extras)) intent.PutExtra(extra.Key, extra.Value);
+                    AndroidHost.Launch(intent);
+                    break;
+                }
                 case "wait":
                     System.Threading.Thread.Sleep(TimeSpan.FromSeconds(double.Parse(Required(rest, "wait SECONDS"), CultureInfo.InvariantCulture)));
                     AndroidHost.Settle();

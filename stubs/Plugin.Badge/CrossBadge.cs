@@ -1,4 +1,6 @@
-// Stand-in for Plugin.Badge (not served on NuGet): the app icon badge; records the count it is given.
+// Stand-in for Plugin.Badge (not served on NuGet): the app icon badge; records the count and, on the device, tells the launcher.
+using Android.Content;
+using Android.Host;
 using Plugin.Badge.Abstractions;
 
 namespace Plugin.Badge
@@ -8,7 +10,7 @@ namespace Plugin.Badge
         public static IBadge Current { get; } = new BadgeImplementation();
     }
 
-    /// <summary>Keeps the badge count; the host reads Count to show it.</summary>
+    /// <summary>Keeps the badge count; on Android (the host booted) it tells the launcher, as the plugin does there.</summary>
     public class BadgeImplementation : IBadge
     {
         public int Count { get; private set; }
@@ -16,11 +18,18 @@ namespace Plugin.Badge
         public void SetBadge(int badgeNumber)
         {
             Count = badgeNumber;
+            if (AndroidHost.IsBooted)
+            {
+                var context = Android.App.Application.Context;
+                context.SendBroadcast(new Intent(AndroidHost.ActionBadgeCountUpdate)
+                    .PutExtra("badge_count", badgeNumber)
+                    .PutExtra("badge_count_package_name", context.PackageName));
+            }
         }
 
         public void ClearBadge()
         {
-            Count = 0;
+            SetBadge(0);
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for ShortcutBadger (not served): the launcher badge count of the app.
 using Android.Content;
+using Android.Host;
 
 namespace ME.Leolin.Shortcutbadger
 {
@@ -8,9 +9,13 @@ namespace ME.Leolin.Shortcutbadger
         /// <summary>The number shown on the app icon (0 = no badge).</summary>
         public static int Count { get; private set; }
 
+        /// <summary>Tells the launcher the count with its badge broadcast, as the library's default badger does.</summary>
         public static bool ApplyCount(Context context, int badgeCount)
         {
             Count = badgeCount;
+            context.SendBroadcast(new Intent(AndroidHost.ActionBadgeCountUpdate)
+                .PutExtra("badge_count", badgeCount)
+                .PutExtra("badge_count_package_name", context.PackageName));
             return true;
         }
 

@@ -96,10 +96,15 @@ namespace ServiceHost
             Post(app, "api/AppPush/UpdateBadge", Badge);
             Get(app, "api/CityNews/NewCount", CityNews);
             Post(app, "api/AppPush/Read", PushRead);
+            Post(app, "api/AppDX/DecodeQRCode", DecodeQRCode);
+            Get(app, "api/AppDX/MedicalInstitutions", MedicalInstitutions);
 
             Get(app, "admin/state", c => new Reply { Code = 200, Body = _store.State });
             Post(app, "admin/expire", c => Admin(c, t => t.ExpiresUtc = DateTime.UtcNow.AddSeconds(-1)));
             Post(app, "admin/revoke", c => Admin(c, t => t.Revoked = true));
+            Post(app, "admin/vaccination", PlanVaccination);
+            Get(app, "admin/badge", c => new Reply { Code = 200, Body = _store.State.Accounts.Where(a => c.Query("user") == null || a.UserID == c.Query("user"))
+                .ToDictionary(a => a.UserID, BadgeTotal) });
         }
 
         private void Post(WebApplication app, string pattern, Func<Call, Reply> handler) { app.MapPost(pattern, ctx => Run(ctx, handler)); }
@@ -425,7 +430,7 @@ namespace ServiceHost
             {
                 UserLGInfo = Info<UserLGInfo>(account, token, c),
                 AnniversaryLst = new List<object>(),
-                NotificationLst = lg.Notifications.Select(n => new Notification { Id = n.Id, NotificationId = n.Id, Title = n.Title, Type = n.Type, LinkURL = n.LinkURL, Date = n.Date, ItemId = n.ItemId }).ToList(),
+                NotificationLst = lg.Notifications.OrderByDescending(n => n.Date).Select(n => new Notification { Id = n.Id, NotificationId = n.Id, Title = n.Title, Type = n.Type, LinkURL = n.LinkURL, Date = n.Date, ItemId = n.ItemId }).ToList(),
                 ChildLst = account.Children.Select((x, i) => new Child
                 {
                     Id = i + 1,
@@ -459,7 +464,8 @@ namespace ServiceHost
                 ChildVaccineScheduleLst = born.SelectMany(x => _seed.VaccineSchedules.Select(v =>
                 {
                     var due = x.Date.AddMonths(v.AgeMonths).AddDays(v.AgeDays);
-                    return new ChildVaccineScheduleResponse { ChildID = x.ChildId, VaccineID = v.VaccineID, VaccineName = v.VaccineName, Phase = v.Phase, Step = v.Step, Year = due.Year.ToString(), ReservationDate = due };
+                    var dose = x.Vaccinations.FirstOrDefault(d => d.VaccineID == v.VaccineID && d.Phase == v.Phase && d.Step == v.Step);
+                    return new ChildVaccineScheduleResponse { ChildID = x.ChildId, VaccineID = v.VaccineID, VaccineName = v.VaccineName, Phase = v.Phase, Step = v.Step, Year = due.Year.ToString(), ReservationDate = due, ScheduledDate = dose?.ScheduledDate, CompletionDate = dose?.CompletionDate };
                 })).ToList(),
                 ChildInjectionReservationLst = new List<object>(),
             };
@@ -644,9 +650,12 @@ namespace ServiceHost
             return WithUser(c, account =>
             {
                 account.Badges = c.Read<List<BadgeTotalRequest>>() ?? new List<BadgeTotalRequest>();
-                return Ok(new BadgeDto { BadgeNumber = account.Badges.Sum(x => Math.Max(0, x.BadgeNumber)) + NewsCount(account), UserID = account.UserID });
+                return Ok(new BadgeDto { BadgeNumber = BadgeTotal(account), UserID = account.UserID });
             });
         }
+
+        /// <summary>What the hub's per-user badge variable holds (admin/badge shows it for the device's badge-only push).</summary>
+        private int BadgeTotal(Account account) => account.Badges.Sum(x => Math.Max(0, x.BadgeNumber)) + NewsCount(account);
 
         /// <summary>City news not yet read: the local government's notifications whose ItemId no read receipt names.</summary>
         private Reply CityNews(Call c)
@@ -681,7 +690,54 @@ namespace ServiceHost
             });
         }
 
+        // ---- DX (QR codes scanned on the DX pages) ----
+
+        /// <summary>Join: the scanned code is kept on the user's child it names; an unknown child or an empty code -> 400.</summary>
+        private Reply DecodeQRCode(Call c)
+        {
+            return WithUser(c, account =>
+            {
+                var request = c.Read<QRCodeDecodeAPIRequest>();
+                var child = account.Children.FirstOrDefault(x => x.ChildId == request?.ChildID);
+                if (child == null || string.IsNullOrEmpty(request.EncodedQRCode))
+                {
+                    return Fail(400, "参加登録できませんでした。");
+                }
+                child.DXCode = request.EncodedQRCode;
+                return Ok("OK");
+            });
+        }
+
+        /// <summary>Submission: the scanned code must name a medical institution of the given local government, else 404.</summary>
+        private Reply MedicalInstitutions(Call c)
+        {
+            return WithUser(c, account =>
+            {
+                var lg = _seed.LG(c.Query("lgCode"));
+                if (lg == null || !lg.MedicalInstitutions.Contains(c.Query("code")))
+                {
+                    return Fail(404, "医療機関が見つかりません。");
+                }
+                return Ok(c.Query("code"));
+            });
+        }
+
         // ---- admin (tests and the device script) ----
+
+        /// <summary>What the vaccine-schedule web pages record: ?child=ID|name&amp;vaccine=V&amp;phase=&amp;step=&amp;scheduled=yyyy-MM-dd&amp;completed=yyyy-MM-dd.</summary>
+        private Reply PlanVaccination(Call c)
+        {
+            var children = _store.State.Accounts.SelectMany(a => a.Children).Where(x => x.ChildId == c.Query("child") || x.Name == c.Query("child")).ToList();
+            foreach (var child in children)
+            {
+                var dose = new Vaccination { VaccineID = c.Query("vaccine"), Phase = byte.Parse(c.Query("phase") ?? "1"), Step = byte.Parse(c.Query("step") ?? "1") };
+                child.Vaccinations.RemoveAll(d => d.VaccineID == dose.VaccineID && d.Phase == dose.Phase && d.Step == dose.Step);
+                dose.ScheduledDate = c.Query("scheduled") == null ? (DateTime?)null : DateTime.Parse(c.Query("scheduled"));
+                dose.CompletionDate = c.Query("completed") == null ? (DateTime?)null : DateTime.Parse(c.Query("completed"));
+                child.Vaccinations.Add(dose);
+            }
+            return new Reply { Code = 200, Body = new { Count = children.Count } };
+        }
 
         /// <summary>Applies the change to the tokens named by ?token= or ?user= (neither: all tokens).</summary>
         private Reply Admin(Call c, Action<Token> change)

@@ -21,6 +21,7 @@ namespace ServiceHost
     public class CalendarMemoRequest { public DateTime Date { get; set; } public string Memo { get; set; } }
     public class CollectRemotePushInfoRequest { public List<string> PushDeliveryIDs { get; set; } }
     public class BadgeTotalRequest { public int BadgeType { get; set; } public int BadgeNumber { get; set; } public string ItemID { get; set; } }
+    public class QRCodeDecodeAPIRequest { public string EncodedQRCode { get; set; } public string ChildID { get; set; } }
 
     public class LoginProfileRequest
     {

@@ -68,6 +68,8 @@ namespace ServiceHost
         public List<CheckUp> CheckUps { get; set; } = new List<CheckUp>();
         public List<LGEvent> Events { get; set; } = new List<LGEvent>();
         public List<Notification> Notifications { get; set; } = new List<Notification>();
+        /// <summary>Codes of the medical institutions that take DX submissions (their QR codes).</summary>
+        public List<string> MedicalInstitutions { get; set; } = new List<string>();
     }
 
     public class ZipEntry : LivingPlace

@@ -51,6 +51,19 @@ namespace ServiceHost
         public int? ImgColor { get; set; }
         public string MomWeight { get; set; }
         public string MomHeight { get; set; }
+        /// <summary>The DX join code scanned for this child (api/AppDX/DecodeQRCode).</summary>
+        public string DXCode { get; set; }
+        /// <summary>Doses planned or given, as entered on the vaccine-schedule web pages (here: POST /admin/vaccination).</summary>
+        public List<Vaccination> Vaccinations { get; set; } = new List<Vaccination>();
+    }
+
+    public class Vaccination
+    {
+        public string VaccineID { get; set; }
+        public byte Phase { get; set; }
+        public byte Step { get; set; }
+        public DateTime? ScheduledDate { get; set; }
+        public DateTime? CompletionDate { get; set; }
     }
 
     public class PushRead

@@ -30,7 +30,7 @@ namespace GarviDor.Core.Enums
 
         IDLinkNotification = 10,
 
-        Notification = 11,
+        Notification = OperationNotification,
 
         ChildAlerm = 12,
 

@@ -146,7 +146,7 @@ namespace GarviDor.Core.ViewModels
 					LeftIconFilePath = "book.png",
 					RightIconFilePath = "arrow_right.png",
 					SelectAction = () => {
-						ShowViewModel<LocalContentWebViewModel>( new { filePath = "https://www.service.example/Sidereader/RecommendAll", title = "出産子育てお役立ち情報", isExternal = false, isFromMulti = true} );
+						ShowViewModel<LocalContentWebViewModel>( new { filePath = "https://www.service.example/Sidereader/RecommendAll", title = "出産子育てお役立ち情報", isLocalContents = false, isFromMulti = true} );
 					}
 				},
 				new MenuListContent {
@@ -155,7 +155,7 @@ namespace GarviDor.Core.ViewModels
 					RightIconFilePath = "arrow_right.png",
 					url = "https://www.service.example/VideoSupport/Pilates",
 					SelectAction = () => {
-						ShowViewModel<LocalContentWebViewModel>( new { filePath = "https://www.service.example/VideoSupport/Pilates", title = "安産ピラティス動画", isExternal = false, isFromMulti = true } );
+						ShowViewModel<LocalContentWebViewModel>( new { filePath = "https://www.service.example/VideoSupport/Pilates", title = "安産ピラティス動画", isLocalContents = false, isFromMulti = true } );
 					}
 				},
 				new MenuListContent {
@@ -166,7 +166,7 @@ namespace GarviDor.Core.ViewModels
 					SelectAction = () => {
 						// The lambda captures kosotateVideoUrl as it was when the menu was built,
 						// not the value on a later tap.
-						ShowViewModel<LocalContentWebViewModel>( new { filePath = kosotateVideoUrl, title = "初めての子育て動画", isExternal = false, isFromMulti = true} );
+						ShowViewModel<LocalContentWebViewModel>( new { filePath = kosotateVideoUrl, title = "初めての子育て動画", isLocalContents = false, isFromMulti = true} );
 					}
 				},
 				new MenuListContent {

@@ -28,8 +28,6 @@ namespace GarviDor.Droid.Utils
             }
             try
             {
-                // No IV is set, so the value generated for this cipher object is not kept with the
-                // result.
                 byte[] encrypted = Encrypt(Encoding.UTF8.GetBytes(plainText), GetRijndaelManaged(key));
 
                 return BitConverter.ToString(encrypted).Replace("-", string.Empty);
@@ -83,7 +81,8 @@ namespace GarviDor.Droid.Utils
                 Padding = PaddingMode.PKCS7,
                 KeySize = 128,
                 BlockSize = 128,
-                Key = array
+                Key = array,
+                IV = array
             };
         }
 

@@ -224,8 +224,8 @@ namespace GarviDor.Droid.Views
 
 		public void OnCheckedChanged(RadioGroup group, int checkedId)
 		{
-			// The enum values do not follow the button order: green maps to ImgColor_2 and red to
-			// ImgColor_3.
+			// The enum values do not follow the button order: red is ImgColor_2 (stored as 3) and
+			// green ImgColor_3 (stored as 2).
 			if (SettingsManager.Settings.BabyIconAndColorChooseEnabled)
 			{
 				if (checkedId == Resource.Id.babyRegisterColorRadioYellowButton)
@@ -235,12 +235,12 @@ namespace GarviDor.Droid.Views
 				}
 				else if (checkedId == Resource.Id.babyRegisterColorRadioRedButton)
 				{
-					BabyRegisterContentsViewModel.ChildIconColor = (Int32)FetusIconColorType.ImgColor_3;
+					BabyRegisterContentsViewModel.ChildIconColor = (Int32)FetusIconColorType.ImgColor_2;
 					ChangeChildColorSelecter();
 				}
 				else if (checkedId == Resource.Id.babyRegisterColorRadioGreenButton)
 				{
-					BabyRegisterContentsViewModel.ChildIconColor = (Int32)FetusIconColorType.ImgColor_2;
+					BabyRegisterContentsViewModel.ChildIconColor = (Int32)FetusIconColorType.ImgColor_3;
 					ChangeChildColorSelecter();
 				}
 				else if (checkedId == Resource.Id.babyRegisterColorRadioBlueButton)

@@ -59,7 +59,8 @@ namespace GarviDor.Droid.Views
             if (File.Exists(titleImage))
             {
                 _lgLogo.SetImageBitmap(BitmapFactory.DecodeFile(titleImage));
-                status = HeaderStatusEnum.Header_LGLogo;
+                // The LG's setting from the sync: its title image with the app logo beside it.
+                status = Acr.Settings.Settings.Local.Get(ValsatoDefine.SettingServiceKey_IsShowByPriverel, string.Empty) == true.ToString() ? HeaderStatusEnum.Header_LGLogoByPriverel : HeaderStatusEnum.Header_LGLogo;
             }
             else if (!string.IsNullOrEmpty(image?.LGImage))
             {

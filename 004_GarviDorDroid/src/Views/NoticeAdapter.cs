@@ -40,6 +40,8 @@ namespace GarviDor.Droid.Views
             View view = LayoutInflater.From(_context).Inflate(Resource.Layout.Item_NoticeRow, parent, false);
             view.FindViewById<TextView>(Resource.Id.NoticeViewItemDateTxt).Text = content.DisplayDate;
             view.FindViewById<TextView>(Resource.Id.NoticeViewItemMessage).Text = content.Message;
+            // A read notice is greyed out (the disabled text colour); group titles stay as they are.
+            view.FindViewById<TextView>(Resource.Id.NoticeViewItemMessage).Enabled = !content.HaveRead || content.NotificationType == (int)NotificationTypeEnum.NotificationTitle;
             return view;
         }
     }

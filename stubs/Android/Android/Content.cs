@@ -234,6 +234,7 @@ namespace Android.Content
         long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
         bool Contains(string key);
+        IDictionary<string, object> All { get; }
     }
 
     public interface ISharedPreferencesEditor
@@ -291,6 +292,7 @@ namespace Android.Content
         public long GetLong(string key, long defValue) => Read(key, defValue);
         public string GetString(string key, string defValue) => Read(key, defValue);
         public bool Contains(string key) { lock (_gate) return _values.ContainsKey(key); }
+        IDictionary<string, object> ISharedPreferences.All { get { lock (_gate) return new Dictionary<string, object>(_values); } }
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
         void Save()

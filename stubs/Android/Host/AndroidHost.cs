@@ -66,6 +66,7 @@ namespace Android.Host
             // As on a device, HOME is the app's private files folder (libraries keep their files there).
             System.Environment.SetEnvironmentVariable("HOME", Directory.CreateDirectory(Path.Combine(DataDir, "files")).FullName);
             _uiThreadId = System.Environment.CurrentManagedThreadId;
+            Network.Watch();
             _syncContext = new UiContext();
             SynchronizationContext.SetSynchronizationContext(_syncContext);
             _componentTypes = null;
@@ -185,9 +186,10 @@ namespace Android.Host
 
         /// <summary>
         /// Runs the queue until the app is idle: nothing queued and nothing posted for a quiet period (longer while
-        /// async-void work started on the UI thread is still running), at most maxWait.
+        /// async-void work started on the UI thread is still running, and longer than the app's own 2 s waits, such as
+        /// the splash image's), at most maxWait.
         /// </summary>
-        public static void Settle(int quietMs = 300, int busyQuietMs = 2000, int maxWaitMs = 30000)
+        public static void Settle(int quietMs = 300, int busyQuietMs = 5000, int maxWaitMs = 30000)
         {
             var start = DateTime.UtcNow;
             while (true)
@@ -196,8 +198,40 @@ namespace Android.Host
                 var quiet = _syncContext != null && _syncContext.Outstanding > 0 ? busyQuietMs : quietMs;
                 var left = maxWaitMs - (int)(DateTime.UtcNow - start).TotalMilliseconds;
                 if (left <= 0) return;
-                if (!Posted.WaitOne(Math.Min(quiet, left)) && Queue.IsEmpty) return;
+                if (!Posted.WaitOne(Math.Min(quiet, left)) && Queue.IsEmpty && Network.InFlight == 0) return;
             }
+        }
+
+        /// <summary>The phone's network activity: HTTP requests in flight (from the HTTP stack's diagnostics), so
+        /// Settle waits for answers the app is still expecting.</summary>
+        static class Network
+        {
+            static int _inFlight;
+            public static int InFlight => Volatile.Read(ref _inFlight);
+
+            static Network()
+            {
+                System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new Observer<System.Diagnostics.DiagnosticListener>(listener =>
+                {
+                    if (listener.Name != "HttpHandlerDiagnosticListener") return;
+                    listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
+                    {
+                        if (e.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref _inFlight);
+                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref _inFlight);
+                    }), (name, a, b) => name.StartsWith("System.Net.Http.HttpRequestOut", StringComparison.Ordinal));
+                }));
+            }
+
+            public static void Watch() { }
+        }
+
+        sealed class Observer<T> : IObserver<T>
+        {
+            readonly Action<T> _next;
+            public Observer(Action<T> next) { _next = next; }
+            public void OnNext(T value) => _next(value);
+            public void OnError(Exception error) { }
+            public void OnCompleted() { }
         }
 
         /// <summary>Builds adapter item views, then tells the view tree observers of every window a layout happened.</summary>

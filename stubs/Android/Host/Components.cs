@@ -63,6 +63,20 @@ namespace Android.Host
         /// <summary>Every broadcast sent, oldest first.</summary>
         public static IReadOnlyList<Intent> Broadcasts { get { lock (Gate) return BroadcastLog.ToList(); } }
 
+        /// <summary>The launcher's badge broadcast (what badge libraries send): extras badge_count, badge_count_package_name.</summary>
+        public const string ActionBadgeCountUpdate = "android.intent.action.BADGE_COUNT_UPDATE";
+
+        /// <summary>The number the launcher shows on the app's icon: the last badge broadcast for this package (0 = none).</summary>
+        public static int BadgeCount
+        {
+            get
+            {
+                lock (Gate)
+                    return BroadcastLog.LastOrDefault(b => b.Action == ActionBadgeCountUpdate && b.GetStringExtra("badge_count_package_name") == PackageName)
+                        ?.GetIntExtra("badge_count", 0) ?? 0;
+            }
+        }
+
         /// <summary>A fresh device (Boot): no activities, services, windows, notifications, alarms or records.</summary>
         static void ResetState()
         {

@@ -144,7 +144,9 @@ namespace Android.Host
         /// <summary>Types into a view (replacing its text): an EditText gets focus first; a DatePicker takes yyyy-MM-dd, a TimePicker HH:mm.</summary>
         public static void TypeText(string idName, string text)
         {
-            var view = FindRequired(idName);
+            // A field with no id is found by its hint, as the user sees it.
+            var view = FindView(idName) ?? TouchableWindows().SelectMany(w => VisibleTree(w.DecorView))
+                .FirstOrDefault(v => v is EditText e && e.Hint == idName) ?? FindRequired(idName);
             switch (view)
             {
                 case DatePicker dp:
@@ -323,6 +325,7 @@ namespace Android.Host
                     sb.AppendLine();
                 }
             }
+            if (BadgeCount > 0) sb.Append("Badge: ").Append(BadgeCount).AppendLine();
             var alarms = Alarms;
             if (alarms.Count > 0)
                 sb.Append("Alarms: ").Append(alarms.Count).Append(" set, next ").Append(alarms[0].TriggerAt.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture))

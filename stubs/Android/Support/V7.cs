@@ -140,8 +140,8 @@ namespace Android.Support.V7.App
         }
     }
 
-    /// <summary>The default action bar's view in the decor view.</summary>
-    internal sealed class ActionBarView : LinearLayout
+    /// <summary>The default action bar's view in the decor view: a Toolbar, as AppCompat's decor action bar is.</summary>
+    internal sealed class ActionBarView : Android.Support.V7.Widget.Toolbar
     {
         internal ActionBarView(Context context, ActionBar bar) : base(context) { Bar = bar; }
         internal ActionBar Bar { get; }

@@ -12,7 +12,7 @@ namespace GarviDor.Core.Http.APIBase
         public const int System = (int)NotificationTypeEnum.OperationNotification;
         public const int Event = (int)NotificationTypeEnum.EventNotification;
         public const int EventReserve = (int)NotificationTypeEnum.JiimoNotification;
-        public const int PersonalNotif = (int)NotificationTypeEnum.Notification;
+        public const int PersonalNotif = 103;
         public const int TimeLine = 101;
         public const int Coupon = 102;
     }

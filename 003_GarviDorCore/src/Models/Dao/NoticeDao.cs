@@ -14,16 +14,16 @@ namespace GarviDor.Core.Models.Dao
         }
 
         /// <summary>
-        /// Notices still to be shown whose StartDate..EndDate period holds now; a missing date leaves
-        /// that side open. Lowest Id first.
+        /// Notices still to be shown whose StartDate..EndDate period (both days included) holds today; a
+        /// missing date leaves that side open. Lowest Id first.
         /// </summary>
         public List<Notice> FindNeedShowNoticeByDate()
         {
             lock (_connection)
             {
-                var now = DateTime.Now;
+                var today = DateTime.Today;
                 return _connection.Table<Notice>().Where(x => x.IsNeedShow).OrderBy(x => x.Id).ToList()
-                    .Where(x => (ParseDate(x.StartDate) ?? DateTime.MinValue) <= now && now <= (ParseDate(x.EndDate) ?? DateTime.MaxValue))
+                    .Where(x => (ParseDate(x.StartDate) ?? DateTime.MinValue) <= today && today <= (ParseDate(x.EndDate) ?? DateTime.MaxValue))
                     .ToList();
             }
         }

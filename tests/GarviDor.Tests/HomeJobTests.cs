@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace GarviDor.Tests
+{
+    // J5: MainView with HomeView (children, the chosen child's details, records) and HomeWebView for the chosen child.
+    public class HomeJobTests
+    {
+        static int DaysSince(DateTime birthday) =>
+            (TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "Asia/Tokyo").Date - birthday).Days;
+
+        [Theory]
+        [InlineData("BribeVio")]
+        [InlineData("ElvoRa")]
+        public void HomeShowsTheFirstChildThenTheChosenOneAndItsRecordPage(string head)
+        {
+            using (var run = new DeviceRun())
+            {
+                DataSyncJobTests.GoogleAccount(run, "g-home", "[{\"Name\":\"はなみ\",\"BirthYear\":\"2025\",\"BirthMonth\":\"6\",\"BirthDay\":\"15\",\"Sex\":1}," +
+                    "{\"Name\":\"いちろう\",\"BirthYear\":\"2022\",\"BirthMonth\":\"4\",\"BirthDay\":\"2\",\"Sex\":0}]");
+                var screen = run.Play(head, DataSyncJobTests.SignIn("g-home") + "select HomeViewChildListArea 1\nselect RecordGridView 0\n");
+                var hanami = (string)JObject.Parse(run.ServerState())["Accounts"].Single()["Children"].First(c => (string)c["Name"] == "はなみ")["ChildId"];
+
+                // The list, older child first, and its details.
+                var home = screen.Split("> tap WebView_CloseButton")[1].Split("> select")[0];
+                Assert.Contains("[TextView] #Name \"いちろう\"", home);
+                Assert.Contains("[TextView] #Name \"はなみ\"", home);
+                Assert.Contains("#HomeViewChildNameTextView \"いちろう\"", home);
+                Assert.Contains("\"生まれてから" + DaysSince(new DateTime(2022, 4, 2)) + "日\"", home);
+
+                var chosen = screen.Split("> select HomeViewChildListArea 1")[1].Split("> select")[0];
+                Assert.Contains("#HomeViewChildNameTextView \"はなみ\"", chosen);
+                Assert.Contains("\"生まれてから" + DaysSince(new DateTime(2025, 6, 15)) + "日\"", chosen);
+
+                // Its first record item (予防接種管理) opens the web tab on the chosen child's page.
+                var web = screen.Split("> select RecordGridView 0")[1];
+                Assert.Contains("#MainWebView url=https://records.example/VaccinationManage/List/" + hanami, web);
+            }
+        }
+    }
+}
