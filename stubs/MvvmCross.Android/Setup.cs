@@ -23,10 +23,23 @@ namespace MvvmCross.Platforms.Android
         Activity Activity { get; }
     }
 
-    /// <summary>The activity on top of the host's stack.</summary>
-    internal class MvxAndroidCurrentTopActivity : IMvxAndroidCurrentTopActivity
+    /// <summary>The activity last resumed, followed through the application's lifecycle callbacks: it stays
+    /// current until it is destroyed, so its own OnPause/OnStop/OnDestroy still see it.</summary>
+    internal class MvxAndroidCurrentTopActivity : Java.Lang.Object, IMvxAndroidCurrentTopActivity, Application.IActivityLifecycleCallbacks
     {
-        public Activity Activity => AndroidHost.TopActivity;
+        Activity _current;
+
+        public MvxAndroidCurrentTopActivity(Application application) { application.RegisterActivityLifecycleCallbacks(this); }
+
+        public Activity Activity => AndroidHost.TopActivity ?? _current;
+
+        public void OnActivityCreated(Activity activity, global::Android.OS.Bundle savedInstanceState) => _current = activity;
+        public void OnActivityResumed(Activity activity) => _current = activity;
+        public void OnActivityDestroyed(Activity activity) { if (_current == activity) _current = null; }
+        public void OnActivityStarted(Activity activity) { }
+        public void OnActivityPaused(Activity activity) { }
+        public void OnActivityStopped(Activity activity) { }
+        public void OnActivitySaveInstanceState(Activity activity, global::Android.OS.Bundle outState) { }
     }
 }
 
@@ -93,7 +106,7 @@ namespace MvvmCross.Platforms.Android.Core
             MvxCoreSetup.InitializeApp(_app);
             var container = Mvx.IoCProvider;
             container.RegisterSingleton<IMvxViewPresenter>(new MvxAndroidViewPresenter());
-            container.RegisterSingleton<IMvxAndroidCurrentTopActivity>(new MvxAndroidCurrentTopActivity());
+            container.RegisterSingleton<IMvxAndroidCurrentTopActivity>(new MvxAndroidCurrentTopActivity(AndroidHost.Application));
             container.RegisterSingleton<IMvxSavedStateConverter>(new MvxSavedStateConverter());
             container.RegisterSingleton<IMvxSingleViewModelCache>(new MvxSingleViewModelCache());
             FillTargetFactories(MvxTargetBindingFactoryRegistry.Instance);
