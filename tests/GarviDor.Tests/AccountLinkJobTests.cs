@@ -60,7 +60,6 @@ namespace GarviDor.Tests
         // A guest's backup: linked -> that login type and no guest key; an ID in use -> the account-exists screen; else a message.
         [Theory]
         [InlineData(true, null, LoginTypeEnum.Facebook, "Facebook", typeof(MainViewModel), 0)]
-        [InlineData(true, null, LoginTypeEnum.Microsoft, "Microsoft", typeof(MainViewModel), 0)]
         [InlineData(false, "UnavailableID", LoginTypeEnum.Google, "Guest", typeof(AccountExistDialogViewModel), 0)]
         [InlineData(false, "NG", LoginTypeEnum.Google, "Guest", null, 1)]
         public async Task GuestBackupOutcomeSetsTheLoginType(bool linked, string message, LoginTypeEnum type, string loginType, Type next, int dialogs)

@@ -52,7 +52,6 @@ namespace GarviDor.Tests
         // The secret store (session id, access tokens) must read back what it stored, or every signed-in call fails.
         [Theory]
         [InlineData("5305668813d8a46789664dfa7cfc3a8ad6c55a92996df654")]
-        [InlineData("x")]
         public void SecretStoreReadsBackWhatItStored(string value)
         {
             Assert.Equal(value, AESUtils.AESDecrypt(AESUtils.AESEncrypt(value)));

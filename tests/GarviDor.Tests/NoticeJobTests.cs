@@ -35,7 +35,7 @@ namespace GarviDor.Tests
                 Assert.True(NoticeCount(lists[1].Split("> back")[1]) < NoticeCount(lists[0]));
                 Assert.Contains("url=https://www.childcare-portal.example/" + link + "\n", lists[2]);
                 Assert.Contains("\"" + title + "\" (disabled)", lists[2].Split("> back").Last());
-                using (var db = StartJobTests.DeviceDb(run, head))
+                using (var db = DataSyncJobTests.DeviceDb(run, head))
                 {
                     Assert.Equal(new[] { false, true }, db.Table<Notice>().OrderBy(x => x.Id).ToList().Select(x => x.IsNeedShow));
                 }
@@ -93,8 +93,8 @@ namespace GarviDor.Tests
         {
             using (var db = new ScheduleDb())
             {
-                db.Connection.Insert(new Notification { NotificationId = 11, Title = "健診", Type = (int)NotificationTypeEnum.Notification, LinkURL = "news/11", Date = DateTime.Today });
-                db.Connection.Insert(new Notification { NotificationId = 12, Title = "リンクなし", Type = (int)NotificationTypeEnum.Notification, Date = DateTime.Today });
+                db.Connection.Insert(new Notification { NotificationId = 11, Title = "健診", Type = (int)NotificationTypeEnum.OperationNotification, LinkURL = "news/11", Date = DateTime.Today });
+                db.Connection.Insert(new Notification { NotificationId = 12, Title = "リンクなし", Type = (int)NotificationTypeEnum.OperationNotification, Date = DateTime.Today });
                 var schedules = db.Schedules();
                 var unread = schedules.GetNotReadCount();
 

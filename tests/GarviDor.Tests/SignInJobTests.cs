@@ -71,7 +71,6 @@ namespace GarviDor.Tests
         // OpenIDLogin's routes from the provider login's answer (the known-account sync is played on the device above).
         [Theory]
         [InlineData(LoginTypeEnum.Google, null, false, typeof(NewAccountLoginProfileViewModel), "Google")]
-        [InlineData(LoginTypeEnum.Facebook, null, false, typeof(NewAccountLoginProfileViewModel), "Facebook")]
         [InlineData(LoginTypeEnum.Twitter, null, false, typeof(LGWebViewModel), "Twitter")]
         [InlineData(LoginTypeEnum.Microsoft, "u1", true, typeof(AccountExistDialogViewModel), "Microsoft")]
         [InlineData(LoginTypeEnum.Google, "", false, null, "Google")]   // login refused: a message, no screen

@@ -24,9 +24,6 @@ namespace GarviDor.Tests
             "tap LoginProfileInputViewConfirmButton\ntap SkipPage\ntap SkipPage\nwait 3\ntap LoginProfileGenreButton\n";
 
         /// <summary>The app's local database on the device of a run.</summary>
-        internal static SQLite.SQLiteConnection DeviceDb(DeviceRun run, string head) =>
-            new SQLite.SQLiteConnection(Path.Combine(run.Root, "device-" + head, "files", "ValsatoDatabaseNew.db"));
-
         internal static void ServeAppVersion(DeviceRun run, string version)
         {
             using (var http = new HttpClient()) http.PostAsync(run.ApiUrl + "admin/version?version=" + version, null).Result.EnsureSuccessStatusCode();
@@ -41,7 +38,7 @@ namespace GarviDor.Tests
             {
                 var screen = run.Play(head, "screen\n");
                 Assert.Contains("Activity: GarviDor.Droid.Views.LoginConfirmView", screen);
-                using (var db = DeviceDb(run, head)) Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from Notice"));
+                using (var db = DataSyncJobTests.DeviceDb(run, head)) Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from Notice"));
 
                 run.Play(head, SignUp("3870000") + "tap WebView_CloseButton\n");
                 screen = run.Play(head, "close\nlaunch VIEW {\"code\":\"AB12\"}\nclose\n" +

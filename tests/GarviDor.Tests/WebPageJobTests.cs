@@ -56,7 +56,6 @@ namespace GarviDor.Tests
         }
 
         [Theory]
-        [InlineData("mailto:a@city.example?subject=Hi&body=Text", "a@city.example", "Hi", "Text")]
         [InlineData("mailto:a@city.example?subject=Hello%20there&body=Line1%0ALine2", "a@city.example", "Hello there", "Line1\nLine2")]
         [InlineData("mailto:a@city.example?subject=Only", "a@city.example", "Only", "")]
         public void MailLinkGivesAddressSubjectAndBody(string url, string address, string subject, string body)

@@ -30,8 +30,6 @@ namespace GarviDor.Core.Enums
 
         IDLinkNotification = 10,
 
-        Notification = OperationNotification,
-
         ChildAlerm = 12,
 
         Reminder = 13,

@@ -935,7 +935,7 @@ namespace GarviDor.Core.Services
             //通知リストを取得
             var allNotifications = notificationDao.FindAll();
             // At most three operator notices are shown, in the order FindAll returns them.
-            var notificationList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.Notification).ToList().Take(3);
+            var notificationList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.OperationNotification).ToList().Take(3);
             var bookSharingList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.ShareNotification).ToList();
             var childAlermList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.ChildAlerm).ToList();
             var reminderList = allNotifications.Where(x => x.Type == (int)NotificationTypeEnum.Reminder).ToList();
@@ -980,7 +980,7 @@ namespace GarviDor.Core.Services
                     contentList.Add(
                         new NotificationContent()
                         {
-                            NotificationType = (int)NotificationTypeEnum.Notification,
+                            NotificationType = (int)NotificationTypeEnum.OperationNotification,
                             SelectedDate = DateUtil.YyyyMMddStringFromDate(notification.Date.Value),
                             DisplayDate = FormatUtil.DateToJapaneseWeek(notification.Date.Value),
                             GroupType = (int)NotificationGroupType.Operation,
@@ -999,7 +999,7 @@ namespace GarviDor.Core.Services
                         contentList.Add(
                             new NotificationContent()
                             {
-                                NotificationType = (int)NotificationTypeEnum.Notification,
+                                NotificationType = (int)NotificationTypeEnum.OperationNotification,
                                 SelectedDate = null,
                                 DisplayDate = null,
                                 GroupType = (int)NotificationGroupType.Operation,

@@ -136,20 +136,6 @@ namespace GarviDor.Core.ViewModels
 			}
 		}
 
-		private string _dxTarget;
-		/// <summary>
-		/// The first path segment of the last DX scan link (ScanChild or ScanMedicalInst).
-		/// </summary>
-		public string DXTarget
-		{
-			get => _dxTarget;
-			private set
-			{
-				_dxTarget = value;
-				RaisePropertyChanged(() => DXTarget);
-			}
-		}
-
 		/// <summary>
 		/// Opens the QR scanner for a priverel-dx-custom-app link: ScanChild/{childID} to join,
 		/// ScanMedicalInst/{childID}/{scheduleID} to submit. Other links are ignored.
@@ -165,7 +151,6 @@ namespace GarviDor.Core.ViewModels
 			if (ValsatoDefine.QRCodeScanURLs.Any(q => urlString.Contains(q)))
 			{
 				var components = uri.AbsolutePath.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
-				DXTarget = components[0];
 				switch (components[0])
 				{
 					case "ScanChild":

@@ -583,8 +583,8 @@ namespace GarviDor.Core.ViewModels
                         if (isForAndroid)
                         {
                             // MvvmCross matches these anonymous property names to Init parameter
-                            // names, so "sesssionID" must stay spelled exactly as the receiver
-                            // expects.
+                            // names, so each key must stay spelled exactly as the receiver's
+                            // parameter.
                             ShowViewModel<LoginProfileInputAndroidViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
                         }
                         else

@@ -83,7 +83,7 @@ namespace GarviDor.Core.ViewModels
                             switch (item.NotificationType)
                             {
                                 // プリセットメッセージ
-                                case (int)NotificationTypeEnum.Notification:
+                                case (int)NotificationTypeEnum.OperationNotification:
                                     // Marks the sync state dirty so data changed on the opened
                                     // page is synced when the user returns.
                                     DataSyncManager.GetInstance().IsDirty = true;

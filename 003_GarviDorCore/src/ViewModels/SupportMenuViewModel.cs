@@ -234,8 +234,8 @@ namespace GarviDor.Core.ViewModels
         }
 
         /// <summary>
-        /// Unlike the other local pages, the FAQ passes its file through Url with IsLocalFile =
-        /// true instead of through HtmlFileName.
+        /// Unlike the other local pages, the FAQ also passes isLocalContents = true and
+        /// needMenu = true.
         /// </summary>
         public void GoToFAQView()
         {

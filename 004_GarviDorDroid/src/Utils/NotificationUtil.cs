@@ -14,10 +14,12 @@ using Microsoft.AppCenter.Crashes;
 using MvvmCross;
 using MvvmCross.Platforms.Android;
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 using WindowsAzure.Messaging;
+using Activity = Android.App.Activity;
 
 namespace GarviDor.Droid.Utils
 {

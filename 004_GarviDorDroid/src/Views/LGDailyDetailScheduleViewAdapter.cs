@@ -29,7 +29,7 @@ namespace GarviDor.Droid.Views
         /// </summary>
         private Context _context;
         /// <summary>
-        /// Flat list of rows: one ItemHeader row per group, followed by that group's own items.
+        /// Flat list of rows: one SectionTitle row per group, followed by that group's own items.
         /// GetView indexes into this list directly.
         /// </summary>
         private List<LGDailyScheduleContent> _scheduleList;

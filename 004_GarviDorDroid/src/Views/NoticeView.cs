@@ -137,7 +137,7 @@ namespace GarviDor.Droid.Views
             // Analytics runs after navigation and only for three types. Answer, Jiimo and any
             // other types tap without an event.
             switch(currentNotice.NotificationType){
-                case (int)NotificationTypeEnum.Notification:
+                case (int)NotificationTypeEnum.OperationNotification:
                     GarviDor.Droid.Utils.GAManager.SendEvent("お知らせ一覧", "タップ", "運営からのお知らせ");
                     break;
                 case (int)NotificationTypeEnum.SuitableNotification:
