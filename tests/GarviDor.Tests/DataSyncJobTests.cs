@@ -70,9 +70,10 @@ namespace GarviDor.Tests
                 Assert.Contains("Activity: GarviDor.Droid.Views.MainView", run.Play(head, "screen\n"));
                 Assert.Contains(JObject.Parse(run.ServerState())["Tokens"], t => (string)t["UserID"] == user && !(bool)t["Expired"]);
 
-                // A revoked one: 401, the local data wiped, back to login.
-                Admin(run, "revoke", user);
-                Assert.Contains("Activity: GarviDor.Droid.Views.LoginConfirmView", run.Play(head, "screen\n"));
+                // A revoked one after close/launch cycles: 401, one message, the local data wiped, back to login.
+                var revoked = run.Play(head, "close\nlaunch\nclose\nlaunch\nclose\nwait 2\nlaunch\n", () => Admin(run, "revoke", user));
+                Assert.Contains("Activity: GarviDor.Droid.Views.LoginConfirmView", revoked.Split("> launch").Last());
+                Assert.Contains("Toast: \"データ同期に失敗しました。\"\n", revoked);
                 using (var db = DeviceDb(run, head))
                 {
                     Assert.Equal(0, db.Table<Child>().Count());

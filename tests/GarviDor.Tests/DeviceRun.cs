@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 
 namespace GarviDor.Tests
@@ -39,8 +40,9 @@ namespace GarviDor.Tests
             throw new InvalidOperationException("the backend stand-in did not start");
         }
 
-        /// <summary>Plays the script on the head (BribeVio or ElvoRa); its device data stays between runs of one test.</summary>
-        public string Play(string head, string script)
+        /// <summary>Plays the script on the head (BribeVio or ElvoRa); its device data stays between runs of one test.
+        /// duringWait, if given, runs once while the device does the script's first wait.</summary>
+        public string Play(string head, string script, Action duringWait = null)
         {
             var file = Path.Combine(Root, Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(file, script);
@@ -53,7 +55,11 @@ namespace GarviDor.Tests
             using (var device = Process.Start(start))
             {
                 var error = device.StandardError.ReadToEndAsync();
-                var output = device.StandardOutput.ReadToEnd();
+                var output = new StringBuilder();
+                for (string line; (line = device.StandardOutput.ReadLine()) != null; output.Append(line).Append('\n'))
+                {
+                    if (duringWait != null && line.StartsWith("> wait", StringComparison.Ordinal)) { duringWait(); duringWait = null; }
+                }
                 device.WaitForExit();
                 return output + error.Result;
             }

@@ -20,7 +20,8 @@ namespace GarviDor.Tests
             {
                 DataSyncJobTests.GoogleAccount(run, "g-home", "[{\"Name\":\"はなみ\",\"BirthYear\":\"2025\",\"BirthMonth\":\"6\",\"BirthDay\":\"15\",\"Sex\":1}," +
                     "{\"Name\":\"いちろう\",\"BirthYear\":\"2022\",\"BirthMonth\":\"4\",\"BirthDay\":\"2\",\"Sex\":0}]");
-                var screen = run.Play(head, DataSyncJobTests.SignIn("g-home") + "select HomeViewChildListArea 1\nselect RecordGridView 0\n");
+                var screen = run.Play(head, DataSyncJobTests.SignIn("g-home") + "select HomeViewChildListArea 1\nselect RecordGridView 0\n" +
+                    "tap RadioButtonHomeButton\ntap RadioButtonCityInformationsButton\ntap RadioButtonDiaryButton\ntap RadioButtonHomeButton\nselect RecordGridView 0\nback\n");
                 var hanami = (string)JObject.Parse(run.ServerState())["Accounts"].Single()["Children"].First(c => (string)c["Name"] == "はなみ")["ChildId"];
 
                 // The list, older child first, and its details.
@@ -37,6 +38,13 @@ namespace GarviDor.Tests
                 // Its first record item (予防接種管理) opens the web tab on the chosen child's page.
                 var web = screen.Split("> select RecordGridView 0")[1];
                 Assert.Contains("#MainWebView url=https://records.example/VaccinationManage/List/" + hanami, web);
+
+                // The web tab opened again after home (its fragment kept on the back stack) loads each page; Back returns home.
+                Assert.Contains("#MainWebView url=https://www.service.example/top/cityinformations", screen.Split("> tap RadioButtonCityInformationsButton")[1]);
+                Assert.Contains("#MainWebView url=https://www.service.example/top/diary", screen.Split("> tap RadioButtonDiaryButton")[1]);
+                Assert.Contains("#MainWebView url=https://records.example/VaccinationManage/List/" + hanami, screen.Split("> select RecordGridView 0")[2]);
+                Assert.Contains("#HomeViewRootLayout", screen.Split("> back")[1]);
+                Assert.DoesNotContain("!!", screen);
             }
         }
     }

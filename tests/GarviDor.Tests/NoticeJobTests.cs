@@ -17,14 +17,14 @@ namespace GarviDor.Tests
     public class NoticeJobTests
     {
         [Theory]
-        [InlineData("BribeVio", "6420000", 1, "乳幼児健診の日程のお知らせ", "news/11")]
-        [InlineData("ElvoRa", "3870000", 3, "予防接種の予約方法が変わります", "news/2")]
-        public void CurrentNoticeOpensOnceAndTheServersNotificationIsListedThenRead(string head, string zip, int row, string title, string link)
+        [InlineData("BribeVio", "6420000", 1, "乳幼児健診の日程のお知らせ", "news/11", "news/11")]
+        [InlineData("ElvoRa", "3870000", 3, "予防接種の予約方法が変わります", "news/2", "sharingmessenger/receive/20218")]
+        public void CurrentNoticeOpensOnceAndTheServersNotificationIsListedThenRead(string head, string zip, int row, string title, string link, string firstLink)
         {
             using (var run = new DeviceRun())
             {
                 var screen = run.Play(head, StartJobTests.SignUp(zip) + "tap WebView_CloseButton\n" +
-                    "tap HomeViewNoticeButton\nback\ntap HomeViewNoticeButton\nselect NoticeListView " + row + "\nback\n");
+                    "tap HomeViewNoticeButton\nback\ntap HomeViewNoticeButton\nselect NoticeListView " + row + "\nback\nselect NoticeListView 1\n");
 
                 var notice = screen.Split("> tap LoginProfileGenreButton")[1];
                 Assert.Contains("stack: LoginConfirmView > NewAccountLoginProfileView > SelectBabyOrChildView > LoginNewAccountView > MainView > NoticeWebView\n", notice);
@@ -35,6 +35,8 @@ namespace GarviDor.Tests
                 Assert.True(NoticeCount(lists[1].Split("> back")[1]) < NoticeCount(lists[0]));
                 Assert.Contains("url=https://www.childcare-portal.example/" + link + "\n", lists[2]);
                 Assert.Contains("\"" + title + "\" (disabled)", lists[2].Split("> back").Last());
+                // The book-share invitation (row 1 where the LG sends one) opens its path on the portal.
+                Assert.Contains("url=https://www.childcare-portal.example/" + firstLink + "\n", screen.Split("> select NoticeListView 1").Last());
                 using (var db = DataSyncJobTests.DeviceDb(run, head))
                 {
                     Assert.Equal(new[] { false, true }, db.Table<Notice>().OrderBy(x => x.Id).ToList().Select(x => x.IsNeedShow));

@@ -68,6 +68,26 @@ namespace GarviDor.Tests
             }
         }
 
+        // J18: sign-out from the menu wipes the device's data and leaves the last provider's button; the same ID brings the data back.
+        [Theory]
+        [InlineData("BribeVio")]
+        [InlineData("ElvoRa")]
+        public void MenuSignOutWipesTheDeviceAndTheSameIdSignsBackIn(string head)
+        {
+            using (var run = new DeviceRun())
+            {
+                DataSyncJobTests.GoogleAccount(run, "g-out", "[{\"Name\":\"たろう\",\"BirthYear\":\"2025\",\"BirthMonth\":\"1\",\"BirthDay\":\"31\",\"Sex\":0}]");
+                var signedOut = run.Play(head, DataSyncJobTests.SignIn("g-out") + "tap MainMenu\ntap ログアウト\n").Split("> tap ログアウト")[1];
+                Assert.Contains("Activity: GarviDor.Droid.Views.LoginConfirmView", signedOut);
+                Assert.Contains("#loginNewAccountViewGmailLoginButton", signedOut);
+                using (var db = DataSyncJobTests.DeviceDb(run, head)) Assert.Equal(0, db.Table<GarviDor.Core.Models.Entity.Child>().Count());
+
+                var again = run.Play(head, "tell google g-out\ntap loginNewAccountViewGmailLoginButton\n");
+                Assert.Contains("stack: LoginConfirmView\n", again.Split("> tell")[0]);
+                Assert.Contains("#HomeViewChildNameTextView \"たろう\"", again.Split("> tap loginNewAccountViewGmailLoginButton")[1]);
+            }
+        }
+
         // OpenIDLogin's routes from the provider login's answer (the known-account sync is played on the device above).
         [Theory]
         [InlineData(LoginTypeEnum.Google, null, false, typeof(NewAccountLoginProfileViewModel), "Google")]

@@ -280,7 +280,8 @@ namespace GarviDor.Core.ViewModels
 					RightIconFilePath = "arrow_right.png",
 					SelectAction = () =>
 					{
-						
+						RestoreAllData();
+						ShowViewModel<LoginConfirmViewModel>();
 					}
 				}
 			};

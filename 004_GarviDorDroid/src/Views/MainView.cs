@@ -248,7 +248,6 @@ namespace GarviDor.Droid.Views
         {
             base.OnDestroy();
             // These subscriptions belong to this activity and are released when it is destroyed.
-            // The background sync token is not released here.
             if (_dataSyncToken != null)
             {
                 _messenger.Unsubscribe<DataSyncMessage>(_dataSyncToken);
@@ -256,6 +255,10 @@ namespace GarviDor.Droid.Views
             if (_viewRefreshToken != null)
             {
                 _messenger.Unsubscribe<GotoMainViewMessage>(_viewRefreshToken);
+            }
+            if (_DataSyncBackGroundToken != null)
+            {
+                _messenger.Unsubscribe<DatasyncForBackGroundMessage>(_DataSyncBackGroundToken);
             }
             if (_titleImageCustomizeToken != null)
             {

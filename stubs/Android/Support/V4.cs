@@ -168,6 +168,7 @@ namespace Android.Support.V4.App
         readonly List<Fragment> _added = new List<Fragment>();
         readonly List<FragmentTransaction> _pending = new List<FragmentTransaction>();
         readonly List<FragmentTransaction> _backStack = new List<FragmentTransaction>();
+        readonly List<Fragment> _kept = new List<Fragment>();
         int _state;
         bool _executing;
 
@@ -217,6 +218,8 @@ namespace Android.Support.V4.App
 
         void Run(FragmentTransaction t, bool reverse)
         {
+            // A fragment removed by a transaction that goes on the back stack only loses its view, so popping can add it back.
+            var keep = !reverse && t.BackStackName != null;
             var ops = reverse ? Enumerable.Reverse(t.Ops).ToList() : t.Ops.ToList();
             foreach (var op in ops)
             {
@@ -232,8 +235,8 @@ namespace Android.Support.V4.App
                     };
                 switch (kind)
                 {
-                    case OpKind.Add: AddFragment(op.Fragment, op.ContainerId, op.Tag); break;
-                    case OpKind.Remove: RemoveFragment(op.Fragment); break;
+                    case OpKind.Add: AddFragment(op.Fragment, op.Kind == OpKind.Add ? op.ContainerId : op.Fragment.ContainerId, op.Tag); break;
+                    case OpKind.Remove: RemoveFragment(op.Fragment, keep); break;
                     case OpKind.Hide: HideFragment(op.Fragment, true); break;
                     case OpKind.Show: HideFragment(op.Fragment, false); break;
                     case OpKind.Replace:
@@ -245,7 +248,7 @@ namespace Android.Support.V4.App
                         else
                         {
                             op.Replaced = _added.Where(f => f.ContainerId == op.ContainerId && f != op.Fragment).ToList();
-                            foreach (var old in op.Replaced) RemoveFragment(old);
+                            foreach (var old in op.Replaced) RemoveFragment(old, keep);
                             AddFragment(op.Fragment, op.ContainerId, op.Tag);
                         }
                         break;
@@ -263,17 +266,19 @@ namespace Android.Support.V4.App
             if (tag != null) f.Tag = tag;
             f.Removing = false;
             f.IsHidden = false;
+            _kept.Remove(f);
             _added.Add(f);
             MoveTo(f, _state);
         }
 
-        void RemoveFragment(Fragment f)
+        void RemoveFragment(Fragment f, bool keep = false)
         {
             if (!_added.Contains(f)) return;
             f.Removing = true;
-            MoveTo(f, Fragment.Initializing);
+            MoveTo(f, keep ? Fragment.Created : Fragment.Initializing);
             _added.Remove(f);
-            f.Manager = null;
+            if (keep) _kept.Add(f);
+            else f.Manager = null;
         }
 
         void HideFragment(Fragment f, bool hidden)
@@ -289,6 +294,7 @@ namespace Android.Support.V4.App
             _state = state;
             ExecutePendingTransactions();
             foreach (var f in _added.ToList()) MoveTo(f, state);
+            foreach (var f in _kept.ToList()) MoveTo(f, Math.Min(state, Fragment.Created));
         }
 
         ViewGroup FindContainer(int id)
