@@ -25,8 +25,8 @@ namespace GarviDor.Core
 
         protected int _registedNotificationCount = 0;
         /// <summary>
-        /// The cap is applied before parsing and the past-time filter, so skipped entries still use
-        /// up slots.
+        /// The cap counts the notifications actually registered; unparsable and past entries use
+        /// up no slots.
         /// </summary>
         private static readonly int NotificationNumLimit = 64;
 
@@ -39,7 +39,7 @@ namespace GarviDor.Core
             if (list == null || !list.Any()) { return; }
 
             var num = 0;
-            foreach (var notification in list.Take(NotificationNumLimit))
+            foreach (var notification in list.TakeWhile(_ => num < NotificationNumLimit))
             {
                 var time = DateUtil.NullDate;
                 try

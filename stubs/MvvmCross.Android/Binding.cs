@@ -86,6 +86,7 @@ namespace MvvmCross.Platforms.Android.Binding
             registry.RegisterCustomBindingFactory<EditText>("Text", view => new MvxTextViewTextTargetBinding(view, true));
             registry.RegisterCustomBindingFactory<CompoundButton>("Checked", view => new MvxCompoundButtonCheckedTargetBinding(view));
             registry.RegisterCustomBindingFactory<View>("Visibility", view => new MvxViewVisibilityTargetBinding(view));
+            registry.RegisterCustomBindingFactory<ImageView>("DrawableId", view => new MvxImageViewDrawableTargetBinding(view));
             registry.RegisterCustomBindingFactory<AdapterView>("ItemClick", view => new MvxAdapterViewItemClickTargetBinding(view));
             registry.RegisterCustomBindingFactory<MvxSpinner>("SelectedItem", view => new MvxSpinnerSelectedItemTargetBinding(view));
             registry.RegisterDefaultName(typeof(TextView), "Text");
@@ -169,6 +170,18 @@ namespace MvvmCross.Platforms.Android.Binding.Target
             }
             ((View)target).Visibility = state;
         }
+    }
+
+    /// <summary>The image of an image view from a drawable resource id.</summary>
+    internal class MvxImageViewDrawableTargetBinding : MvxConvertingTargetBinding
+    {
+        public MvxImageViewDrawableTargetBinding(ImageView target) : base(target)
+        {
+        }
+
+        public override Type TargetType => typeof(int);
+
+        protected override void SetValueImpl(object target, object value) => ((ImageView)target).SetImageResource((int)value);
     }
 
     /// <summary>Runs the bound command with the clicked item of the list's adapter.</summary>

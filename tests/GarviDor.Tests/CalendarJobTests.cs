@@ -16,11 +16,11 @@ namespace GarviDor.Tests
 
         /// <summary>Device script: signs in with the token to an account whose child いちろう (3 years 4 months old) has the dose
         /// 日本脳炎 1期 3回 planned on the given day, as the vaccine-schedule pages record it; ends on MainView, synced.</summary>
-        internal static string SignInWithPlannedDose(DeviceRun run, string token, DateTime dose)
+        internal static string SignInWithPlannedDose(DeviceRun run, string token, DateTime dose, string zip = "3870000")
         {
             var born = Today.AddMonths(-40);
             DataSyncJobTests.GoogleAccount(run, token, "[{\"Name\":\"いちろう\",\"BirthYear\":\"" + born.Year + "\",\"BirthMonth\":\"" + born.Month +
-                "\",\"BirthDay\":\"" + born.Day + "\",\"Sex\":0}]");
+                "\",\"BirthDay\":\"" + born.Day + "\",\"Sex\":0}]", zip);
             using (var http = new HttpClient())
             {
                 http.PostAsync(run.ApiUrl + "admin/vaccination?child=" + Uri.EscapeDataString("いちろう") + "&vaccine=V007&phase=1&step=3&scheduled=" +

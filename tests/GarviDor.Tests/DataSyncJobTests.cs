@@ -17,16 +17,16 @@ namespace GarviDor.Tests
         internal static string SignIn(string token) =>
             "tell google " + token + "\ntap OpenLoginHasAccount\ntap loginNewAccountViewGmailLoginButton\ntap WebView_CloseButton\n";
 
-        /// <summary>Makes on the server, as the sign-up pages would, an account reached by the Google token (zip 3870000)
-        /// with the children given as JSON (LoginChildRequest); answers its user id.</summary>
-        internal static string GoogleAccount(DeviceRun run, string token, string children)
+        /// <summary>Makes on the server, as the sign-up pages would, an account reached by the Google token (zip 3870000 unless
+        /// given) with the children given as JSON (LoginChildRequest); answers its user id.</summary>
+        internal static string GoogleAccount(DeviceRun run, string token, string children, string zip = "3870000")
         {
             using (var http = new HttpClient { BaseAddress = new Uri(run.ApiUrl) })
             {
                 var login = http.PostAsync("api/appuser/usegooglelogin", Json("{\"Token\":\"" + token + "\"}")).Result;
                 var register = new HttpRequestMessage(HttpMethod.Post, "api/appuser/RegisterProfileAndChildren")
                 {
-                    Content = Json("{\"UserModel\":{\"Name\":\"はなこ\",\"ZipCode\":\"3870000\",\"Sex\":1},\"ChildModelList\":" + children + "}")
+                    Content = Json("{\"UserModel\":{\"Name\":\"はなこ\",\"ZipCode\":\"" + zip + "\",\"Sex\":1},\"ChildModelList\":" + children + "}")
                 };
                 register.Headers.Add("Cookie", login.Headers.GetValues("Set-Cookie").First(c => c.StartsWith("session_id=")).Split(';')[0]);
                 return (string)JObject.Parse(http.SendAsync(register).Result.Content.ReadAsStringAsync().Result)["Data"]["UserLGInfo"]["UserID"];

@@ -19,12 +19,15 @@ namespace GarviDor.Tests
             using (var run = new DeviceRun())
             {
                 var dose = CalendarJobTests.Today.AddDays(4);
-                var output = run.Play(head, CalendarJobTests.SignInWithPlannedDose(run, "g-remind", dose) + "tap MainMenu\ntap 設定\ntap プッシュ通知\n" +
-                    "tap TodayNotificationCheckBox\ncheck EventNotificationSwitch\nback\nclock +2d\nnotification 1\n");
+                var output = run.Play(head, CalendarJobTests.SignInWithPlannedDose(run, "g-remind", dose, "0990000") + "tap MainMenu\ntap 設定\ntap プッシュ通知\n" +
+                    "tap TodayNotificationCheckBox\ncheck EventNotificationSwitch\nback\ntap MainMenu\ntap カレンダー\n" +
+                    "link calendarWebView file:///android_asset/Html/Valsato_APP?date=" + CalendarJobTests.Slash(dose.AddDays(-1)) + "\nclock +2d\nnotification 1\n");
 
                 Assert.Contains("next " + dose.AddDays(-3).ToString("yyyy-MM-dd") + " 08:00 -> GarviDor.Droid.LocalPushClickReceiver", SignUp.After(output, "back"));
                 Assert.Contains("1. \"3日後に接種予定の予防接種が1件あります。\"", SignUp.After(output, "clock +2d"));
                 var day = SignUp.After(output, "notification 1");
+                // The daily screen, open on another day, moves to the reminder's day (the first date of an LG without
+                // events or check-ups), its title with it.
                 Assert.Contains("Activity: GarviDor.Droid.Views.LGDailyScheduleView", day);
                 Assert.Contains("#actionBarTitle \"" + dose.ToString("yyyy年MM月dd日") + "\"", day);
                 Assert.Contains("#txtDetailVaccineName \"日本脳炎", day);
@@ -56,6 +59,37 @@ namespace GarviDor.Tests
                 Assert.Equal(text, reminder.Content);
             }
         }
+
+        // A planned dose left in the past does not silence the child's "available from today" reminders.
+        [Fact]
+        public void APastPlannedDoseKeepsThePeriodReminder()
+        {
+            using (var db = new ScheduleDb())
+            {
+                db.Add(DateTime.Today.AddDays(-3).ToString("yyyy/MM/dd"), (int)ScheduleCategoryEnum.Vaccine, 1, 1, "予定日");
+                db.Add(DateTime.Today.AddDays(3).ToString("yyyy/MM/dd"), (int)ScheduleCategoryEnum.Vaccine, 0, 0, "時期日");
+
+                var reminders = db.Schedules().GetNotificationParamList(new PushSettingParam { PushTime = "201501010800", VaccineSwitch = true });
+
+                Assert.Equal("本日から1件の予防接種が受けられるようになります。", Assert.Single(reminders).Content);
+            }
+        }
+
+        // At most 64 alarms are set; past and unreadable entries take none of them.
+        [Fact]
+        public void TheAlarmCapCountsOnlyTheAlarmsSet()
+        {
+            var list = Enumerable.Range(1, 64).Select(i => new LocalNotificationParam { NotificateDatetime = DateTime.Now.AddDays(i).ToString("yyyyMMddHHmm") }).ToList();
+            list.Insert(0, new LocalNotificationParam { NotificateDatetime = DateTime.Now.AddDays(-1).ToString("yyyyMMddHHmm") });
+            list.Insert(1, new LocalNotificationParam { NotificateDatetime = "x" });
+            var notifications = new CountingNotifications();
+
+            notifications.RegistAllLocalNotification(list);
+
+            Assert.Equal(64, notifications.Count);
+        }
+
+        sealed class CountingNotifications : BaseNotificationUtil { public int Count => _registedNotificationCount; }
 
         [Theory]
         [InlineData(NotificationCategoryEnum.CurrentDayNotification, "2027/03/31")]

@@ -65,6 +65,16 @@ namespace GarviDor.Tests
             Assert.Equal(expected, new VaccineLogic(null).GetVaccineInfo(vaccineId, "X", phase, step));
         }
 
+        // The recommended-vaccines notice takes the child's name as it is, braces included.
+        [Theory]
+        [InlineData("ゆう{0}")]
+        [InlineData("{")]
+        public void RecommendedVaccinesMessageKeepsTheNameAsWritten(string name)
+        {
+            MvvmCross.Mvx.IoCProvider.RegisterSingleton<ISettings>(new BribeVio.Core.Utils.Settings_BribeVio());
+            Assert.Equal(name + "に一週間以内に接種をおすすめするワクチンが4つあります。", FormatUtil.SuitableSchduleMessage(4, name));
+        }
+
         static AllInfoData Payload(params Child[] children) => new AllInfoData
         {
             UserLGInfo = new UserLGInfo { LGCode = "20218" },

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.RegularExpressions;
 using GarviDor.Core.Error;
 using GarviDor.Core.Utils;
@@ -42,9 +43,9 @@ namespace GarviDor.Tests
     public class SettingsJobTests
     {
         [Theory]
-        [InlineData("BribeVio", "Outside the app: android.intent.action.VIEW http://faq.example/")]
-        [InlineData("ElvoRa", "url=file:///android_asset/Html/page-faq.html")]
-        public void SwitchedOffRemindersStayOffAndSupportOpensFaqAndMail(string head, string faq)
+        [InlineData("BribeVio", "Outside the app: android.intent.action.VIEW http://faq.example/", "Outside the app: android.intent.action.VIEW https://faq.example/")]
+        [InlineData("ElvoRa", "url=file:///android_asset/Html/page-faq.html", "url=file:///android_asset/Html/page-faq.html")]
+        public void SwitchedOffRemindersStayOffAndSupportOpensFaqAndMail(string head, string faq, string contactFaq)
         {
             using (var run = new DeviceRun())
             {
@@ -54,14 +55,25 @@ namespace GarviDor.Tests
                 Assert.True(after < before, "vaccine reminders were not taken off: " + before + " -> " + after);
 
                 var second = run.Play(head, "wait 3\ntap MainMenu\ntap 設定\ntap プッシュ通知\nback\nback\ntap MainMenu\ntap お客様サポート\n" +
-                    "tap よくある質問\nback\ntap お問い合わせ\nlink CommonWebView_WebView mailto:support@maternity-notebook.example?subject=お問い合わせ【母子手帳アプリ】\n");
+                    "tap ご利用ガイド\nback\ntap アプリケーションプライバシーポリシー\nback\ntap オープンソースライセンス\nback\n" +
+                    "tap よくある質問\nback\ntap お問い合わせ\nlink CommonWebView_WebView mailto:support@maternity-notebook.example?subject=お問い合わせ【母子手帳アプリ】\n" +
+                    "back\nlink CommonWebView_WebView faq:\n");
                 var settings = SignUp.After(second, "tap プッシュ通知");
                 Assert.Contains("#vaccineNotificationSwitch \"予防接種のお知らせ\" (unchecked)", settings);
                 Assert.Equal(after, SignUp.Alarms(settings));
                 Assert.Contains(faq, SignUp.After(second, "tap よくある質問"));
-                var mail = SignUp.After(second, "link CommonWebView_WebView");
+                var mail = SignUp.After(second, "link CommonWebView_WebView mailto");
                 Assert.Contains("android.intent.action.SENDTO mailto: EMAIL=support@maternity-notebook.example SUBJECT=お問い合わせ【母子手帳アプリ】", mail);
                 Assert.DoesNotContain("未ログイン", mail);
+                Assert.Contains(contactFaq, SignUp.After(second, "link CommonWebView_WebView faq:"));
+
+                // The guide opens its remote address; the local pages open files bundled in 004's Assets.
+                Assert.Contains("url=https://www.handbook-service.example/guide\n", SignUp.After(second, "tap ご利用ガイド"));
+                foreach (var page in new[] { "アプリケーションプライバシーポリシー", "オープンソースライセンス" })
+                {
+                    var file = Regex.Match(SignUp.After(second, "tap " + page), "url=file:///android_asset/(\\S+)").Groups[1].Value;
+                    Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../../004_GarviDorDroid/Assets", file)), page + ": " + file);
+                }
             }
         }
 

@@ -199,13 +199,13 @@ namespace GarviDor.Core.Services
                     {
                         // A vaccination schedule whose Reservation is exactly "時期日" gets no
                         // reminder when the same child already has a Category 0, SubCategory 1
-                        // entry dated on or before seven days from today. The filter has no lower
-                        // bound, so an earlier entry in scheduleList also suppresses it.
+                        // entry dated from today up to seven days from today.
                         if (scheduleItem.Reservation.Equals("時期日"))
                         {
                             //７日後の時期日予定を取得
                             string dateLimit = DateTime.Today.AddDays(7).ToString("yyyy/MM/dd");
-                            if (scheduleList.Where(x => scheduleItem.Childs.Equals(x.Childs) && x.Category.Equals(0) && x.SubCategory.Equals(1) && string.Compare(x.ScheduleDate, dateLimit, StringComparison.Ordinal) <= 0)?.ToList().Count > 0)
+                            string dateFrom = DateTime.Today.ToString("yyyy/MM/dd");
+                            if (scheduleList.Where(x => scheduleItem.Childs.Equals(x.Childs) && x.Category.Equals(0) && x.SubCategory.Equals(1) && string.Compare(x.ScheduleDate, dateFrom, StringComparison.Ordinal) >= 0 && string.Compare(x.ScheduleDate, dateLimit, StringComparison.Ordinal) <= 0)?.ToList().Count > 0)
                             {
                                 continue;
                             }

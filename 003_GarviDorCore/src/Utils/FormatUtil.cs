@@ -14,9 +14,7 @@ namespace GarviDor.Core.Utils
             }
             else
             {
-                // name is concatenated into the format string, so a brace in name makes
-                // string.Format throw.
-                message = string.Format(name + "に一週間以内に接種をおすすめするワクチンが{0}つあります。", count);
+                message = string.Format("{0}に一週間以内に接種をおすすめするワクチンが{1}つあります。", name, count);
             }
             return message;
         }

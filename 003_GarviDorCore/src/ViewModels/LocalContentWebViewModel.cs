@@ -59,8 +59,8 @@ namespace GarviDor.Core.ViewModels {
 		}
 
 		public void GoToFAQView() {
-			// The FAQ page is opened as non-local content that returns to the main screen.
-			ShowViewModel<LocalContentWebViewModel>(new {filePath = "page-faq.html", title = "よくある質問", isLocalContents = false, backToMain = true, needMenu = true});
+			// The FAQ page is opened as local content that returns to the main screen.
+			ShowViewModel<LocalContentWebViewModel>(new {filePath = "page-faq.html", title = "よくある質問", isLocalContents = true, backToMain = true, needMenu = true});
 		}
 
 		public string CreateEmailTemplate() {

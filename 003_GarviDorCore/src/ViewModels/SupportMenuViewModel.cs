@@ -86,7 +86,7 @@ namespace GarviDor.Core.ViewModels
                 {
                     const string url = "https://www.handbook-service.example/guide";
                     // Cache = false reloads the guide each time it is opened.
-                    ShowViewModel<LocalContentWebViewModel>(new { filePath = url, title = "ご利用ガイド", Cache = false });
+                    ShowViewModel<LocalContentWebViewModel>(new { filePath = url, title = "ご利用ガイド", Cache = false, isLocalContents = false });
 
                 }
             });
@@ -135,7 +135,7 @@ namespace GarviDor.Core.ViewModels
                     // PrivacyUrl is a static field initialised when the type loads, so it is
                     // already set when this lambda runs.
                     ShowViewModel<LocalContentWebViewModel>(
-                        new { filePath = PrivacyUrl, title = "個人情報保護方針", Cache = false });
+                        new { filePath = PrivacyUrl, title = "個人情報保護方針", Cache = false, isLocalContents = false });
                 }
             });
             // The key is null for every group, so the groups carry no header key.

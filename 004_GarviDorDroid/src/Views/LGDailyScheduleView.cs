@@ -225,6 +225,7 @@ namespace GarviDor.Droid.Views
             {
                 isFromNewIntent = false;
                 LoadDataViewPager();
+                _currentDateLabel.Text = (_adapter.CurrentDate.ToString("yyyy年MM月dd日"));
             }
 
         }

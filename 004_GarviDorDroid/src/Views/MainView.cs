@@ -450,15 +450,6 @@ namespace GarviDor.Droid.Views
                 {
                     DiaryTabClick();
                 }
-                // This runs whether or not the dialog is confirmed, and also after DiaryTabClick
-                // has returned early. Because of that, the diary page is requested every time the
-                // diary tab is tapped.
-                MainViewModel.Request = new UrlRequest("https://www.service.example/top/diary", true);
-                ShowHomeWebView("成長のきろく");
-                MainViewModel.GetNewsCount();
-                urlFromPush = null;
-                shouldGoBackToCalendar = false;
-                GAManager.SendEvent("ホーム", "タップ", "成長のきろくタイムライン", null);
             };
         }
 
