@@ -1,5 +1,4 @@
 // Stand-in for Plugin.Badge (not served on NuGet): the app icon badge; records the count and, on the device, tells the launcher.
-using Android.Content;
 using Android.Host;
 using Plugin.Badge.Abstractions;
 
@@ -18,13 +17,7 @@ namespace Plugin.Badge
         public void SetBadge(int badgeNumber)
         {
             Count = badgeNumber;
-            if (AndroidHost.IsBooted)
-            {
-                var context = Android.App.Application.Context;
-                context.SendBroadcast(new Intent(AndroidHost.ActionBadgeCountUpdate)
-                    .PutExtra("badge_count", badgeNumber)
-                    .PutExtra("badge_count_package_name", context.PackageName));
-            }
+            if (AndroidHost.IsBooted) AndroidHost.SendBadgeCount(Android.App.Application.Context, badgeNumber);
         }
 
         public void ClearBadge()

@@ -13,9 +13,7 @@ namespace ME.Leolin.Shortcutbadger
         public static bool ApplyCount(Context context, int badgeCount)
         {
             Count = badgeCount;
-            context.SendBroadcast(new Intent(AndroidHost.ActionBadgeCountUpdate)
-                .PutExtra("badge_count", badgeCount)
-                .PutExtra("badge_count_package_name", context.PackageName));
+            AndroidHost.SendBadgeCount(context, badgeCount);
             return true;
         }
 

@@ -104,7 +104,7 @@ namespace GarviDor.Tests
             QRScanJobTests.StartCore();
             Settings.Local.FilePath = Path.Combine(Directory.CreateTempSubdirectory("garvidor-link").FullName, "settings.json");
             Mvx.IoCProvider.RegisterSingleton<IDialogUtil>(dialog);
-            return (T)Activator.CreateInstance(typeof(T), service, Absent<IScheduleService>.Make(),
+            return (T)Activator.CreateInstance(typeof(T), service, Answers<IScheduleService>.Make(),
                 Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), null);
         }
     }

@@ -8,8 +8,7 @@ namespace GarviDor.Tests
     // J5: MainView with HomeView (children, the chosen child's details, records) and HomeWebView for the chosen child.
     public class HomeJobTests
     {
-        static int DaysSince(DateTime birthday) =>
-            (TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "Asia/Tokyo").Date - birthday).Days;
+        static int DaysSince(DateTime birthday) => (CalendarJobTests.Today - birthday).Days;
 
         [Theory]
         [InlineData("BribeVio")]

@@ -10,8 +10,6 @@ namespace GarviDor.Tests
     // J2: first screen -> profile -> expected baby and children -> guest account -> RegisterProfileAndChildren -> MainView.
     public class NewAccountJobTests
     {
-        static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
-
         [Theory]
         [InlineData("BribeVio")]
         [InlineData("ElvoRa")]
@@ -25,11 +23,11 @@ namespace GarviDor.Tests
                     "tap LoginProfileInputViewBirthdayTextView\ntype datePicker 1990-05-10\ntap OK\n" +
                     "tap LoginProfileInputViewConfirmButton\n" +
                     "tap OpenBabyRegisterView\ntype babyRegisterNameEditText たろう\n" +
-                    "tap babyRegisterInputViewBirthdayTextView\ntype datePicker " + Day(90) + "\ntap OK\ntap OpenChildRegister\n" +
+                    "tap babyRegisterInputViewBirthdayTextView\ntype datePicker " + SignInJobTests.Day(90) + "\ntap OK\ntap OpenChildRegister\n" +
                     "type childRegisterNameEditText いちろう\ncheck childRegisterGenderBoyRadioButton\n" +
-                    "tap childRegisterInputViewBirthdayTextView\ntype datePicker " + Day(-1500) + "\ntap OK\ntap ChildListCount\n" +
+                    "tap childRegisterInputViewBirthdayTextView\ntype datePicker " + SignInJobTests.Day(-1500) + "\ntap OK\ntap ChildListCount\n" +
                     "type childRegisterNameEditText はなみ\ncheck childRegisterGenderGirlRadioButton\n" +
-                    "tap childRegisterInputViewBirthdayTextView\ntype datePicker " + Day(-200) + "\ntap OK\ntap OpenIDView\n" +
+                    "tap childRegisterInputViewBirthdayTextView\ntype datePicker " + SignInJobTests.Day(-200) + "\ntap OK\ntap OpenIDView\n" +
                     "tap SkipPage\nwait 3\nselect listview_genre_select 1\nselect listview_genre_select 2\ntap LoginProfileGenreButton\n" +
                     "tap WebView_CloseButton\n");
 

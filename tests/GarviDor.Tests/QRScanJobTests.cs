@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using GarviDor.Core;
 using GarviDor.Core.Services;
 using GarviDor.Core.ViewModels;
@@ -42,11 +41,11 @@ namespace GarviDor.Tests
         /// <summary>Core view models with the services they don't use here left out.</summary>
         internal static void StartCore()
         {
-            Mvx.IoCProvider.RegisterSingleton<IChildService>(Absent<IChildService>.Make());
+            Mvx.IoCProvider.RegisterSingleton<IChildService>(Answers<IChildService>.Make());
             Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Utils.ISettings>(new BribeVio.Core.Utils.Settings_BribeVio());
-            Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Utils.INotificationUtil>(Absent<GarviDor.Core.Utils.INotificationUtil>.Make());
-            Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Utils.ISecretDataUtil>(Absent<GarviDor.Core.Utils.ISecretDataUtil>.Make());
-            Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Error.IErrorHandler>(Absent<GarviDor.Core.Error.IErrorHandler>.Make());
+            Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Utils.INotificationUtil>(Answers<GarviDor.Core.Utils.INotificationUtil>.Make());
+            Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Utils.ISecretDataUtil>(Answers<GarviDor.Core.Utils.ISecretDataUtil>.Make());
+            Mvx.IoCProvider.RegisterSingleton<GarviDor.Core.Error.IErrorHandler>(Answers<GarviDor.Core.Error.IErrorHandler>.Make());
             new MvvmCross.Plugins.Messenger.PluginLoader().EnsureLoaded();
             Mvx.IoCProvider.RegisterSingleton<IMvxNavigationService>(new MvxNavigationService(new MvxViewModelLoader(new MvxDefaultViewModelLocator())));
             MvxNavigationService.ShownRequests.Clear();
@@ -54,8 +53,8 @@ namespace GarviDor.Tests
 
         internal static LGWebViewModel NewLGWebViewModel()
         {
-            return new LGWebViewModel(Absent<IDataSyncService>.Make(), Absent<IScheduleService>.Make(),
-                Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), Absent<IGAForWebViewService>.Make());
+            return new LGWebViewModel(Answers<IDataSyncService>.Make(), Answers<IScheduleService>.Make(),
+                Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), Answers<IGAForWebViewService>.Make());
         }
 
         [Theory]
@@ -108,17 +107,6 @@ namespace GarviDor.Tests
                 .Concat(heard.OfType<QRCodeSubmitScanCompletedMessage>().Select(m => m.QRCode)).SingleOrDefault();
             Assert.Equal(action == "scan" ? "CODE-1" : null, code);
             GC.KeepAlive(tokens);
-        }
-    }
-
-    /// <summary>An interface whose members do nothing and answer default values.</summary>
-    public class Absent<T> : DispatchProxy
-    {
-        public static T Make() => Create<T, Absent<T>>();
-
-        protected override object Invoke(MethodInfo method, object[] args)
-        {
-            return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
         }
     }
 }

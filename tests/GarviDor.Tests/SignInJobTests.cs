@@ -120,8 +120,8 @@ namespace GarviDor.Tests
         public void WebProfilePageCarriesTheEnteredProfile()
         {
             QRScanJobTests.StartCore();
-            var vm = new LoginProfileWebViewModel(Absent<IDataSyncService>.Make(), Absent<IScheduleService>.Make(),
-                Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), Absent<IGAForWebViewService>.Make());
+            var vm = new LoginProfileWebViewModel(Answers<IDataSyncService>.Make(), Answers<IScheduleService>.Make(),
+                Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), Answers<IGAForWebViewService>.Make());
 
             vm.LoadTemplateView("https://portal.example/Input", "A&B", 9, "2200000", "県<市>", 1990, 3, 5);
 
@@ -136,7 +136,7 @@ namespace GarviDor.Tests
             QRScanJobTests.StartCore();
             Settings.Local.FilePath = Path.Combine(Directory.CreateTempSubdirectory("garvidor-signin").FullName, "settings.json");
             Mvx.IoCProvider.RegisterSingleton<IDialogUtil>(dialogs);
-            return new LoginNewAccountViewModel(service, Absent<IScheduleService>.Make(), Absent<ILGCodeService>.Make(),
+            return new LoginNewAccountViewModel(service, Answers<IScheduleService>.Make(), Answers<ILGCodeService>.Make(),
                 Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>());
         }
     }

@@ -87,7 +87,7 @@ namespace GarviDor.Tests
             QRScanJobTests.StartCore();
             var errors = new RecordingErrors();
             Mvx.IoCProvider.RegisterSingleton<IErrorHandler>(errors);
-            var splash = new SplashViewModel(new DatabaseService(factory), Absent<IDataSyncService>.Make(), Absent<IScheduleService>.Make(),
+            var splash = new SplashViewModel(new DatabaseService(factory), Answers<IDataSyncService>.Make(), Answers<IScheduleService>.Make(),
                 Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>());
 
             splash.InitializeDatabase();

@@ -64,7 +64,11 @@ namespace Android.Host
         public static IReadOnlyList<Intent> Broadcasts { get { lock (Gate) return BroadcastLog.ToList(); } }
 
         /// <summary>The launcher's badge broadcast (what badge libraries send): extras badge_count, badge_count_package_name.</summary>
-        public const string ActionBadgeCountUpdate = "android.intent.action.BADGE_COUNT_UPDATE";
+        const string ActionBadgeCountUpdate = "android.intent.action.BADGE_COUNT_UPDATE";
+
+        /// <summary>Sends the launcher's badge broadcast for the context's package, as badge libraries do.</summary>
+        public static void SendBadgeCount(Context context, int count) =>
+            context.SendBroadcast(new Intent(ActionBadgeCountUpdate).PutExtra("badge_count", count).PutExtra("badge_count_package_name", context.PackageName));
 
         /// <summary>The number the launcher shows on the app's icon: the last badge broadcast for this package (0 = none).</summary>
         public static int BadgeCount
