@@ -3,7 +3,14 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
+using GarviDor.Core.Enums;
+using GarviDor.Core.Http;
+using GarviDor.Core.Manager;
 using GarviDor.Core.Models.Entity;
+using GarviDor.Core.Services;
+using GarviDor.Core.Utils;
+using MvvmCross;
 using Newtonsoft.Json.Linq;
 using SQLite;
 using Xunit;
@@ -80,6 +87,25 @@ namespace GarviDor.Tests
                     Assert.Equal(0, db.Table<Schedule>().Count());
                 }
             }
+        }
+
+        // A full fetch that throws ends that sync alone, and a success without data is a sync with nothing to save.
+        [Fact]
+        public void AFailedSyncLeavesTheNextOneFreeAndASuccessWithoutDataSavesNothing()
+        {
+            QRScanJobTests.StartCore();
+            Mvx.IoCProvider.RegisterSingleton<ISecretDataUtil>(Answers<ISecretDataUtil>.Make(("Get", "token")));
+            var syncs = new[] { Task.FromException<GetAllDataResponse>(new HttpRequestException()), Task.FromResult(new GetAllDataResponse { Status = true }) }
+                .Select(answer =>
+                {
+                    DataSyncManager.GetInstance().IsDirty = true;
+                    var sync = QRScanJobTests.NewLGWebViewModel(Answers<IDataSyncService>.Make(("GetAllData", answer))).DataSync(SyncTypeEnum.ForceSync);
+                    Assert.True(sync.ContinueWith(_ => { }).Wait(TimeSpan.FromSeconds(10)));
+                    return sync;
+                }).ToList();
+
+            Assert.IsType<HttpRequestException>(syncs[0].Exception.InnerException);
+            Assert.Equal(HttpResultEnum.OK, syncs[1].Result);
         }
     }
 }

@@ -51,9 +51,9 @@ namespace GarviDor.Tests
             MvxNavigationService.ShownRequests.Clear();
         }
 
-        internal static LGWebViewModel NewLGWebViewModel()
+        internal static LGWebViewModel NewLGWebViewModel(IDataSyncService service = null)
         {
-            return new LGWebViewModel(Answers<IDataSyncService>.Make(), Answers<IScheduleService>.Make(),
+            return new LGWebViewModel(service ?? Answers<IDataSyncService>.Make(), Answers<IScheduleService>.Make(),
                 Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), Answers<IGAForWebViewService>.Make());
         }
 

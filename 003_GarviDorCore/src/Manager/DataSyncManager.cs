@@ -140,21 +140,27 @@ namespace GarviDor.Core.Manager
             else
             {
                 IsSyncing = true;
-                // If DataSyncCore throws, IsSyncing stays true and later callers poll forever.
-                var result = await model.DataSyncCore();
-                _result = result;
-                if(result == HttpResultEnum.OK)
+                try
                 {
-                    // Cached pages may show stale data after a sync, so the cache is dropped
-                    // before the dirty flags are cleared.
-                    WebViewManager.GetInstance().ClearHtmlData();
-                    ClearDirty();
-                    // Only a successful sync restarts the window, so failures are retried on the
-                    // next call.
-                    lastSyncTime = DateTime.UtcNow;
+                    // IsSyncing is reset in the finally block, even if DataSyncCore throws.
+                    var result = await model.DataSyncCore();
+                    _result = result;
+                    if(result == HttpResultEnum.OK)
+                    {
+                        // Cached pages may show stale data after a sync, so the cache is dropped
+                        // before the dirty flags are cleared.
+                        WebViewManager.GetInstance().ClearHtmlData();
+                        ClearDirty();
+                        // Only a successful sync restarts the window, so failures are retried on the
+                        // next call.
+                        lastSyncTime = DateTime.UtcNow;
+                    }
+                    return result;
                 }
-                IsSyncing = false;
-                return result;
+                finally
+                {
+                    IsSyncing = false;
+                }
             }
         }
 
