@@ -406,7 +406,7 @@ namespace GarviDor.Core.Services
         private async Task<ResponseResult<string>> GetResponseAsync(string url, string method, object requestObj, string token = null, string sessionID = null)
         {
             ResponseResult<string> result = new ResponseResult<string>();
-            HttpResponseMessage response = new HttpResponseMessage();
+            HttpResponseMessage response = null;
             try
             {
                 // The request always starts as GET. It becomes POST only when method is exactly
@@ -475,7 +475,7 @@ namespace GarviDor.Core.Services
                     result.Cookies = FormatCookie(cookiesStr);
                 }
             }
-            catch (HttpRequestException)
+            catch (HttpRequestException) when (response != null)
             {
                 // For a non-success status this records the status and reason phrase, and
                 // IsThrowsWebException is not set. That is why callers can test for Unauthorized,
