@@ -142,8 +142,8 @@ namespace GarviDor.Core.Utils
             var monthOld = 0;
             var birthdayDate = DateFromYyyyMMddString(birthDay);
             var mesurementDateDate = DateFromYyyyMMddString(mesurementDate);
-            // AddMonths clamps to month end, and the clamped day carries forward. 01/31 becomes
-            // 02/29 and then 03/29 in 2020.
+            // AddMonths clamps to month end, but each step counts from the birthday. 01/31 becomes
+            // 02/29 and then 03/31 in 2020.
             var nextBirthdayDate = birthdayDate.AddMonths(1); // 最初のカウント年月
             // A parse failure becomes year 1. A bad birthday therefore gives a very large count,
             // and a bad measurement date gives 0.
@@ -151,7 +151,7 @@ namespace GarviDor.Core.Utils
             {
                 // 次の誕生月なら
                 monthOld++;
-                nextBirthdayDate = nextBirthdayDate.AddMonths(1);
+                nextBirthdayDate = birthdayDate.AddMonths(monthOld + 1);
             }
 
             return monthOld;
