@@ -22,7 +22,7 @@ namespace GarviDor.Tests
             Assert.Equal(message, validator.Validate(input));
         }
 
-        // Dates as the pickers write them ("yyyy年MM月dd日"), days from today.
+        // Dates as the pickers write them ("yyyy年MM月dd日"), days from today: in Japan for the birthday, on the device for the due date.
         [Theory]
         [InlineData("Birthday", 0, "")]
         [InlineData("Birthday", 1, "生年月日は1日以上後は入力できません")]
@@ -34,7 +34,8 @@ namespace GarviDor.Tests
         public void DatesAreKeptInTheirRange(string field, int days, string message)
         {
             IValidator validator = field == "Birthday" ? new BirthdayValidator() : new GarviDor.BabyBirthdayValidator();
-            Assert.Equal(message, validator.Validate(DateTime.Today.AddDays(days).ToString("yyyy年MM月dd日")));
+            var today = field == "Birthday" ? DateTime.UtcNow.AddHours(9).Date : DateTime.Today;
+            Assert.Equal(message, validator.Validate(today.AddDays(days).ToString("yyyy年MM月dd日")));
         }
 
         [Theory]

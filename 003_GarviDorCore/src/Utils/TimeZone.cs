@@ -8,9 +8,9 @@ namespace GarviDor.Core.Utils
     public static class TimeZone
     {
         /// <summary>
-        /// Despite the name, this is the device's local zone.
+        /// Japan time as a fixed 9-hour offset from UTC.
         /// </summary>
-        static TimeZoneInfo TimeZoneTokyo = TimeZoneInfo.Local;
+        static TimeZoneInfo TimeZoneTokyo = TimeZoneInfo.CreateCustomTimeZone("JST", TimeSpan.FromHours(9), "JST", "JST");
 
         /// <summary>
         /// 日本時間をUTCに変換する
