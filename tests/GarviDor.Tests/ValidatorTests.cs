@@ -15,6 +15,7 @@ namespace GarviDor.Tests
         [InlineData("Zip", "", "郵便番号を入力してください")]
         [InlineData("Zip", "38700", "郵便番号は半角数字7桁で入力してください")]
         [InlineData("Zip", "abcdefg", "郵便番号は半角数字で入力してください")]
+        [InlineData("Zip", "38700001", "郵便番号は半角数字7桁で入力してください")]
         [InlineData("Zip", "3870000", "")]
         public void TextInputIsChecked(string field, string input, string message)
         {

@@ -12,12 +12,12 @@ namespace GarviDor.Core.Validator
             {
                 return "郵便番号を入力してください";
             }
-            if (!Regex.IsMatch(str, @"[0-9]+"))
+            if (!Regex.IsMatch(str, @"^[0-9]+\z"))
             {
                 return "郵便番号は半角数字で入力してください";
             }
-            // The pattern is not anchored, so any 7-digit run passes, including in longer strings.
-            if (!Regex.IsMatch(str, @"[0-9]{7}"))
+            // The pattern is anchored, so only a string of exactly seven digits passes.
+            if (!Regex.IsMatch(str, @"^[0-9]{7}\z"))
             {
                 return "郵便番号は半角数字7桁で入力してください";
             }
