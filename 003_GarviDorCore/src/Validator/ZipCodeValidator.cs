@@ -18,13 +18,13 @@ namespace GarviDor.Core.Validator
             {
                 return string.Empty;
             }
-            // The patterns are not anchored, so they match anywhere. "abc1234567x" passes both
+            // The patterns are anchored, so the whole input must match. "abc1234567x" fails both
             // checks.
-            if (!Regex.IsMatch(str, @"[0-9]+"))
+            if (!Regex.IsMatch(str, @"^[0-9]+\z"))
             {
                 return "郵便番号は半角数字で入力してください";
             }
-            if (!Regex.IsMatch(str, @"[0-9]{7}"))
+            if (!Regex.IsMatch(str, @"^[0-9]{7}\z"))
             {
                 return "郵便番号は半角数字7桁で入力してください";
             }
