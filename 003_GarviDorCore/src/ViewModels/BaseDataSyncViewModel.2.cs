@@ -603,7 +603,10 @@ namespace GarviDor.Core.ViewModels
                 _allInfoDataList = httpResult.Data;
 
                 // ユーザー情報を格納する。
-                SaveUserData(_allInfoDataList.UserLGInfo);
+                if (_allInfoDataList != null)
+                {
+                    SaveUserData(_allInfoDataList.UserLGInfo);
+                }
 
                 return HttpResultEnum.OK;
             }
