@@ -502,11 +502,12 @@ namespace GarviDor.Core.ViewModels
                 // requests may be made. For example, "12345678" becomes "1234567".
                 ZipCode = _zipCode.Substring(0, 7);
             }
-            LivingPlaceResponse res = await _dataSyncService.GetLivingPlaceAsync(ZipCode);
+            string requestedZipCode = ZipCode;
+            LivingPlaceResponse res = await _dataSyncService.GetLivingPlaceAsync(requestedZipCode);
 
             // Throws if _zipCode is null, as when the search button is pressed with an empty
             // field.
-            if (_zipCode.Length == 7)
+            if (_zipCode.Length == 7 && _zipCode == requestedZipCode)
             {
 
                 if (res.Status && res.Data != null && res.Data.Count > 0)
