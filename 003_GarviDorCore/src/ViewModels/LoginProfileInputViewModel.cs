@@ -502,7 +502,7 @@ namespace GarviDor.Core.ViewModels
             var response = await _dataSyncService.GetLivingPlaceAsync(zipCodeTemp);
             // Responses for codes that are not 7 digits change nothing, so the search button has
             // no effect on a partial code.
-            if (zipCodeTemp.Length == 7)
+            if (zipCodeTemp.Length == 7 && zipCodeTemp == ZipCode)
             {
                 if (response.Status && response.Data != null && response.Data.Count > 0)
                 {
