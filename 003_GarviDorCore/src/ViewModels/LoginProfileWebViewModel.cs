@@ -127,12 +127,20 @@ namespace GarviDor.Core.ViewModels
         }
 
         /// <summary>
-        /// The returned task is not awaited, so any failure inside LoginDataSync goes unobserved
-        /// here.
+        /// The returned task is awaited, so any failure inside LoginDataSync clears the busy state
+        /// and closes this view here.
         /// </summary>
-        public void ShowFinishView()
+        public async void ShowFinishView()
         {
-            LoginDataSync();
+            try
+            {
+                await LoginDataSync();
+            }
+            catch (Exception)
+            {
+                IsConnecting = false;
+                Close(this);
+            }
         }
 
         public async Task<bool> LoginDataSync()
