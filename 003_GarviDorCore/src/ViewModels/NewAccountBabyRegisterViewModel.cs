@@ -317,7 +317,7 @@ namespace GarviDor.Core.ViewModels
                     _newAccountBabyInfo = new BabyRegisterTemplateData
                     {
                         Name = _name,
-                        Sex = 9,
+                        Sex = _sex,
                         BirthYear = _babyExpectBirthDate.Year.ToString(),
                         BirthMonth = _babyExpectBirthDate.Month.ToString(),
                         BirthDay = _babyExpectBirthDate.Day.ToString(),
@@ -348,7 +348,7 @@ namespace GarviDor.Core.ViewModels
                     _newAccountBabyInfo = new BabyRegisterTemplateData
                     {
                         Name = _name,
-                        Sex = 9,
+                        Sex = _sex,
                         BirthYear = _babyExpectBirthDate.Year.ToString(),
                         BirthMonth = _babyExpectBirthDate.Month.ToString(),
                         BirthDay = _babyExpectBirthDate.Day.ToString(),
