@@ -249,11 +249,12 @@ namespace GarviDor.Core.ViewModels
                     new Action(() =>
                     {
                     }));
-                    // IsConnecting stays true on this path and on the other branches as well;
-                    // nothing in this method resets it.
+                    // IsConnecting is reset on this path and, at the end, on the other branches as well.
+                    IsConnecting = false;
                     return;
                 }
             }
+            IsConnecting = false;
         }
 
         /// <summary>
