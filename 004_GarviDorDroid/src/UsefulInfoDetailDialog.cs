@@ -26,8 +26,8 @@ namespace GarviDor.Droid
             get { return _usefulInfoText; }
             set { 
                 _usefulInfoText = value;
-                // Before the first Show the text is only stored and is never copied into the view
-                // afterwards; after that, setting it updates the visible text.
+                // Before the first Show the text is only stored and is copied into the view when it
+                // is built; after that, setting it updates the visible text.
                 if (_textView != null)
                 {
                     _textView.Text = _usefulInfoText;
@@ -78,6 +78,7 @@ namespace GarviDor.Droid
 
             var closeDialog = (view.FindViewById(Resource.Id.CloseUsefulInfoDetailDialog) as ImageButton);
             _textView = (view.FindViewById(Resource.Id.UsefulInfoDetailDialogText) as TextView);
+            _textView.Text = _usefulInfoText;
 
             // Custom colours and drawables are applied only when this setting is on; otherwise the
             // layout defaults stay.
