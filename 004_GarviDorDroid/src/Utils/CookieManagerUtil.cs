@@ -61,11 +61,8 @@ namespace GarviDor.Droid.Utils
             else
             {
                 var oldCookies = CookieManager.Instance.GetCookie(domain);
-                CookieManager.Instance.RemoveAllCookies(null);
-                CookieManager.Instance.Flush();
-                // RemoveAllCookies is given no callback here, so the cookies are restored right
-                // after the call rather than after its completion callback.
-                SetCookieByString(oldCookies, domain);
+                // The cookies are restored and flushed in the completion callback of RemoveAllCookies.
+                CookieManager.Instance.RemoveAllCookies(new CookieRestoreCallback(oldCookies, domain));
             }
             SharedPreferenceManager.SetCookies(context, string.Empty);
         }
@@ -157,6 +154,24 @@ namespace GarviDor.Droid.Utils
                 }
 
                 SharedPreferenceManager.SetCookies(context, cookies);
+            }
+        }
+
+        private class CookieRestoreCallback : Java.Lang.Object, IValueCallback
+        {
+            private readonly string cookies;
+            private readonly string domain;
+
+            public CookieRestoreCallback(string cookies, string domain)
+            {
+                this.cookies = cookies;
+                this.domain = domain;
+            }
+
+            public void OnReceiveValue(Java.Lang.Object value)
+            {
+                SetCookieByString(cookies, domain);
+                CookieManager.Instance.Flush();
             }
         }
     }
