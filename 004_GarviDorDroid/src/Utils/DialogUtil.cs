@@ -51,9 +51,8 @@ namespace GarviDor.Droid.Utils
 
             AlertDialog dialog = new AlertDialog.Builder(Activity).Create();
             dialog.SetMessage(message);
-            // The title argument is ignored and a fixed title is shown. The action argument is
-            // never invoked.
-            dialog.SetTitle("確認");
+            // The caller's title is shown, and the action runs when OK is tapped.
+            dialog.SetTitle(title);
             dialog.SetCancelable(true);
 
             dialog.SetButton(
@@ -61,6 +60,7 @@ namespace GarviDor.Droid.Utils
                 (s, e) =>
                 {
                     dialog.Dismiss();
+                    action?.Invoke();
                 });
 
             dialog.Show();
