@@ -21,6 +21,7 @@ namespace GarviDor.Droid.Views
         public override void OnSaveInstanceState(Bundle outState)
         {
             SaveInstanceStateCalled += Handle_SaveInstanceStateCalled;
+            base.OnSaveInstanceState(outState);
         }
 
         void Handle_CreateViewCalled(object sender, MvvmCross.Base.MvxValueEventArgs<MvvmCross.Platforms.Android.Views.MvxCreateViewParameters> e)
