@@ -288,7 +288,7 @@ namespace GarviDor.Droid.Views
                 if (result2 == null)
                 {
                     uploadMsg.OnReceiveValue(null);
-                    uploadMsg = null;
+                    _chromeClient.UploadMsg = null;
                     return;
                 }
                 if (requestCode == REQUESTCODE_OTHER)
@@ -306,7 +306,7 @@ namespace GarviDor.Droid.Views
                         uploadMsg.OnReceiveValue(result2);
                     }
                 }
-                uploadMsg = null;
+                _chromeClient.UploadMsg = null;
                 return;
             }
             else
