@@ -35,6 +35,7 @@ namespace GarviDor.Droid.Views
         }
         private MvxSubscriptionToken _dataSyncToken;
         private DateTime _currentDate;
+        private bool _needsCalendarLoad;
         public DateTime CurrentDate {
             get { return _currentDate; }
             set { _currentDate = value; }
@@ -139,6 +140,7 @@ namespace GarviDor.Droid.Views
             base.OnResume();
 
             SharedPreferenceManager.SetDailyScheduleViewSource(this, 1);
+            _needsCalendarLoad = true;
         }
 
         protected override void OnStart()
@@ -248,6 +250,12 @@ namespace GarviDor.Droid.Views
 
         public override void OnWindowFocusChanged(bool hasFocus)
         {
+            base.OnWindowFocusChanged(hasFocus);
+            if (!hasFocus || !_needsCalendarLoad)
+            {
+                return;
+            }
+            _needsCalendarLoad = false;
             // カレンダーのHTML描画
             LoadHtmlString();
         }
