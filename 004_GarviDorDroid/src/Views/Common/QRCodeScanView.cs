@@ -30,6 +30,7 @@ namespace GarviDor.Droid.Views.Common
 
         public QRCodeScanViewModel QRCodeScanViewModel => ViewModel as QRCodeScanViewModel;
         ZXingScannerFragment scanFragment;
+        bool permissionRequested;
 
         protected override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
@@ -53,7 +54,8 @@ namespace GarviDor.Droid.Views.Common
             if (shouldRequestPermission)
             {
                 // The rationale check is true only after an earlier refusal without "don't ask
-                // again"; if it is false, the user is sent to manual entry.
+                // again"; if it is false and the permission was already requested here, the user
+                // is sent to manual entry.
                 if (IsShouldShowRequestPermissions(ZxingActivity.RequiredPermissions))
                 {
                     Mvx.Resolve<IDialogUtil>().ShowTwoButtonDialog(
@@ -70,6 +72,11 @@ namespace GarviDor.Droid.Views.Common
                         },
                         "はい"
                     );
+                }
+                else if (!permissionRequested)
+                {
+                    permissionRequested = true;
+                    PermissionsHandler.RequestPermissionsAsync(this);
                 }
                 else
                 {
