@@ -177,7 +177,7 @@ namespace GarviDor.Droid.Views
         public override void OnReceivedError(WebView view, IWebResourceRequest request, WebResourceError error)
         {
             // Only DNS failures swap in the error page. Other errors leave the WebView as it is.
-            if (error.ErrorCode.Equals(ClientError.HostLookup))
+            if (error.ErrorCode.Equals(ClientError.HostLookup) && request.IsForMainFrame)
             {
                 _loadFailure = true;
                 var parent = (ViewGroup)view.Parent;
@@ -247,12 +247,12 @@ namespace GarviDor.Droid.Views
                 return true;
             }
 
-            // A handler rewrote Url, so the new address is loaded instead, and false lets the
-            // original navigation continue.
+            // A handler rewrote Url, so the new address is loaded instead, and true stops the
+            // original navigation.
             if (!eventArgs.Url.Equals(url))
             {
                 view.LoadUrl(eventArgs.Url);
-                return false;
+                return true;
             }
 
             // Review popup and anniversary detail links never leave the app, even if a handler
