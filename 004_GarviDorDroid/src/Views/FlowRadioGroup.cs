@@ -50,6 +50,10 @@ namespace GarviDor.Droid.Views
                     int childHeight = child.MeasuredHeight;
 
                     xPos += childWidth;
+                    if (xPos > childWidth)
+                    {
+                        xPos += (int)(20 * density);
+                    }
 
                     // The height assumes every row is as tall as the current child. Example: a
                     // third row of 40px children gives 2*40+40 = 120.
@@ -63,8 +67,8 @@ namespace GarviDor.Droid.Views
                     }
                 }
             }
-            // The measured height leaves out the 20dp gaps added in OnLayout, so a row that fits
-            // here can still overflow once laid out.
+            // The rows counted here include the 20dp gaps added in OnLayout, so they wrap the
+            // same way once laid out.
             SetMeasuredDimension(widthSize, measuredHeight);
         }
 
@@ -87,7 +91,7 @@ namespace GarviDor.Droid.Views
                     xPos += childWidth;
                     height = baseHeight * childHeight + childHeight;
 
-                    if (xPos > width)
+                    if (xPos + (xPos > childWidth ? (int)(20 * density) : 0) > width)
                     {
                         xPos = childWidth;
                         baseHeight++;
