@@ -20,6 +20,7 @@ namespace GarviDor.Droid.Views
     public class HealthCareInputView : MvxActionBarActivity
     {
         protected CustomProgressDialog ProgressDialog;
+        private bool _isDataLoaded;
         public HealthCareInputViewModel HealthCareInputViewModel => ViewModel as HealthCareInputViewModel;
 
         protected override void OnCreate(Bundle bundle)
@@ -41,15 +42,19 @@ namespace GarviDor.Droid.Views
         }
 
         /// <summary>
-        /// The data is reloaded on every resume, which can replace input typed before the screen
-        /// was left.
+        /// The data is loaded on the first resume only, so input typed before the screen was left
+        /// is kept.
         /// </summary>
         protected override void OnResume()
         {
             base.OnResume();
 
             //画面表示情報の取得
-            HealthCareInputViewModel.SetHealthCareData();
+            if (!_isDataLoaded)
+            {
+                HealthCareInputViewModel.SetHealthCareData();
+                _isDataLoaded = true;
+            }
         }
 
         protected override void OnStart()
