@@ -215,6 +215,14 @@ namespace GarviDor.Droid.Views
             {
                 _messenger.Unsubscribe<ReloadUrlMessage>(_urlToken);
             }
+            if (_qrCodeScanCompletedMessageToken != null)
+            {
+                _messenger.Unsubscribe<QRCodeSubmitScanCompletedMessage>(_qrCodeScanCompletedMessageToken);
+            }
+            if (_qrCodeScanSkipMessageToken != null)
+            {
+                _messenger.Unsubscribe<QRCodeSubmitScanSkipMessage>(_qrCodeScanSkipMessageToken);
+            }
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
