@@ -377,7 +377,7 @@ namespace GarviDor.Droid.Views
                     var scheduleChildName = view.FindViewById<TextView>(Resource.Id.scheduleChildName);
                     // Assumes the background of the name label is a GradientDrawable. Another
                     // drawable type makes this cast throw.
-                    var drawable = (GradientDrawable)scheduleChildName.Background;
+                    var drawable = (GradientDrawable)scheduleChildName.Background.Mutate();
 
                     // ChildImgColor must have a value, because .Value on an empty nullable throws.
                     // The display description of the enum is used as a hex colour without its
@@ -429,7 +429,7 @@ namespace GarviDor.Droid.Views
                         {
                             // Reads the holder's current flag at click time. 1 starts typing, 2
                             // does nothing, 3 saves, and 4 reopens the saved text for editing.
-                            MemoButtonStatesManage(memoViewHolder.memoButtonStatesFlag, schedule);
+                            MemoButtonStatesManage(memoViewHolder.memoButtonStatesFlag, memoViewHolder._schedule);
                         };
                         view.SetTag(Resource.Id.scheduleMemoViewTag, memoViewHolder);
                     }
@@ -437,6 +437,7 @@ namespace GarviDor.Droid.Views
                     {
                         view = convertView;
                         memoViewHolder = (MemoViewHolder)view.GetTag(Resource.Id.scheduleMemoViewTag);
+                        memoViewHolder._schedule = schedule;
                     }
 
                     // Runs after the holder is chosen, because every layout method writes through
