@@ -87,7 +87,7 @@ namespace GarviDor.Droid.Views
                 // HomeView type name, whatever its type.
                 fragmentTransaction.Add(containerId, newFlg, typeof(HomeView).ToString());
             }
-            else if (newFlg.GetType().Equals(typeof(HomeView))) {
+            else if (newFlg.GetType().Equals(typeof(HomeView)) && newFlg.IsAdded) {
                 fragmentTransaction.Show(newFlg);
             }
             else
