@@ -193,9 +193,11 @@ namespace GarviDor.Droid.Views
             ChangeChildColorSelecter();
             int color = default;
             int transColor = default;
-            // The colour is always looked up in ChildIconColorType here, even when
-            // OnCheckedChanged would use FetusIconColorType.
-            var colorHex = EnumUtil<ChildIconColorType>.DisplayDescription((ChildIconColorType)NewAccountChildRegisterViewModel.ChildIconColor);
+            // The colour is looked up in the same table that OnCheckedChanged uses for the
+            // current app mode.
+            var colorHex = SettingsManager.Settings.BabyIconAndColorChooseEnabled
+                ? EnumUtil<FetusIconColorType>.DisplayDescription((FetusIconColorType)NewAccountChildRegisterViewModel.ChildIconColor)
+                : EnumUtil<ChildIconColorType>.DisplayDescription((ChildIconColorType)NewAccountChildRegisterViewModel.ChildIconColor);
             color = (int)Color.ParseColor($"#{ colorHex }");
             // A leading 80 adds alpha 0x80 (about 50%), so for example "#80" plus the 6-digit hex
             // gives the faded tint used for unselected images.
