@@ -522,8 +522,11 @@ namespace GarviDor.Core.ViewModels
             }
 
             _allInfoDataList = result.Data;
-            // Result.Data is assumed non-null on success; a null here or in UserLGInfo throws.
-            SaveUserData(_allInfoDataList.UserLGInfo);
+            // A success without data saves nothing here, and DataSyncCore then skips the local saves.
+            if (_allInfoDataList != null)
+            {
+                SaveUserData(_allInfoDataList.UserLGInfo);
+            }
 
             return HttpResultEnum.OK;
         }
