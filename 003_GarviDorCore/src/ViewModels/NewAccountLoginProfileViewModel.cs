@@ -665,8 +665,13 @@ namespace GarviDor.Core.ViewModels {
 			}
 			// The request is sent even when ZipCode is shorter than seven characters, but its
 			// reply is only used when the length is exactly 7. ZipCode must not be null here,
-			// because the length test below dereferences it.
-			LivingPlaceResponse livingPlaceResponse = await _dataSyncService.GetLivingPlaceAsync (ZipCode);
+			// because the length test below dereferences it. A reply for a code that has been
+			// changed since changes nothing.
+			string requestedZipCode = ZipCode;
+			LivingPlaceResponse livingPlaceResponse = await _dataSyncService.GetLivingPlaceAsync (requestedZipCode);
+			if (ZipCode != requestedZipCode) {
+				return HttpResultEnum.OK;
+			}
 			bool isMatchedLGCode = false;
 			if (ZipCode.Length == 7) {
 				List<LivingPlaceResponseData> livingPlaceResponseDatas = null;
