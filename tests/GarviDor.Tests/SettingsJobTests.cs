@@ -72,7 +72,7 @@ namespace GarviDor.Tests
                 foreach (var page in new[] { "アプリケーションプライバシーポリシー", "オープンソースライセンス" })
                 {
                     var file = Regex.Match(SignUp.After(second, "tap " + page), "url=file:///android_asset/(\\S+)").Groups[1].Value;
-                    Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../../004_GarviDorDroid/Assets", file)), page + ": " + file);
+                    Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../../GarviDor.Droid/Assets", file)), page + ": " + file);
                 }
             }
         }
