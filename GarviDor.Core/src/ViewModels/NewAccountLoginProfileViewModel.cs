@@ -21,15 +21,9 @@ namespace GarviDor.Core.ViewModels {
 		
 		protected ILGCodeService _lGCodeService;
 		
-		/// <summary>
-		/// for：MCH-054对応
-		/// </summary>
 		/// <value>The access token for WEB.</value>
 		private string _accessTokenForWEB;
 		
-		/// <summary>
-		/// for：MCH-054対応
-		/// </summary>
 		/// <value>The session identifier for WEB.</value>
 		private string _sessionIDForWEB;
 
@@ -230,7 +224,7 @@ namespace GarviDor.Core.ViewModels {
 				// Address are filled in after this setter returns.
 				_zipCode = value;
 				if (ZipCode != null && ZipCode.Length >= 7) {
-					// 7桁に変更されたシール回収郵便番号を判定する。（MCH-217）
+					// 7桁に変更されたシール回収郵便番号を判定する。
 					_zipCode = _zipCode.Substring (0, 7);
 					SearchLivingPlace ();
 				} else {
@@ -660,7 +654,7 @@ namespace GarviDor.Core.ViewModels {
 			// ZipCode runs the setter, which also trims the value and starts a second, unawaited
 			// SearchLivingPlace.
 			if (!string.IsNullOrEmpty(ZipCode) && ZipCode.Length > 7) {
-				// 7桁に変更されたシール回収郵便番号を判定する。（MCH-217）
+				// 7桁に変更されたシール回収郵便番号を判定する。
 				ZipCode = ZipCode.Substring (0, 7);
 			}
 			// The request is sent even when ZipCode is shorter than seven characters, but its
