@@ -213,7 +213,7 @@ namespace GarviDor.Core.ViewModels
                 MomHeight = _momHeight,
                 ImgColor = ChildIconColor
             };
-            LoginFetusResponse getBabyResult = await ts.LoginFetus(request, AccessToken);
+            LoginFetusResponse getBabyResult = await _dataSyncService.LoginFetus(request, AccessToken);
             if (getBabyResult.Status)
             {
                 // Marks local data dirty before the forced sync so the sync treats the record as

@@ -20,23 +20,23 @@ namespace GarviDor.Core.ViewModels
 {
 	public class BaseDataSyncViewModel : BaseViewModel
 	{
-		protected readonly IDataSyncService ts;
+		protected readonly IDataSyncService _dataSyncService;
         protected readonly IScheduleService _scheduleService;
-		protected readonly IChildService tt;
+		protected readonly IChildService _childService;
 
 	    protected readonly IMvxMessenger _messenger;
 
         private bool infoRegisterRusult;
 
-        protected bool tu;
+        protected bool _isConnecting;
 
 	    protected AllInfoData _allInfoDataList;
 
         public BaseDataSyncViewModel(IDataSyncService dataSyncService, IScheduleService scheduleService, IMvxMessenger messenger)
 		{
-			ts = dataSyncService;
+			_dataSyncService = dataSyncService;
             _scheduleService = scheduleService;
-			tt = Mvx.Resolve<IChildService>();
+			_childService = Mvx.Resolve<IChildService>();
             _messenger = messenger;
 		}
 
@@ -163,10 +163,10 @@ namespace GarviDor.Core.ViewModels
 
         public bool IsConnecting  // 通信中の場合、戻るボタンや登録ボタンの効果を無効にする。
         {
-            get { return tu; }
+            get { return _isConnecting; }
             set
             {
-                tu = value;
+                _isConnecting = value;
                 RaisePropertyChanged(() => IsConnecting);
             }
         }
@@ -399,7 +399,7 @@ namespace GarviDor.Core.ViewModels
                 CrossBadge.Current.SetBadge(badgeNumber);
             });
 
-            var result = await ts.BadgeTotalAsync(AccessToken, badgeList);
+            var result = await _dataSyncService.BadgeTotalAsync(AccessToken, badgeList);
 
             if (result != null && result.Status && result.Data != null)
             {
@@ -427,7 +427,7 @@ namespace GarviDor.Core.ViewModels
                     return HttpResultEnum.Unauthorized;
                 }
 
-                var loginResult = await ts.LoginAsync(sessionID, accessTokenForWeb);
+                var loginResult = await _dataSyncService.LoginAsync(sessionID, accessTokenForWeb);
                 if (!loginResult.Status)
                 {
                     // OtherError from login is read as an invalid login state (Unauthorized); any
@@ -445,7 +445,7 @@ namespace GarviDor.Core.ViewModels
             }
             else ////accessTokenがある場合、トークンの期限リフレッシュを行う
             {
-                var refreshResult = await ts.RefreshTokenAsync(accessToken);
+                var refreshResult = await _dataSyncService.RefreshTokenAsync(accessToken);
                 if (!refreshResult.Status)
                 {
                     // A stored GuestKey means this is a guest account, which can get a new token
@@ -457,7 +457,7 @@ namespace GarviDor.Core.ViewModels
                             Token = GuestKey
                         };
 
-                        var guestLoginResult = await ts.GuestLoginAsync(guestRequest);
+                        var guestLoginResult = await _dataSyncService.GuestLoginAsync(guestRequest);
                         if (!guestLoginResult.Status)
                         {
                             if (guestLoginResult.ErrorCode.Equals(ValsatoBaseResponse.OtherError))
@@ -501,7 +501,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         protected async Task<HttpResultEnum> GetAllDataAsync(string accessToken)
         {
-            var result = await ts.GetAllData(accessToken);
+            var result = await _dataSyncService.GetAllData(accessToken);
             if (!result.Status)
             {
                 if (result.ErrorCode == BaseResponse.Unauthorized)
@@ -537,7 +537,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         protected async Task<HttpResultEnum> RegisterChildrenAndGetAllDataAsync(RegisterChildrenRequest data, string accessToken)
         {
-            var result = await ts.RegisterChildrenAndGetAllData(data, accessToken);
+            var result = await _dataSyncService.RegisterChildrenAndGetAllData(data, accessToken);
 
             if (!result.Status)
             {
@@ -578,7 +578,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         protected async Task<HttpResultEnum> RegisterAndGetAllDataAsync(RegisterProfileAndChildrenRequest data, string sessionID)
 		{
-            var result = await ts.RegisterAndGetAllData(data, sessionID);
+            var result = await _dataSyncService.RegisterAndGetAllData(data, sessionID);
             if (!result.Status)
 			{
                 if (result.ErrorCode == BaseResponse.Unauthorized)
@@ -672,14 +672,14 @@ namespace GarviDor.Core.ViewModels
 		{
 		    TryWriteDB(() =>
 		    {
-		        ts.SaveAllData(_allInfoDataList, LGCode);
+		        _dataSyncService.SaveAllData(_allInfoDataList, LGCode);
 		    });
 		}
 
 		protected void SaveGADimension ()
 		{
-			var fetusAge = tt.GetChildGADimension (ChildType.Fetal);
-			var babyAge = tt.GetChildGADimension (ChildType.Baby);
+			var fetusAge = _childService.GetChildGADimension (ChildType.Fetal);
+			var babyAge = _childService.GetChildGADimension (ChildType.Baby);
 			// Child age is stored as text like "1歳3か月" for 1 year 3 months; an empty string means
 			// no baby. Fetus age defaults to "0" weeks.
 			var babyAgeString = babyAge != null ? string.Format ("{0}歳{1}か月", babyAge.Years, babyAge.Months) : string.Empty;
@@ -732,7 +732,7 @@ namespace GarviDor.Core.ViewModels
         {
             CancelAllLocalNotification();
             CancelRemoteNotification();
-            TryWriteDB(() => ts.DeleteAllData());
+            TryWriteDB(() => _dataSyncService.DeleteAllData());
             _secretDataUtil.Remove("SecretData_AccessToken");
             _secretDataUtil.Remove("SecretData_AccessTokenForWEB");
             _secretDataUtil.Remove("SecretData_SessionIDForWEB");
@@ -744,7 +744,7 @@ namespace GarviDor.Core.ViewModels
 
         public async Task<bool> GetIDCooperationInfoList(IDCooperationRequest bodyRequest)
         {
-            var result = await ts.GetIDCoopearationListAsync(bodyRequest, AccessToken);
+            var result = await _dataSyncService.GetIDCoopearationListAsync(bodyRequest, AccessToken);
             if (result.Status)
             {
                 Settings.Local.Set<List<string>>("SaveCooperationListKey", result.Data);
@@ -803,7 +803,7 @@ namespace GarviDor.Core.ViewModels
         {
             IsConnecting = true;
             bool isSuccess = false;
-            var guest = await ts.CreateGuestAsync();
+            var guest = await _dataSyncService.CreateGuestAsync();
             if (guest.Status && guest.Data != null)
             {
                 Acr.Settings.Settings.Local.Set<string>("LoginType", "Guest");

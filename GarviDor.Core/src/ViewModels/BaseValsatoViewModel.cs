@@ -189,7 +189,7 @@ namespace GarviDor.Core.ViewModels
 		/// </summary>
 		public Task<BaseResponse> SaveDecodedQRCode(string childID, string qrCode)
 		{
-			return ts.SaveDecodedQRCode(new QRCodeDecodeAPIRequest { ChildID = childID, EncodedQRCode = qrCode }, AccessToken);
+			return _dataSyncService.SaveDecodedQRCode(new QRCodeDecodeAPIRequest { ChildID = childID, EncodedQRCode = qrCode }, AccessToken);
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace GarviDor.Core.ViewModels
 		/// </summary>
 		public Task<BaseResponse> MedicalInstitutions(string userID, string lgCode, string qrCode)
 		{
-			return ts.MedicalInstitutions(userID, lgCode, qrCode, AccessToken);
+			return _dataSyncService.MedicalInstitutions(userID, lgCode, qrCode, AccessToken);
 		}
 	}
 }

@@ -348,7 +348,7 @@ namespace GarviDor.Core.ViewModels
                 Icon = ChildIconImageStyle,
                 ImgColor = ChildIconColor
             };
-            LoginChildResponse getChildResult = await ts.LoginChild(request, AccessToken);
+            LoginChildResponse getChildResult = await _dataSyncService.LoginChild(request, AccessToken);
             if (getChildResult.Status)
             {
                 DataSyncManager.GetInstance().IsDirty = true;

@@ -128,7 +128,7 @@ namespace GarviDor.Core.ViewModels
 
             // After the await, a failure path below reads result.Message, so it must not be null
             // on failure.
-            var result = await ts.IDCooperationAsync(bodyRequest, type, this.AccessToken, this.SessionIDForWEB);
+            var result = await _dataSyncService.IDCooperationAsync(bodyRequest, type, this.AccessToken, this.SessionIDForWEB);
 
             if (result.Status)
             {

@@ -129,7 +129,7 @@ namespace GarviDor.Core.ViewModels
                 AreaManagerName = AreaManager,
                 Name = NursesName
             };
-            var response = await ts.RegisterPublicHealthNurse(request, AccessToken);
+            var response = await _dataSyncService.RegisterPublicHealthNurse(request, AccessToken);
             if (response.Status)
             {
                 // The local record is built from the same field values sent to the server so both

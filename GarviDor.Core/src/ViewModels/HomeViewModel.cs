@@ -531,7 +531,7 @@ namespace GarviDor.Core.ViewModels
         {
             //old app user has no login info for the web site, need to sync
             if (IsLoggedIn && string.IsNullOrEmpty(Settings.Local.Get<string>("OldLoginType", null))) {
-                LoginResponse result = await ts.LoginAsync(SessionIDForWEB, AccessTokenForWEB);
+                LoginResponse result = await _dataSyncService.LoginAsync(SessionIDForWEB, AccessTokenForWEB);
                 if (result.Data != null)
                 {
                     if (!string.IsNullOrEmpty(result.Data.AccessToken))

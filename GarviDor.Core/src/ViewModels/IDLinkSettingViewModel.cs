@@ -77,7 +77,7 @@ namespace GarviDor.Core.ViewModels
         {
             bool isSuccess = false;
             IsConnecting = true;
-            var response = await ts.IDCooperationAsync(bodyRequest, type, AccessToken, SessionIDForWEB);
+            var response = await _dataSyncService.IDCooperationAsync(bodyRequest, type, AccessToken, SessionIDForWEB);
             if (response.Status)
             {
                 isSuccess = true;
@@ -107,7 +107,7 @@ namespace GarviDor.Core.ViewModels
         public async Task<bool> IDCooperationDelete(LoginTypeEnum type)
         {
             bool isSuccess = false;
-            var response =await ts.IDCooperationDeleteAsync(type,AccessToken);
+            var response =await _dataSyncService.IDCooperationDeleteAsync(type,AccessToken);
             if (response.Status)
             {
                 isSuccess = true;

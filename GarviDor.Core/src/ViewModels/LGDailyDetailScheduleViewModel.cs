@@ -144,7 +144,7 @@ namespace GarviDor.Core.ViewModels
             var request = new CalendarMemoRequest { Date = scheduleDate, Memo = memo };
             // If this call throws, IsConnecting is never set back to false, and the loading
             // indicator stays on.
-            var result = await ts.RegisterCalendarMemo(request, AccessToken);
+            var result = await _dataSyncService.RegisterCalendarMemo(request, AccessToken);
             if (result.Status)
             {
                 // The local record keys the date as "yyyy/MM/dd", for example 2020/04/01, the same

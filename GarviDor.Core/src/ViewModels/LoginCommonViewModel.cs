@@ -320,7 +320,7 @@ namespace GarviDor.Core.ViewModels
 			Settings.Local.Set("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
 
 			// If this call throws, IsConnecting is never reset to false.
-			LoginResponse res = await ts.OpenIDLoginAsync(bodyRequest, type);
+			LoginResponse res = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
 
 			// isSuccess turns true only on the forced-sync path; every other branch, including a
 			// successful registration, returns false.

@@ -427,7 +427,7 @@ namespace GarviDor.Core.ViewModels
             };
             // The session ID used here is the one handed over through Init, not one from a stored
             // login.
-            var response = await ts.LoginProfile(bodyRequest, _sessionIDForWEB);
+            var response = await _dataSyncService.LoginProfile(bodyRequest, _sessionIDForWEB);
             if (response.Status)
             {
                 // The web session, web token and access token are stored only after the server
@@ -554,7 +554,7 @@ namespace GarviDor.Core.ViewModels
             bool ret = false;
             //  API呼び出し中
             IsConnecting = true;
-            var response = await ts.OpenIDLoginAsync(bodyRequest, type);
+            var response = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
             //  API呼び出し終了
             if (response.Status)
             {

@@ -209,7 +209,7 @@ namespace GarviDor.Core.ViewModels
 					var userDeliveryGenre = _genreInfo.Where(p => p.IsSelected).Select(x => x.GenreID).ToArray();
 					var request = new LoginUserDeliveryGenreRequest { UserDeliveryGenre = userDeliveryGenre };
 					IsConnecting = true;
-					LoginUserDeliveryGenreResponse response = await ts.LoginUserDeliveryGenreAsync(request,AccessToken);
+					LoginUserDeliveryGenreResponse response = await _dataSyncService.LoginUserDeliveryGenreAsync(request,AccessToken);
 					if(!response.Status){
 						Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "登録に失敗しました。\r\n" + response,()=>{});
 					}

@@ -148,7 +148,7 @@ namespace GarviDor.Core.ViewModels
             IsConnecting = true;
             // Exchanges the web session ID and token for an API access token; an empty token
             // counts as a failed login.
-            var loginResponse = await ts.LoginAsync(this._sessionIDForWEB, this._accessTokenForWEB);
+            var loginResponse = await _dataSyncService.LoginAsync(this._sessionIDForWEB, this._accessTokenForWEB);
             if (!String.IsNullOrEmpty(loginResponse.Data.AccessToken))
             {
                 // The web credentials are stored on the base only after the login succeeds, so a

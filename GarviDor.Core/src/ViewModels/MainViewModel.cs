@@ -220,7 +220,7 @@ namespace GarviDor.Core.ViewModels
         /// </summary>
         public async Task<HttpResultEnum> GetNewsCount()
         {
-            CityNewsResponse response = await this.ts.GetCityNewsCount(this.SessionIDForWEB, this.AccessTokenForWEB);
+            CityNewsResponse response = await this._dataSyncService.GetCityNewsCount(this.SessionIDForWEB, this.AccessTokenForWEB);
 
             // The badge is shown only when logged in and the server reports at least one new item;
             // a zero, a failed status or a logged-out user hides it.
@@ -469,7 +469,7 @@ namespace GarviDor.Core.ViewModels
             {
                 PushDeliveryIDs = new List<string>() { pushId }
             };
-            this.ts.CollectRemotePushInfo(request, this.AccessToken);
+            this._dataSyncService.CollectRemotePushInfo(request, this.AccessToken);
         }
 
         /// <summary>

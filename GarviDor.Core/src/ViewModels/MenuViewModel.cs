@@ -304,7 +304,7 @@ namespace GarviDor.Core.ViewModels
 		private bool IsChildExistAndBorn () {
 			List<Models.Entity.Child> childs = null;
 			if (IsLoggedIn) {
-				var DBresult = TryReadDB(() => tt.FindBabys());
+				var DBresult = TryReadDB(() => _childService.FindBabys());
 				if (DBresult.Success) {
 					childs = DBresult.Value;
 				}

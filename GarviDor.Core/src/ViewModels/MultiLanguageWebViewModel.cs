@@ -74,7 +74,7 @@ namespace GarviDor.Core.ViewModels
 		/// </summary>
 		public async Task LoginDataSync() 
 		{
-			Http.LoginResponse result = await this.ts.LoginAsync(SessionIDForWEB, AccessTokenForWEB);
+			Http.LoginResponse result = await this._dataSyncService.LoginAsync(SessionIDForWEB, AccessTokenForWEB);
 			if (result.Data != null) {
 				AccessToken = result.Data.AccessToken;
 				string LoginType = result.Data.LoginProvider;

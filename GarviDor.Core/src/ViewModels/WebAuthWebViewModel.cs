@@ -70,7 +70,7 @@ namespace GarviDor.Core.ViewModels
         {
             bool isSuccess = false;
             IsConnecting = true;
-            var response =  await ts.LoginAsync(sessionID, accessTokenForWeb);
+            var response =  await _dataSyncService.LoginAsync(sessionID, accessTokenForWeb);
             // An empty access token means login failed; the settings and tokens are left untouched
             // in that case.
             if (!string.IsNullOrEmpty(response.Data.AccessToken))

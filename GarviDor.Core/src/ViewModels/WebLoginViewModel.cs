@@ -154,7 +154,7 @@ namespace GarviDor.Core.ViewModels
             }
             else
             {
-                var loginResponse = await ts.LoginAsync(sessionID, accessTokenForWeb);
+                var loginResponse = await _dataSyncService.LoginAsync(sessionID, accessTokenForWeb);
                 if (!string.IsNullOrEmpty(loginResponse.Data.AccessToken))
                 {
                     // The token must be set before marking dirty and syncing, because the sync

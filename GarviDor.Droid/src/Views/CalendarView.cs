@@ -131,8 +131,7 @@ namespace GarviDor.Droid.Views
         [Java.Interop.Export("SetCalendarDate")]
         public void SetCalendarDate(string jsResult)
         {
-            var tt = jsResult;
-            SharedPreferenceManager.SetCalendarSelectedDate(this, tt);
+            SharedPreferenceManager.SetCalendarSelectedDate(this, jsResult);
         }
 
         protected override void OnResume()
