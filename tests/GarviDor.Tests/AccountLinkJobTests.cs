@@ -15,7 +15,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J13: a guest backs up by linking an ID; the linked IDs listed, linked and unlinked; an ID another account holds.
+    // a guest backs up by linking an ID; the linked IDs listed, linked and unlinked; an ID another account holds.
     public class AccountLinkJobTests
     {
         const string Guest = "tap OpenLoginNewAccount\n" + SignInJobTests.Profile;

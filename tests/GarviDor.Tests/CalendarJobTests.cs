@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J7: the month's calendar (CalendarView) built by CalendarService and the CalendarGraph template from the local schedules.
+    // the month's calendar (CalendarView) built by CalendarService and the CalendarGraph template from the local schedules.
     public class CalendarJobTests
     {
         /// <summary>Today on the device (TZ Asia/Tokyo).</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J8: the day's schedule (LGDailyScheduleView pages by schedule day) and its memo (ScheduleService.SaveMemo).
+    // the day's schedule (LGDailyScheduleView pages by schedule day) and its memo (ScheduleService.SaveMemo).
     public class DailyScheduleJobTests
     {
         [Theory]

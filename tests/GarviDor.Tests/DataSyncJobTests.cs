@@ -17,7 +17,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J4: sign-in -> DataSync(ForceSync) -> GetAllData -> SaveAllData in one transaction; 400 refreshes, 401 wipes and logs out.
+    // sign-in -> DataSync(ForceSync) -> GetAllData -> SaveAllData in one transaction; 400 refreshes, 401 wipes and logs out.
     public class DataSyncJobTests
     {
         /// <summary>Device script: signs in with the Google token and closes the welcome notice (ends on MainView).</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J1: the database set-up that SplashViewModel.InitializeDatabase runs through DatabaseService.
+    // the database set-up that SplashViewModel.InitializeDatabase runs through DatabaseService.
     public class DatabaseTests : IDisposable
     {
         private readonly string _dir = Directory.CreateTempSubdirectory("garvidor-db").FullName;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J5: MainView with HomeView (children, the chosen child's details, records) and HomeWebView for the chosen child.
+    // MainView with HomeView (children, the chosen child's details, records) and HomeWebView for the chosen child.
     public class HomeJobTests
     {
         static int DaysSince(DateTime birthday) => (CalendarJobTests.Today - birthday).Days;

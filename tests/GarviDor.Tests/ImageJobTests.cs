@@ -13,7 +13,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J17: the local government's title, logo and splash images downloaded after the sync and shown.
+    // the local government's title, logo and splash images downloaded after the sync and shown.
     public class ImageJobTests
     {
         [Theory]

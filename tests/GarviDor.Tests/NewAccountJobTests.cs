@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J2: first screen -> profile -> expected baby and children -> guest account -> RegisterProfileAndChildren -> MainView.
+    // first screen -> profile -> expected baby and children -> guest account -> RegisterProfileAndChildren -> MainView.
     public class NewAccountJobTests
     {
         [Theory]

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J9: the notice package's current notice opened over MainView; the synced notifications listed in NoticeView with read marks.
+    // the notice package's current notice opened over MainView; the synced notifications listed in NoticeView with read marks.
     public class NoticeJobTests
     {
         [Theory]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J12: remote pushes (FCMPushHandlerService, RemotePushClickReceiver, MainView/MainViewModel) and the app badge.
+    // remote pushes (FCMPushHandlerService, RemotePushClickReceiver, MainView/MainViewModel) and the app badge.
     public class PushJobTests
     {
         private const string CityNews = "push {\"message\":\"予防接種の予約方法が変わります\",\"pushType\":\"1\",\"itemID\":\"N20218-2\",\"PushDeliveryID\":\"N20218-2\"}\n";

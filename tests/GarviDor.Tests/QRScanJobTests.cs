@@ -13,7 +13,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J16: a page's priverel-dx-custom-app link -> QRCodeScanView -> the scanned text (or skip) back to the page.
+    // a page's priverel-dx-custom-app link -> QRCodeScanView -> the scanned text (or skip) back to the page.
     public class QRScanJobTests
     {
         [Theory]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J6: from the menu, another child: input (checked) -> confirm -> LoginChild -> forced sync -> finish -> HomeView.
+    // from the menu, another child: input (checked) -> confirm -> LoginChild -> forced sync -> finish -> HomeView.
     public class RegisterChildJobTests
     {
         [Theory]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J11: local reminders set from the schedules and the push settings (ScheduleService.GetNotificationParamList, LocalPushService).
+    // local reminders set from the schedules and the push settings (ScheduleService.GetNotificationParamList, LocalPushService).
     public class ReminderJobTests
     {
         [Theory]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J4: the rules the sync derives the schedules by, and SaveAllData against a temp database.
+    // the rules the sync derives the schedules by, and SaveAllData against a temp database.
     public class ScheduleRuleTests
     {
         [Theory]

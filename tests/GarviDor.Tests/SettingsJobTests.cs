@@ -11,7 +11,7 @@ using Xunit;
 namespace GarviDor.Tests
 {
     /// <summary>
-    /// The new account (J2) as a user makes it: a guest with one child born ten weeks ago; ends on MainView.
+    /// The new account as a user makes it: a guest with one child born ten weeks ago; ends on MainView.
     /// The wait lets a backend that has just started answer the sign-up calls.
     /// </summary>
     internal static class SignUp
@@ -39,7 +39,7 @@ namespace GarviDor.Tests
         }
     }
 
-    // J10: settings and support: push settings kept and reminders rescheduled, FAQ, support mail, review popup.
+    // settings and support: push settings kept and reminders rescheduled, FAQ, support mail, review popup.
     public class SettingsJobTests
     {
         [Theory]

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J3: sign in with an ID: unknown account -> profile -> registered -> MainView; known account -> MainView with its data.
+    // sign in with an ID: unknown account -> profile -> registered -> MainView; known account -> MainView with its data.
     public class SignInJobTests
     {
         internal static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
@@ -68,7 +68,7 @@ namespace GarviDor.Tests
             }
         }
 
-        // J18: sign-out from the menu wipes the device's data and leaves the last provider's button; the same ID brings the data back.
+        // sign-out from the menu wipes the device's data and leaves the last provider's button; the same ID brings the data back.
         [Theory]
         [InlineData("BribeVio")]
         [InlineData("ElvoRa")]

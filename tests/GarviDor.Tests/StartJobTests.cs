@@ -14,7 +14,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J1: launcher -> Setup -> SplashView -> database, version check, notices -> first screen.
+    // launcher -> Setup -> SplashView -> database, version check, notices -> first screen.
     public class StartJobTests
     {
         /// <summary>A guest account with a profile only (no children), from the first screen to MainView.</summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // The checked input of J2 and J6: names, birthdays, due dates, zip codes and sex, as the views hand them over.
+    // The checked input of the new account and the child forms: names, birthdays, due dates, zip codes and sex, as the views hand them over.
     public class ValidatorTests
     {
         [Theory]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GarviDor.Tests
 {
-    // J15: LGWebView opened from the menu loads its URL; CommonWebViewClient and the view handle the app's own links.
+    // LGWebView opened from the menu loads its URL; CommonWebViewClient and the view handle the app's own links.
     public class WebPageJobTests
     {
         /// <summary>A new account (guest, zip 3870000) with one born child, ending on MainView (the registration
