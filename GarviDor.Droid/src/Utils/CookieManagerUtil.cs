@@ -22,7 +22,7 @@ namespace GarviDor.Droid.Utils
         {
             // Below API 21 cookie changes go through CookieSyncManager. From 21 on, CookieManager
             // handles them directly and Flush persists them.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 21)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Lollipop)
             {
                 CookieSyncManager.CreateInstance(context);
                 CookieSyncManager.Instance.StartSync();
@@ -46,7 +46,7 @@ namespace GarviDor.Droid.Utils
         /// </summary>
         public static void RemoveCookiesExceptSpecial(Context context, string domain)
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt < 21)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Lollipop)
             {
                 CookieSyncManager.CreateInstance(context);
                 CookieSyncManager.Instance.StartSync();

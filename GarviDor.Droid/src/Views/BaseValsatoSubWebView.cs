@@ -254,7 +254,7 @@ namespace GarviDor.Droid.Views
         {
             // EvaluateJavascript exists from API 19. Earlier versions run the "javascript:" URL
             // through LoadUrl instead.
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 WebView.EvaluateJavascript(jsString, null);
             }

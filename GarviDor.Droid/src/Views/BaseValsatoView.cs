@@ -293,11 +293,11 @@ namespace GarviDor.Droid.Views
                 }
                 if (requestCode == REQUESTCODE_OTHER)
                 {
-                    if ((Int32)Build.VERSION.SdkInt > 19 && (Int32)Build.VERSION.SdkInt < 21)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.Kitkat && Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
                     {
                         uploadMsg.OnReceiveValue(new Android.Net.Uri[] { result2 }[0]);
                     }
-                    else if ((Int32)Build.VERSION.SdkInt >= 21)
+                    else if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                     {
                         uploadMsg.OnReceiveValue(new[] { result2 });
                     }
@@ -475,7 +475,7 @@ namespace GarviDor.Droid.Views
         public void LoadJS(string jsString)
         {
             //4.4以上なら新メソッドを使用する
-            if ((Int32)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 WebView.EvaluateJavascript(jsString, null);
             }
@@ -487,7 +487,7 @@ namespace GarviDor.Droid.Views
 
         protected void CommonDownloadPdfFile(string filename, string accessToken, string url)
         {
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 if (CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted)
                 {
@@ -617,7 +617,7 @@ namespace GarviDor.Droid.Views
         /// <param name="callback"></param>  
         public override void OnGeolocationPermissionsShowPrompt(string origin, GeolocationPermissions.ICallback callback)
         {
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 if (Android.Support.V4.Content.ContextCompat.CheckSelfPermission(_activity, Android.Manifest.Permission.AccessCoarseLocation) == Permission.Granted)
                 {

@@ -114,7 +114,7 @@ namespace GarviDor.Droid.Views
         {
             base.OnPause();
             // Webviewのカレント表示年月を取得する
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 19)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Kitkat)
             {
                 // Saves FullCalendar's current date so the same month can be shown when the
                 // calendar is next rendered.

@@ -346,7 +346,7 @@ namespace GarviDor.Droid.Views
         {
             // API levels below 19 have no EvaluateJavascript, so there the script is run as a
             // javascript: URL.
-            if ((int)global::Android.OS.Build.VERSION.SdkInt < 19)
+            if (global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.Kitkat)
             {
                 webView.LoadUrl(jsString);
             }

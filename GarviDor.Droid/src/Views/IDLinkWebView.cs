@@ -326,7 +326,7 @@ namespace GarviDor.Droid.Views
         {
             // API 19 and above use EvaluateJavascript. Older versions run the script as a
             // javascript: URL, which is why callers pass strings with that prefix.
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 _webView.EvaluateJavascript(jsString, null);
             }

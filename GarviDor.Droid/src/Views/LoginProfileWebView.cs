@@ -215,7 +215,7 @@ namespace GarviDor.Droid.Views
         {
             // From KitKat on the script runs without navigating. Older versions run it as a
             // "javascript:" URL, which is why callers pass that prefix.
-            if ((int)Android.OS.Build.VERSION.SdkInt >= (int)Android.OS.BuildVersionCodes.Kitkat)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Kitkat)
             {
                 _webView.EvaluateJavascript(jsString, null);
             }

@@ -634,7 +634,7 @@ namespace GarviDor.Droid.Views
                 else if (requestCode == REQUESTCODE_OTHER)
                 {
                     //5.0以下は配列じゃないものを食わせる必要がある
-                    if ((int)Build.VERSION.SdkInt > 19 && (int)Build.VERSION.SdkInt < 21)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.Kitkat && Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
                     {
                         // On API 20 a single Uri is expected, so only the first element of the
                         // array is passed on.
@@ -643,7 +643,7 @@ namespace GarviDor.Droid.Views
                         chromeClient.UploadMsg.OnReceiveValue(resultUriList[0]);
                     }
                     //それ以外はUri[]を食わせないとファイルパス取得できない
-                    else if ((int)Build.VERSION.SdkInt >= 21)
+                    else if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                     {
                         // From API 21 the callback takes an array of Uri, passed as a Java object
                         // array.
@@ -822,7 +822,7 @@ namespace GarviDor.Droid.Views
         {
             // Notification channels exist only from API 26. Below that, and for users who are not
             // logged in, no channel is created.
-            if ((int)Build.VERSION.SdkInt < 26 || !MainViewModel.IsLoggedIn){return;}
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O || !MainViewModel.IsLoggedIn){return;}
             NotificationChannel channel = new NotificationChannel(NotificationUtil.NotificationChannelId, SettingsManager.Settings.NotificationTitle, NotificationImportance.Default);
             NotificationManager manager = (NotificationManager)GetSystemService(Context.NotificationService);
             manager.CreateNotificationChannel(channel);

@@ -28,7 +28,7 @@ namespace GarviDor.Droid.Views
             timePicker.SetIs24HourView(Java.Lang.Boolean.True);
             // API 22 and below only have the boxed CurrentHour and CurrentMinute properties; Hour
             // and Minute exist from API 23.
-            if ((int)Build.VERSION.SdkInt <= 22)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.LollipopMr1)
             {
                 timePicker.CurrentHour = (Java.Lang.Integer)(Java.Lang.Object)TimePickerViewModel.Time.Hours;
                 timePicker.CurrentMinute = (Java.Lang.Integer)(Java.Lang.Object)TimePickerViewModel.Time.Minutes;

@@ -273,7 +273,7 @@ namespace GarviDor.Droid.Views
         /// </summary>
         public void LoadJS(string jsString)
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt >= (int)Android.OS.BuildVersionCodes.Kitkat)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Kitkat)
             {
                 _webView.EvaluateJavascript(jsString, null);
             }

@@ -356,7 +356,7 @@ namespace GarviDor.Droid.Views
         {
             // EvaluateJavascript is available from API 19; older versions run the "javascript:"
             // URL through LoadUrl instead.
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 _webView.EvaluateJavascript(jsString, null);
             }
