@@ -30,7 +30,7 @@ namespace GarviDor.Core.ViewModels
 
         protected bool _isConnecting;
 
-	    protected AllInfoData _allInfoDataList;
+	    protected AllInfoData _allInfoData;
 
         public BaseDataSyncViewModel(IDataSyncService dataSyncService, IScheduleService scheduleService, IMvxMessenger messenger)
 		{
@@ -226,10 +226,10 @@ namespace GarviDor.Core.ViewModels
                 }
             }
 
-            // _allInfoDataList can still be null here when GetAllDataAsync returned OK on the
+            // _allInfoData can still be null here when GetAllDataAsync returned OK on the
             // Forbidden-with-redirect path, which stores only the redirect URL and no data, so
             // local saves are skipped.
-            if (_allInfoDataList != null)
+            if (_allInfoData != null)
             {
                 SaveDataSyncData();
                 SaveGADimension();
@@ -496,7 +496,7 @@ namespace GarviDor.Core.ViewModels
 	    }
 
         /// <summary>
-        /// Fetches all account data and keeps it in _allInfoDataList for the saves in DataSyncCore.
+        /// Fetches all account data and keeps it in _allInfoData for the saves in DataSyncCore.
         /// Unauthorized also runs RestoreAllData.
         /// </summary>
         protected async Task<HttpResultEnum> GetAllDataAsync(string accessToken)
@@ -521,11 +521,11 @@ namespace GarviDor.Core.ViewModels
                 return HttpResultEnum.InternalServerError;
             }
 
-            _allInfoDataList = result.Data;
+            _allInfoData = result.Data;
             // A success without data saves nothing here, and DataSyncCore then skips the local saves.
-            if (_allInfoDataList != null)
+            if (_allInfoData != null)
             {
-                SaveUserData(_allInfoDataList.UserLGInfo);
+                SaveUserData(_allInfoData.UserLGInfo);
             }
 
             return HttpResultEnum.OK;
@@ -559,12 +559,12 @@ namespace GarviDor.Core.ViewModels
             }
             //保存AccessToken和AllData
 
-            _allInfoDataList = result.Data;
-            if (_allInfoDataList != null)
+            _allInfoData = result.Data;
+            if (_allInfoData != null)
             {
                 //save access token
-                this.AccessToken = _allInfoDataList.UserLGInfo.AccessToken;
-                SaveUserData(_allInfoDataList.UserLGInfo);
+                this.AccessToken = _allInfoData.UserLGInfo.AccessToken;
+                SaveUserData(_allInfoData.UserLGInfo);
                 SaveDataSyncData();
                 SaveGADimension();
             }
@@ -599,12 +599,12 @@ namespace GarviDor.Core.ViewModels
 			}
 			//保存AccessToken和AllData
 
-            _allInfoDataList = result.Data;
-            if (_allInfoDataList != null)
+            _allInfoData = result.Data;
+            if (_allInfoData != null)
 			{
 				//save access token
-				this.AccessToken = _allInfoDataList.UserLGInfo.AccessToken;
-				SaveUserData(_allInfoDataList.UserLGInfo);
+				this.AccessToken = _allInfoData.UserLGInfo.AccessToken;
+				SaveUserData(_allInfoData.UserLGInfo);
 				SaveDataSyncData();
                 SaveGADimension();
 			}
@@ -672,7 +672,7 @@ namespace GarviDor.Core.ViewModels
 		{
 		    TryWriteDB(() =>
 		    {
-		        _dataSyncService.SaveAllData(_allInfoDataList, LGCode);
+		        _dataSyncService.SaveAllData(_allInfoData, LGCode);
 		    });
 		}
 

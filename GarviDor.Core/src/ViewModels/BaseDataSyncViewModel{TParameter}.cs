@@ -27,7 +27,7 @@ namespace GarviDor.Core.ViewModels
         /// <summary>
         /// 全量データ
         /// </summary>
-        protected AllInfoData _allInfoDataList;
+        protected AllInfoData _allInfoData;
 
         /// <summary>
         /// 同期サービス
@@ -273,7 +273,7 @@ namespace GarviDor.Core.ViewModels
 
             // A Forbidden reply that carries a redirect URL counts as OK without loading any data,
             // so the local save and the age calculation only run when data actually arrived.
-            if (_allInfoDataList != null)
+            if (_allInfoData != null)
             {
                 SaveDataSyncData();
 
@@ -598,14 +598,14 @@ namespace GarviDor.Core.ViewModels
             }
             else
             {
-                // The fetched data replaces _allInfoDataList here. Writing it to the database
+                // The fetched data replaces _allInfoData here. Writing it to the database
                 // happens later, in DataSyncCore.
-                _allInfoDataList = httpResult.Data;
+                _allInfoData = httpResult.Data;
 
                 // ユーザー情報を格納する。
-                if (_allInfoDataList != null)
+                if (_allInfoData != null)
                 {
-                    SaveUserData(_allInfoDataList.UserLGInfo);
+                    SaveUserData(_allInfoData.UserLGInfo);
                 }
 
                 return HttpResultEnum.OK;
@@ -648,17 +648,17 @@ namespace GarviDor.Core.ViewModels
             }
             else
             {
-                _allInfoDataList = httpResult.Data;
+                _allInfoData = httpResult.Data;
 
                 // The token must be saved before SaveUserData and SaveDataSyncData, so later calls
                 // in this flow use the token for the newly registered user.
-                if (_allInfoDataList != null)
+                if (_allInfoData != null)
                 {
                     // 取得したトークンをローカルに保存する
-                    AccessToken = _allInfoDataList.UserLGInfo.AccessToken;
+                    AccessToken = _allInfoData.UserLGInfo.AccessToken;
 
                     // ユーザー情報を格納する。
-                    SaveUserData(_allInfoDataList.UserLGInfo);
+                    SaveUserData(_allInfoData.UserLGInfo);
 
                     // データ同期情報を格納する。
                     SaveDataSyncData();
@@ -706,15 +706,15 @@ namespace GarviDor.Core.ViewModels
             }
             else
             {
-                _allInfoDataList = httpResult.Data;
+                _allInfoData = httpResult.Data;
 
-                if (_allInfoDataList != null)
+                if (_allInfoData != null)
                 {
                     // 取得したトークンをローカルに保存する
-                    AccessToken = _allInfoDataList.UserLGInfo.AccessToken;
+                    AccessToken = _allInfoData.UserLGInfo.AccessToken;
 
                     // ユーザー情報を格納する。
-                    SaveUserData(_allInfoDataList.UserLGInfo);
+                    SaveUserData(_allInfoData.UserLGInfo);
 
                     // データ同期情報を格納する。
                     SaveDataSyncData();
@@ -799,7 +799,7 @@ namespace GarviDor.Core.ViewModels
         {
             TryWriteDB(() =>
             {
-                _dataSyncService.SaveAllData(_allInfoDataList, LGCode);
+                _dataSyncService.SaveAllData(_allInfoData, LGCode);
             });
         }
 
