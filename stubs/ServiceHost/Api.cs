@@ -508,7 +508,7 @@ namespace ServiceHost
                     link.SplashImgUrl = c.FileUrl(lg?.SplashImg);
                     link.IsShowByPriverel = lg?.IsShowByPriverel ?? false;
                     link.HasJiimoServicePermission = lg?.HasJiimoServicePermission ?? false;
-                    link.RedirectionUrlList = (lg?.RedirectionUrlList ?? new List<RedirectUrlInfo>()).Select(x => x.Url).ToList();
+                    link.RedirectionUrlList = lg?.RedirectionUrlList ?? new List<RedirectUrlInfo>();
                     break;
             }
             return dto;

@@ -126,7 +126,7 @@ namespace ServiceHost
         public bool IsShowByPriverel { get; set; }
         public string LogoImgUrl { get; set; }
         public string SplashImgUrl { get; set; }
-        public List<string> RedirectionUrlList { get; set; }
+        public List<RedirectUrlInfo> RedirectionUrlList { get; set; }
         public bool HasJiimoServicePermission { get; set; }
     }
 

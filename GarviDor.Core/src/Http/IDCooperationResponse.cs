@@ -56,7 +56,7 @@ namespace GarviDor.Core.Http
         /// <summary>
         /// Holds several redirect targets, alongside the single RedirectionUrl.
         /// </summary>
-        public List<string> RedirectionUrlList { get; set; }
+        public List<RedirectUrlInfo> RedirectionUrlList { get; set; }
 
         public bool IsVaccineLocalPushEnabled { get; set; }
 
