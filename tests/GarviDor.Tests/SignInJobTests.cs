@@ -115,6 +115,17 @@ namespace GarviDor.Tests
             Assert.False(vm.IsConnecting);
         }
 
+        // A provider login call that throws (a network fault) still frees the screen.
+        [Fact]
+        public async Task AThrowingLoginCallFreesTheScreen()
+        {
+            var vm = NewLogin(Answers<IDataSyncService>.Make(("OpenIDLoginAsync", Task.FromException<LoginResponse>(new InvalidOperationException()))), Answers<IDialogUtil>.Make());
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => vm.OpenIDLogin(new LoginRequest { Token = "t1" }, (int)LoginTypeEnum.Google));
+
+            Assert.False(vm.IsConnecting);
+        }
+
         // The web variant (LG codes "14..."): the page posts the profile entered in the app to the portal's form.
         [Fact]
         public void WebProfilePageCarriesTheEnteredProfile()

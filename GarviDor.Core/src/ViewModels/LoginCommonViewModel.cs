@@ -308,157 +308,161 @@ namespace GarviDor.Core.ViewModels
 		{
             bool isSuccess = false;
 			IsConnecting = true;
-
-			Token = bodyRequest.Token;
-			TokenSecret = bodyRequest.TokenSecret;
-			LoginType = type;
-
-			// 最後にログインしたプロバイダの保持
-			Settings.Local.Set("LoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
-
-			// 最後にログインした通常のプロバイダの保持
-			Settings.Local.Set("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
-
-			// If this call throws, IsConnecting is never reset to false.
-			LoginResponse res = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
-
-			// isSuccess turns true only on the forced-sync path; every other branch, including a
-			// successful registration, returns false.
-			if (res.Status)
+			try
 			{
-				if (res.Data != null)
+				Token = bodyRequest.Token;
+				TokenSecret = bodyRequest.TokenSecret;
+				LoginType = type;
+
+				// 最後にログインしたプロバイダの保持
+				Settings.Local.Set("LoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
+
+				// 最後にログインした通常のプロバイダの保持
+				Settings.Local.Set("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
+
+				LoginResponse res = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
+
+				// isSuccess turns true only on the forced-sync path; every other branch, including a
+				// successful registration, returns false.
+				if (res.Status)
 				{
-					AccessTokenForWEB = res.Data.AccessTokenForWEB;
-					SessionIDForWEB = res.Data.SessionID;
-					AccessToken = res.Data.AccessToken;
-
-					if (res.Data.UserID != null)
+					if (res.Data != null)
 					{
-						// This flag means the user came from new-account creation, so a found user
-						// ID means the account already exists.
-						if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
+						AccessTokenForWEB = res.Data.AccessTokenForWEB;
+						SessionIDForWEB = res.Data.SessionID;
+						AccessToken = res.Data.AccessToken;
+
+						if (res.Data.UserID != null)
 						{
-                            if(isForIos){
-                            this.iosShouldshowAccountExistsPopup = true;
-                            } else {
-							ShowViewModel<AccountExistDialogViewModel>();
-                            }
-						}
-						else
-						{
-							// ユーザー情報が取得できた場合
-
-							DataSyncManager.GetInstance().IsDirty = true;
-							// ユーザーIDがあれば強制データ同期
-							IDCooperationRequest request = new IDCooperationRequest
+							// This flag means the user came from new-account creation, so a found user
+							// ID means the account already exists.
+							if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
 							{
-								Token = AccessToken
-							};
-							// Runs before the forced sync, using the fresh access token.
-							await GetIDCooperationInfoList(request);
-
-							HttpResultEnum result = await DataSync(SyncTypeEnum.ForceSync);
-
-							isSuccess = (result == HttpResultEnum.OK);
-
-							if (!isSuccess)
-							{
-							var dialog = Mvx.Resolve<IDialogUtil>();
-									dialog.ShowConfirmDialog(
-										"",
-										 "データ同期に失敗しました。" + "\r\n" + result,
-										() =>
-										{
-										}
-									);
+	                            if(isForIos){
+	                            this.iosShouldshowAccountExistsPopup = true;
+	                            } else {
+								ShowViewModel<AccountExistDialogViewModel>();
+	                            }
 							}
 							else
 							{
-								ShowViewModel<MainViewModel>();
-							}
-						}
-					}
-					else
-					{
-						// Twitter has its own close page, so it returns before the registration
-						// routes below.
-						if (LoginType == (int)LoginTypeEnum.Twitter)
-						{
-							ShowViewModel<LGWebViewModel>(new LGWebViewModel.LGWebParam
-							{
-								url = "https://login.example/Error/TwitterRegisterClose",
-								title = "ログイン",
-								isNeedAsync = false,
-								needMenu = false,
-							});
-							IsConnecting = false;
-                            return isSuccess;
-						}
+								// ユーザー情報が取得できた場合
 
-
-						// ユーザー情報が取得できない場合
-						if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
-						{
-							// Local-government codes starting with "14" use the web profile form;
-							// other codes save the stored profile directly.
-							if (!String.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase) && !SettingsManager.Settings.LorrimexDisabled)
-							{
-								ShowViewModel<LoginProfileWebViewModel>(new LoginProfileWebViewModel.LoginProfileParam
+								DataSyncManager.GetInstance().IsDirty = true;
+								// ユーザーIDがあれば強制データ同期
+								IDCooperationRequest request = new IDCooperationRequest
 								{
-									name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
-									zipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
-									gender = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
-									birthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
-									address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
-									mailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
-									accessTokenForWEB = AccessTokenForWEB,
-									sessionIDForWEB = SessionIDForWEB
-								});
-							}
-							else
-							{
-								if (!await SaveDataAsync())
+									Token = AccessToken
+								};
+								// Runs before the forced sync, using the fresh access token.
+								await GetIDCooperationInfoList(request);
+
+								HttpResultEnum result = await DataSync(SyncTypeEnum.ForceSync);
+
+								isSuccess = (result == HttpResultEnum.OK);
+
+								if (!isSuccess)
 								{
 								var dialog = Mvx.Resolve<IDialogUtil>();
-									dialog.ShowConfirmDialog(
-										"",
-										"登録に失敗しました。" + "\r\n",
-										() =>
-										{
-										}
-									);
+										dialog.ShowConfirmDialog(
+											"",
+											 "データ同期に失敗しました。" + "\r\n" + result,
+											() =>
+											{
+											}
+										);
+								}
+								else
+								{
+									ShowViewModel<MainViewModel>();
 								}
 							}
 						}
 						else
 						{
-							// The user has no account yet and did not come from new-account
-							// creation, so profile input opens with the web session values.
-							ShowViewModel<NewAccountLoginProfileViewModel>(new NewAccountLoginProfileViewModel.NewAccountLoginProfileParam
+							// Twitter has its own close page, so it returns before the registration
+							// routes below.
+							if (LoginType == (int)LoginTypeEnum.Twitter)
 							{
-								accessTokenForWEB = AccessTokenForWEB,
-								sessionIDForWEB = SessionIDForWEB
-							});
+								ShowViewModel<LGWebViewModel>(new LGWebViewModel.LGWebParam
+								{
+									url = "https://login.example/Error/TwitterRegisterClose",
+									title = "ログイン",
+									isNeedAsync = false,
+									needMenu = false,
+								});
+								IsConnecting = false;
+	                            return isSuccess;
+							}
 
+
+							// ユーザー情報が取得できない場合
+							if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
+							{
+								// Local-government codes starting with "14" use the web profile form;
+								// other codes save the stored profile directly.
+								if (!String.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) && NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", StringComparison.OrdinalIgnoreCase) && !SettingsManager.Settings.LorrimexDisabled)
+								{
+									ShowViewModel<LoginProfileWebViewModel>(new LoginProfileWebViewModel.LoginProfileParam
+									{
+										name = NewAccountLoginProfileViewModel._newAccountLoginProfile.Name,
+										zipCode = NewAccountLoginProfileViewModel._newAccountLoginProfile.ZipCode,
+										gender = NewAccountLoginProfileViewModel._newAccountLoginProfile.Sex,
+										birthDayTime = NewAccountLoginProfileViewModel._newAccountLoginProfile.BirthDayTime,
+										address = NewAccountLoginProfileViewModel._newAccountLoginProfile.Address,
+										mailAddress = NewAccountLoginProfileViewModel._newAccountLoginProfile.MailAddress,
+										accessTokenForWEB = AccessTokenForWEB,
+										sessionIDForWEB = SessionIDForWEB
+									});
+								}
+								else
+								{
+									if (!await SaveDataAsync())
+									{
+									var dialog = Mvx.Resolve<IDialogUtil>();
+										dialog.ShowConfirmDialog(
+											"",
+											"登録に失敗しました。" + "\r\n",
+											() =>
+											{
+											}
+										);
+									}
+								}
+							}
+							else
+							{
+								// The user has no account yet and did not come from new-account
+								// creation, so profile input opens with the web session values.
+								ShowViewModel<NewAccountLoginProfileViewModel>(new NewAccountLoginProfileViewModel.NewAccountLoginProfileParam
+								{
+									accessTokenForWEB = AccessTokenForWEB,
+									sessionIDForWEB = SessionIDForWEB
+								});
+
+							}
 						}
-					}
 
+					}
+				}
+				else
+				{
+					var dialog = Mvx.Resolve<IDialogUtil>();
+							dialog.ShowConfirmDialog(
+								"",
+								"ログインに失敗しました。" + "\r\n" + res.Message,
+								() =>
+								{
+								}
+							);
 				}
 			}
-			else
+			finally
 			{
-				var dialog = Mvx.Resolve<IDialogUtil>();
-						dialog.ShowConfirmDialog(
-							"",
-							"ログインに失敗しました。" + "\r\n" + res.Message,
-							() =>
-							{
-							}
-						);
+				// Reset whatever the outcome, also when the server call throws; the Twitter branch
+				// resets it before its early return as well.
+				IsConnecting = false;
 			}
-
-			// The Twitter branch returns early and resets this flag itself.
-			IsConnecting = false;
 
             return isSuccess;
         }

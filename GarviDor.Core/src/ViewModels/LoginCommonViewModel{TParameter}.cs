@@ -302,129 +302,135 @@ namespace GarviDor.Core.ViewModels
             // IsConnecting stays true until every branch finishes; the early return below clears
             // it too.
             IsConnecting = true;
-            Token = bodyRequest.Token;
-            TokenSecret = bodyRequest.TokenSecret;
-            LoginType = type;
-
-            // 登録及び連携情報取得用にログイン方法を保持しておく
-            Settings.Local.Set<string>("LoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
-            // Both keys get the same value, so later reads of OldLoginType see this sign-in
-            // method.
-            Settings.Local.Set<string>("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
-
-            var result = await _loginService.OpenIDLoginAsync(bodyRequest, type);
-
-            if (result.Status)
+            try
             {
-                if (result.Data != null)
+                Token = bodyRequest.Token;
+                TokenSecret = bodyRequest.TokenSecret;
+                LoginType = type;
+
+                // 登録及び連携情報取得用にログイン方法を保持しておく
+                Settings.Local.Set<string>("LoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
+                // Both keys get the same value, so later reads of OldLoginType see this sign-in
+                // method.
+                Settings.Local.Set<string>("OldLoginType", EnumUtil<LoginTypeEnum>.DisplayName((LoginTypeEnum)LoginType));
+
+                var result = await _loginService.OpenIDLoginAsync(bodyRequest, type);
+
+                if (result.Status)
                 {
-                    AccessTokenForWEB = result.Data.AccessTokenForWEB;
-                    SessionIDForWEB = result.Data.SessionID;
-                    AccessToken = result.Data.AccessToken;
-
-                    // A user ID means the account already exists; without one the user is sent to
-                    // registration.
-                    if (result.Data.UserID != null)
+                    if (result.Data != null)
                     {
-                        // An existing account reached from the new-account flow is reported
-                        // instead of being signed in.
-                        if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
-                        {
-                            if (isForIos)
-                            {
-                                iosShouldshowAccountExistsPopup = true;
-                            }
-                            else {
-                                Mvx.Resolve<IMvxNavigationService>().Navigate<AccountExistDialogViewModel>();
-                            }
-                        }
-                        else 
-                        {
-                            // Marking the data as changed makes the forced sync below send local
-                            // data as well.
-                            DataSyncManager.GetInstance().IsDirty = true;
+                        AccessTokenForWEB = result.Data.AccessTokenForWEB;
+                        SessionIDForWEB = result.Data.SessionID;
+                        AccessToken = result.Data.AccessToken;
 
-                            // 連携情報取得
-                            IDCooperationRequest idRequest = new IDCooperationRequest()
-                            {
-                                Token = AccessToken,
-                            };
-                            await GetIDCooperationInfoList(idRequest);
-
-                            // データ同期
-                            HttpResultEnum syncCallResult = await DataSync(SyncTypeEnum.ForceSync);
-                            isSuccess = (syncCallResult == HttpResultEnum.OK);
-
-                            if (!isSuccess)
-                            {
-                                Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "データ同期に失敗しました。\r\n" + syncCallResult.ToString(), () => { });
-                            }
-                            else
-                            {
-                                Mvx.Resolve<IMvxNavigationService>().Navigate<MainViewModel>();
-                            }
-                        }
-                    }
-                    else
-                    {
-                        // Twitter sign-ins without an account end on a close page with no
+                        // A user ID means the account already exists; without one the user is sent to
                         // registration.
-                        if (LoginType == (int)LoginTypeEnum.Twitter)
+                        if (result.Data.UserID != null)
                         {
-                            Mvx.Resolve<IMvxNavigationService>().Navigate<LGWebViewModel, LGWebViewModel.LGWebParam>(new LGWebViewModel.LGWebParam
+                            // An existing account reached from the new-account flow is reported
+                            // instead of being signed in.
+                            if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
                             {
-                                url = "https://www.service.example/Error/TwitterRegisterClose",
-                                title = "ログイン",
-                                isNeedAsync = false,
-                                needMenu = false
-                            });
-                            IsConnecting = false;
-                            return isSuccess;
-                        }
-                        
-                        if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
-                        {
-                            // Codes starting with "14" use the web profile form unless
-                            // KanagawaDisabled is set; otherwise data is saved directly.
-                            if (!string.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) &&
-                               NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", System.StringComparison.OrdinalIgnoreCase) &&
-                               !SettingsManager.Settings.KanagawaDisabled)
-                            {
-                                var newLoginProfile = NewAccountLoginProfileViewModel._newAccountLoginProfile;
-                                Mvx.Resolve<IMvxNavigationService>().Navigate<LoginProfileWebViewModel, LoginProfileWebViewModel.LoginProfileParam>(new LoginProfileWebViewModel.LoginProfileParam
+                                if (isForIos)
                                 {
-                                    name = newLoginProfile.Name,
-                                    zipCode = newLoginProfile.ZipCode,
-                                    gender = newLoginProfile.Sex,
-                                    birthDayTime = newLoginProfile.BirthDayTime,
-                                    address = newLoginProfile.Address,
-                                    mailAddress = newLoginProfile.MailAddress,
-                                    accessTokenForWEB = AccessTokenForWEB,
-                                    sessionIDForWEB = SessionIDForWEB
-                                });
+                                    iosShouldshowAccountExistsPopup = true;
+                                }
+                                else {
+                                    Mvx.Resolve<IMvxNavigationService>().Navigate<AccountExistDialogViewModel>();
+                                }
                             }
-                            // 登録処理に失敗した場合
-                            else if (!await SaveDataAsync())
+                            else 
                             {
-                                Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "登録に失敗しました。\r\n", () => { });
+                                // Marking the data as changed makes the forced sync below send local
+                                // data as well.
+                                DataSyncManager.GetInstance().IsDirty = true;
+
+                                // 連携情報取得
+                                IDCooperationRequest idRequest = new IDCooperationRequest()
+                                {
+                                    Token = AccessToken,
+                                };
+                                await GetIDCooperationInfoList(idRequest);
+
+                                // データ同期
+                                HttpResultEnum syncCallResult = await DataSync(SyncTypeEnum.ForceSync);
+                                isSuccess = (syncCallResult == HttpResultEnum.OK);
+
+                                if (!isSuccess)
+                                {
+                                    Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "データ同期に失敗しました。\r\n" + syncCallResult.ToString(), () => { });
+                                }
+                                else
+                                {
+                                    Mvx.Resolve<IMvxNavigationService>().Navigate<MainViewModel>();
+                                }
                             }
                         }
                         else
                         {
-                            Mvx.Resolve<IMvxNavigationService>().Navigate<NewAccountLoginProfileViewModel, NewAccountLoginProfileViewModel.NewAccountLoginProfileParam>(new NewAccountLoginProfileViewModel.NewAccountLoginProfileParam
+                            // Twitter sign-ins without an account end on a close page with no
+                            // registration.
+                            if (LoginType == (int)LoginTypeEnum.Twitter)
                             {
-                                accessTokenForWEB = AccessTokenForWEB,
-                                sessionIDForWEB = SessionIDForWEB
-                            });
+                                Mvx.Resolve<IMvxNavigationService>().Navigate<LGWebViewModel, LGWebViewModel.LGWebParam>(new LGWebViewModel.LGWebParam
+                                {
+                                    url = "https://www.service.example/Error/TwitterRegisterClose",
+                                    title = "ログイン",
+                                    isNeedAsync = false,
+                                    needMenu = false
+                                });
+                                IsConnecting = false;
+                                return isSuccess;
+                            }
+                        
+                            if (Settings.Local.Get<bool>("IsFromNewAccountKey", false))
+                            {
+                                // Codes starting with "14" use the web profile form unless
+                                // KanagawaDisabled is set; otherwise data is saved directly.
+                                if (!string.IsNullOrEmpty(NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode) &&
+                                   NewAccountLoginProfileViewModel._newAccountLoginProfile.LGCode.StartsWith("14", System.StringComparison.OrdinalIgnoreCase) &&
+                                   !SettingsManager.Settings.KanagawaDisabled)
+                                {
+                                    var newLoginProfile = NewAccountLoginProfileViewModel._newAccountLoginProfile;
+                                    Mvx.Resolve<IMvxNavigationService>().Navigate<LoginProfileWebViewModel, LoginProfileWebViewModel.LoginProfileParam>(new LoginProfileWebViewModel.LoginProfileParam
+                                    {
+                                        name = newLoginProfile.Name,
+                                        zipCode = newLoginProfile.ZipCode,
+                                        gender = newLoginProfile.Sex,
+                                        birthDayTime = newLoginProfile.BirthDayTime,
+                                        address = newLoginProfile.Address,
+                                        mailAddress = newLoginProfile.MailAddress,
+                                        accessTokenForWEB = AccessTokenForWEB,
+                                        sessionIDForWEB = SessionIDForWEB
+                                    });
+                                }
+                                // 登録処理に失敗した場合
+                                else if (!await SaveDataAsync())
+                                {
+                                    Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "登録に失敗しました。\r\n", () => { });
+                                }
+                            }
+                            else
+                            {
+                                Mvx.Resolve<IMvxNavigationService>().Navigate<NewAccountLoginProfileViewModel, NewAccountLoginProfileViewModel.NewAccountLoginProfileParam>(new NewAccountLoginProfileViewModel.NewAccountLoginProfileParam
+                                {
+                                    accessTokenForWEB = AccessTokenForWEB,
+                                    sessionIDForWEB = SessionIDForWEB
+                                });
+                            }
                         }
                     }
                 }
+                else
+                {
+                    Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "ログインに失敗しました。\r\n" + result.Message, () => { });
+                }
             }
-            else
+            finally
             {
-                Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "ログインに失敗しました。\r\n" + result.Message, () => { });
+                IsConnecting = false;
             }
-            IsConnecting = false;
             return isSuccess;
         }
 

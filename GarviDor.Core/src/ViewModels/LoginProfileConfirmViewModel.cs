@@ -554,52 +554,58 @@ namespace GarviDor.Core.ViewModels
             bool ret = false;
             //  API呼び出し中
             IsConnecting = true;
-            var response = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
-            //  API呼び出し終了
-            if (response.Status)
+            try
             {
-                if (response.Data != null)
+                var response = await _dataSyncService.OpenIDLoginAsync(bodyRequest, type);
+                //  API呼び出し終了
+                if (response.Status)
                 {
-                    AccessTokenForWEB = response.Data.AccessTokenForWEB;
-                    SessionIDForWEB = response.Data.SessionID;
-                    // UserIDが取得されたらログイン完了、終了
-                    if (response.Data.UserID != null)
+                    if (response.Data != null)
                     {
-                        AccessToken = response.Data.AccessToken;
-                        var httpResult = await DataSync();
-                        ret = httpResult == HttpResultEnum.OK;
-                        if (!ret)
+                        AccessTokenForWEB = response.Data.AccessTokenForWEB;
+                        SessionIDForWEB = response.Data.SessionID;
+                        // UserIDが取得されたらログイン完了、終了
+                        if (response.Data.UserID != null)
                         {
-                            Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "データ同期に失敗しました。\r\n" + httpResult.ToString(), () => { });
+                            AccessToken = response.Data.AccessToken;
+                            var httpResult = await DataSync();
+                            ret = httpResult == HttpResultEnum.OK;
+                            if (!ret)
+                            {
+                                Mvx.Resolve<IDialogUtil>().ShowConfirmDialog("", "データ同期に失敗しました。\r\n" + httpResult.ToString(), () => { });
+                            }
+                            else
+                            {
+                                // The main screen is shown only after a successful sync.
+                                ShowViewModel<MainViewModel>();
+                            }
                         }
                         else
                         {
-                            // The main screen is shown only after a successful sync.
-                            ShowViewModel<MainViewModel>();
+                            if (isForAndroid)
+                            {
+                                // MvvmCross matches these anonymous property names to Init parameter
+                                // names, so each key must stay spelled exactly as the receiver's
+                                // parameter.
+                                ShowViewModel<LoginProfileInputAndroidViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
+                            }
+                            else
+                            {
+                                ShowViewModel<LoginProfileInputViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
+                            }
                         }
-                    }
-                    else
-                    {
-                        if (isForAndroid)
-                        {
-                            // MvvmCross matches these anonymous property names to Init parameter
-                            // names, so each key must stay spelled exactly as the receiver's
-                            // parameter.
-                            ShowViewModel<LoginProfileInputAndroidViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
-                        }
-                        else
-                        {
-                            ShowViewModel<LoginProfileInputViewModel>(new { token = _token, tokenSecret = _tokenSecret, loginType = _loginType, accessTokenForWEB = response.Data.AccessTokenForWEB, sessionIDForWEB = response.Data.SessionID });
-                        }
-                    }
 
+                    }
+                }
+                else
+                {
+                    ShowViewModel<LoginConfirmViewModel>();
                 }
             }
-            else
+            finally
             {
-                ShowViewModel<LoginConfirmViewModel>();
+                IsConnecting = false;
             }
-            IsConnecting = false;
 
             return ret;
         }
