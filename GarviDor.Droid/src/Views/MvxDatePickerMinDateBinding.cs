@@ -23,9 +23,9 @@ namespace GarviDor.Droid.Views
             var datePicker = target as MvxDatePicker;
             if(value != null)
             {
-                // Unlike the max binding there is no UTC conversion, so the parsed local time
-                // counts as epoch milliseconds directly. A null value leaves the min unchanged.
-                var diff = DateTime.Parse(value.ToString()) - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                // As in the max binding, the parsed local time is converted to UTC before it counts
+                // as epoch milliseconds. A null value leaves the min unchanged.
+                var diff = DateTime.Parse(value.ToString()).ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0);
                 datePicker.MinDate = (long)diff.TotalMilliseconds;
             }
         }
