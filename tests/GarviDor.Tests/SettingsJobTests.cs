@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using GarviDor.Core.Error;
 using GarviDor.Core.Utils;
@@ -106,6 +107,23 @@ namespace GarviDor.Tests
             vm.PushSwitch = on;
 
             Assert.Equal(new[] { on, on, on, on }, new[] { vm.InfantExaminationPushSwitch, vm.PregnancyExaminationPushSwitch, vm.VaccinePushSwitch, vm.EventPushSwitch });
+        }
+
+        // The reminder time picker sends the time picked last, also when its command was read before the pick.
+        [Fact]
+        public void TimePickerSendsTheTimePickedLast()
+        {
+            QRScanJobTests.StartCore();
+            var messenger = MvvmCross.Mvx.IoCProvider.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>();
+            var sent = new List<DateTime>();
+            using (messenger.Subscribe<Core.ViewModels.Messages.EndEditingDateTimeMessange>(m => sent.Add(m.Date)))
+            {
+                var vm = new DateTimePickerViewModel(messenger) { Time = new TimeSpan(8, 0, 0) };
+                var send = vm.SendMessageCommand;
+                vm.Time = new TimeSpan(21, 30, 0);
+                send.Execute(null);
+            }
+            Assert.Equal(new TimeSpan(21, 30, 0), sent.Single().TimeOfDay);
         }
 
         // Leaving the settings screen: with push on every reminder is cancelled and the ones the settings allow are set again,

@@ -74,13 +74,12 @@ namespace GarviDor.Core.ViewModels
         {
             get
             {
-                // Rebuilds _date as its own calendar day plus the chosen Time. For example, a Date
-                // at 14:30 with a Time of 09:15 becomes that same day at 09:15. This runs each
-                // time the property is read, not when the command executes, so the published value
-                // reflects Date and Time as they stood at the last read.
-                this._date = this._date - this._date.TimeOfDay + _time;
                 _sendMessageCommand = _sendMessageCommand ?? new MvxCommand(() =>
                 {
+                    // Rebuilds _date as its own calendar day plus the chosen Time. For example, a
+                    // Date at 14:30 with a Time of 09:15 becomes that same day at 09:15. This runs
+                    // when the command executes, so the published value has the Time chosen last.
+                    this._date = this._date - this._date.TimeOfDay + _time;
                     // Only the captured _date is sent. MaxDate and MinDate are not part of the
                     // message.
                     _messenger.Publish(new EndEditingDateTimeMessange(this, _date));
