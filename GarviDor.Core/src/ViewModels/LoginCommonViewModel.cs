@@ -391,7 +391,6 @@ namespace GarviDor.Core.ViewModels
 									isNeedAsync = false,
 									needMenu = false,
 								});
-								IsConnecting = false;
 	                            return isSuccess;
 							}
 
@@ -459,8 +458,8 @@ namespace GarviDor.Core.ViewModels
 			}
 			finally
 			{
-				// Reset whatever the outcome, also when the server call throws; the Twitter branch
-				// resets it before its early return as well.
+				// Reset whatever the outcome: the Twitter branch's early return, or a server call
+				// that throws.
 				IsConnecting = false;
 			}
 

@@ -299,8 +299,8 @@ namespace GarviDor.Core.ViewModels
         public async Task<bool> OpenIDLogin(LoginRequest bodyRequest, int type, bool isForIos = false)
         {
             bool isSuccess = false;
-            // IsConnecting stays true until every branch finishes; the early return below clears
-            // it too.
+            // IsConnecting stays true until every branch finishes; the finally clears it, also on
+            // the early return below.
             IsConnecting = true;
             try
             {
@@ -380,7 +380,6 @@ namespace GarviDor.Core.ViewModels
                                     isNeedAsync = false,
                                     needMenu = false
                                 });
-                                IsConnecting = false;
                                 return isSuccess;
                             }
                         
